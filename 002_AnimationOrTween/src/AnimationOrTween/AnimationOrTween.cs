@@ -1,0 +1,48 @@
+using UnityEngine;
+
+namespace AnimationOrTween
+{
+	public enum Trigger
+	{
+		/// <summary>
+		/// Explicit numbers keep stored values stable if members are reordered.
+		/// </summary>
+		OnClick			= 0,
+		OnHover			= 1,
+		OnPress			= 2,
+		OnHoverTrue		= 3,
+		OnHoverFalse	= 4,
+		OnPressTrue		= 5,
+		OnPressFalse	= 6,
+		OnActivate		= 7,
+		OnActivateTrue	= 8,
+		OnActivateFalse	= 9,
+		OnDoubleClick	= 10,
+		OnSelect		= 11,
+		OnSelectTrue	= 12,
+		OnSelectFalse	= 13,
+	}
+
+	public enum Direction
+	{
+		Reverse = -1,
+		Toggle =  0,
+		Forward =  1,
+	}
+
+	public enum EnableCondition
+	{
+		DoNothing       = 0,
+		EnableThenPlay  = 1,
+	}
+
+	public enum DisableCondition
+	{
+		/// <summary>
+		/// Values match the signs in Direction: -1 pairs with Reverse, and 1 with Forward.
+		/// </summary>
+		DisableAfterReverse = -1,
+		DoNotDisable        = 0,
+		DisableAfterForward = 1,
+	}
+}

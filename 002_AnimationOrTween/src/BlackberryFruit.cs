@@ -1,0 +1,6 @@
+/// <summary>
+/// Adds nothing to BaseFruit; only the type tells fruits apart.
+/// </summary>
+public class BlackberryFruit : BaseFruit { 
+    public BlackberryFruit() {}
+}

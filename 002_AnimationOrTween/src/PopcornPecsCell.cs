@@ -1,0 +1,7 @@
+public class PopcornPecsCell : BaseBlockedCell
+{
+    /// <summary>
+    /// Inherits all behaviour from BaseBlockedCell unchanged.
+    /// </summary>
+    public PopcornPecsCell() { }
+}
