@@ -1089,7 +1089,7 @@ public class GameDbController
 
 	public void PushUnsyncedEvent (string eventStr)
 	{
-		_db.InsertInto( GameDbController.UnsyncedEventsTableName, new string[] { eventStr } );
+		_db.InsertInto( GameDbController.UnsyncedEventsTableName, new string[] { null, eventStr } );
 	}
 
 	/// <summary>

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using Modules.General;
 
 using UnityEngine;
 

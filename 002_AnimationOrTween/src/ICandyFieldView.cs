@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Modules.General;
 
 public interface ICandyFieldView
 {

@@ -1,6 +1,5 @@
 using System;
 
-using Proxy;
 
 public interface ISocialNetwork
 {

@@ -1,6 +1,5 @@
 using System;
 
-using Modules.General;
 
 
 /// <summary>

@@ -24,7 +24,7 @@ public class LanguageXmlReader
     /// Belarusian and Ukrainian use the Russian texts. Any language not listed falls back to
     /// English.
     /// </summary>
-    private SystemLanguage GetLang(SystemLanguage language)
+    public SystemLanguage GetLang(SystemLanguage language)
     {
         switch (language)
         {

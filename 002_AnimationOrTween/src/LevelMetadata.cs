@@ -132,13 +132,3 @@ public struct LevelMetadata {
 		}
 	}
 }
-
-public struct PortalMetadata {
-	public Index2D Entry { get; private set; }
-	public Index2D Exit { get; private set; }
-	
-	public PortalMetadata(int[] entryIndex, int[] exitIndex) : this() {
-		Entry = new Index2D(entryIndex);
-		Exit = new Index2D(exitIndex);
-	}
-}

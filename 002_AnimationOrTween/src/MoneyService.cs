@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 /** Money - пополняемая валюта. Второй тип валюты - Lifes - единица жизни ("кружочек"). */
 public static class MoneyService
@@ -56,7 +57,7 @@ public static class MoneyService
         
         // The bonus is credited on top of the base amount. For example, count 100 and bonus 20 add
         // 120.
-        briveRaUtils.GameDbController.Instance.AddMoney(selectedMeta.Amount + selectedMeta.BonusAmount, false);
+        GameDbController.Instance.AddMoney(selectedMeta.Amount + selectedMeta.BonusAmount, false);
         
         OnMoneyUpdated();
     }
@@ -93,13 +94,13 @@ public static class MoneyService
             return false;
 
         int price = GetPrice(itemId, count);
-        bool result = briveRaUtils.GameDbController.Instance.SpendMoney(price);
+        bool result = GameDbController.Instance.SpendMoney(price);
 
         if (result) {
             PriceMeta priceMeta = _meta.Purchases[itemId];
             switch (priceMeta.Type) {
                 case PriceMeta.ItemType.Inventory:
-                    briveRaUtils.GameDbController.Instance.AddToInventory(itemId, count, false);
+                    GameDbController.Instance.AddToInventory(itemId, count, false);
                     break;
 
                 case PriceMeta.ItemType.Lifes:
@@ -119,11 +120,11 @@ public static class MoneyService
 		// A level without lock meta costs 0 to unlock.
 		int unlockCost = lockMeta != null ? lockMeta.UnlockCost : 0;   
         
-        bool result = briveRaUtils.GameDbController.Instance.SpendMoney(unlockCost);
+        bool result = GameDbController.Instance.SpendMoney(unlockCost);
         if (result) {
             // A regular level unlocks the next level id. A bonus level unlocks itself.
             int unlockLevelId = levelId + (isBonusLevel ? 0 : 1);
-			briveRaUtils.GameDbController.Instance.UpdateLevelInfo(new briveRaUtils.Data.LevelInfo(unlockLevelId, 0, 0, isBonusLevel, isBonusLevel, 0), false);
+			GameDbController.Instance.UpdateLevelInfo(new LevelInfo(unlockLevelId, 0, 0, isBonusLevel, isBonusLevel, 0), false);
         }
         
         OnMoneyUpdated();

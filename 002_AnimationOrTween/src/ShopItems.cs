@@ -1,4 +1,3 @@
-using Proxy;
 
 
 public static class ShopItems

@@ -1,0 +1,6 @@
+public enum DebugLevel
+{
+	Debug,
+	Warning,
+	Error
+}

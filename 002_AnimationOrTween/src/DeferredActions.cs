@@ -1,0 +1,5 @@
+public enum DeferredActions
+{
+	Publish,
+	Remove
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks an event that EventsBus carries.
+/// </summary>
+public interface IEvent
+{
+}

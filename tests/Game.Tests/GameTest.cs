@@ -1,0 +1,39 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts the program on a fresh data folder and an empty world, and closes the
+/// database at its end.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+	protected readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+	protected GameTest()
+	{
+		Engine.Reset();
+		Application.systemLanguage = SystemLanguage.English;
+		Application.persistentDataPath = DataPath;
+	}
+
+	/// <summary>
+	/// Closes the database and reloads the stored preferences, as a new start of the program does.
+	/// </summary>
+	protected void Restart()
+	{
+		GameDbController.Instance.CloseAll();
+		Application.persistentDataPath = DataPath;
+	}
+
+	public void Dispose()
+	{
+		GameDbController.Instance.CloseAll();
+		Engine.Reset();
+		Debug.isDebugBuild = false;
+		Directory.Delete(DataPath, true);
+	}
+}
