@@ -8,26 +8,30 @@ namespace UnityEngine
 	public class YieldInstruction
 	{
 		internal virtual bool KeepWaiting { get { return false; } }
+
+		internal virtual void Begin()
+		{
+		}
 	}
 
 	public sealed class WaitForSeconds : YieldInstruction
 	{
 		private readonly float _seconds;
-		private float _until = -1f;
+		private float _until;
 
 		public WaitForSeconds(float seconds)
 		{
 			_seconds = seconds;
 		}
 
+		internal override void Begin()
+		{
+			_until = Time.time + _seconds;
+		}
+
 		internal override bool KeepWaiting
 		{
-			get
-			{
-				if (_until < 0f)
-					_until = Time.time + _seconds;
-				return Time.time + 1e-5f < _until;
-			}
+			get { return Time.time + 1e-5f < _until; }
 		}
 	}
 
@@ -43,6 +47,7 @@ namespace UnityEngine
 		internal readonly IEnumerator Root;
 		internal string MethodName;
 		internal bool Done;
+		private int _frame = -1;
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
@@ -61,8 +66,10 @@ namespace UnityEngine
 
 		internal void Step()
 		{
-			if (Done || Waiting(_current))
+			// What a coroutine yields is waited on from the next frame on, as in Unity.
+			if (Done || _frame == Time.frameCount || Waiting(_current))
 				return;
+			_frame = Time.frameCount;
 			while (_stack.Count > 0)
 			{
 				var top = _stack.Peek();
@@ -75,6 +82,9 @@ namespace UnityEngine
 				if (Done)
 					return;
 				_current = top.Current;
+				var instruction = _current as YieldInstruction;
+				if (instruction != null)
+					instruction.Begin();
 				var nested = _current as IEnumerator;
 				if (nested != null)
 				{
