@@ -10,6 +10,7 @@ public class GameNotificationsManager : MonoBehaviour
     {
         // Start and resume clear pending reminders so none fire while the game is open.
         GameNotificationService.ClearLocalNotifications();
+        PlayerPrefs.DeleteKey(LastNotificationTimeKey);
     }
 
 
@@ -22,6 +23,7 @@ public class GameNotificationsManager : MonoBehaviour
         else
         {
             GameNotificationService.ClearLocalNotifications();
+            PlayerPrefs.DeleteKey(LastNotificationTimeKey);
         }
     }
 
@@ -32,7 +34,8 @@ public class GameNotificationsManager : MonoBehaviour
 
     /// <summary>
     /// Full lives clears reminders. Otherwise a new one is scheduled only when no time is stored or
-    /// the stored restore time has passed, so repeated pauses do not reschedule.
+    /// the stored restore time has passed, so a quit right after a pause does not reschedule; coming
+    /// back clears the stored time with the reminders.
     /// </summary>
     private void SetupLifesNotification()
     {
