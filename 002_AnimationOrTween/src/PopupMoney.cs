@@ -1,4 +1,5 @@
 using UnityEngine;
+using briveRaUtils;
 
 public class PopupMoney : BasePopup
 {
