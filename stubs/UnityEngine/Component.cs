@@ -12,6 +12,10 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return Owner; } }
 		public Transform transform { get { return Owner.transform; } }
+		public Camera camera { get { return GetComponent<Camera>(); } }
+		public Collider collider { get { return GetComponent<Collider>(); } }
+		public Renderer renderer { get { return GetComponent<Renderer>(); } }
+		public Animation animation { get { return GetComponent<Animation>(); } }
 
 		public override string name
 		{

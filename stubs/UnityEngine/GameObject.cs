@@ -17,6 +17,7 @@ namespace UnityEngine
 
 		public string tag = "Untagged";
 		public int layer;
+		public bool isStatic;
 
 		public GameObject() : this("New Game Object") { }
 

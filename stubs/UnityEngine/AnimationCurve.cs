@@ -1,0 +1,61 @@
+// Stand-in for Unity's AnimationCurve and Keyframe: a curve of keys evaluated by Hermite
+// interpolation with the keys' tangents, as Unity does (clamped before the first key and after the last).
+using System;
+
+namespace UnityEngine
+{
+	[Serializable]
+	public struct Keyframe
+	{
+		public float time;
+		public float value;
+		public float inTangent;
+		public float outTangent;
+
+		public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
+
+		public Keyframe(float time, float value, float inTangent, float outTangent)
+		{
+			this.time = time;
+			this.value = value;
+			this.inTangent = inTangent;
+			this.outTangent = outTangent;
+		}
+	}
+
+	[Serializable]
+	public class AnimationCurve
+	{
+		public Keyframe[] keys;
+
+		public AnimationCurve(params Keyframe[] keys)
+		{
+			this.keys = keys ?? new Keyframe[0];
+		}
+
+		public int length { get { return keys.Length; } }
+
+		public float Evaluate(float time)
+		{
+			if (keys.Length == 0)
+				return 0f;
+			if (time <= keys[0].time)
+				return keys[0].value;
+			for (int i = 1; i < keys.Length; i++)
+			{
+				var a = keys[i - 1];
+				var b = keys[i];
+				if (time > b.time)
+					continue;
+				float dt = b.time - a.time;
+				if (dt <= 0f)
+					return b.value;
+				float t = (time - a.time) / dt;
+				float t2 = t * t, t3 = t2 * t;
+				return (2f * t3 - 3f * t2 + 1f) * a.value + (t3 - 2f * t2 + t) * a.outTangent * dt
+					+ (-2f * t3 + 3f * t2) * b.value + (t3 - t2) * b.inTangent * dt;
+			}
+			return keys[keys.Length - 1].value;
+		}
+	}
+}
