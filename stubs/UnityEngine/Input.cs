@@ -84,16 +84,6 @@ namespace UnityEngine
 			return InjectedKeys.Any(p => p.Key == Time.frameCount && p.Value == key);
 		}
 
-		public static bool GetKeyUp(KeyCode key)
-		{
-			return GetKeyDown(key);
-		}
-
-		public static bool GetKey(KeyCode key)
-		{
-			return GetKeyDown(key);
-		}
-
 		public static Vector3 mousePosition
 		{
 			get
