@@ -7,6 +7,9 @@ namespace UnityEngine
 {
 	public class AudioClip : Object
 	{
+		/// <summary>Seconds; a blank placeholder lasts no time.</summary>
+		public float length;
+
 		[ModuleInitializer]
 		internal static void RegisterPlaceholders()
 		{
@@ -22,16 +25,24 @@ namespace UnityEngine
 		public bool mute;
 		public float volume = 1f;
 
-		public bool isPlaying { get; private set; }
+		private float _playedAt = float.NegativeInfinity;
+
+		/// <summary>Seconds since Play, while playing.</summary>
+		public float time { get { return isPlaying ? Time.time - _playedAt : 0f; } }
+
+		public bool isPlaying
+		{
+			get { return clip != null && (loop ? !float.IsNegativeInfinity(_playedAt) : Time.time < _playedAt + clip.length); }
+		}
 
 		public void Play()
 		{
-			isPlaying = clip != null;
+			_playedAt = Time.time;
 		}
 
 		public void Stop()
 		{
-			isPlaying = false;
+			_playedAt = float.NegativeInfinity;
 		}
 	}
 }
