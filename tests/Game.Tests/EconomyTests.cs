@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Reflection;
 using briveRaUtils;
 using UnityEngine;
@@ -79,6 +80,32 @@ public class EconomyTests : GameTest
 		Assert.True(Validate(info.Package, key));
 		Assert.False(Validate(info.Package, key));
 		Assert.Empty(GameDbController.Instance.GetNotValidatedInaps());
+	}
+
+	[Fact]
+	public void APackBoughtThroughThePreloaderIsPaidOnlyWhenTheStorePays()
+	{
+		var savedRoot = Resources.Root;
+		Resources.Root = Path.Combine(DataPath, "Resources");
+		var file = Path.Combine(Resources.Root, "Prefabs/GUI/Popups/PopupPreloader.prefab");
+		Directory.CreateDirectory(Path.GetDirectoryName(file));
+		File.WriteAllText(file, "<GameObject name=\"PopupPreloader\"><UIPanel /><GameObject name=\"Loading\"><UILabel /></GameObject></GameObject>");
+		try
+		{
+			var manager = new GameObject("WindowManager").AddComponent<WindowManager>();
+			manager.MenuParent = new GameObject("UIRoot");
+			var package = PriceList.GetMoneyInfo(MoneySet.coins3).Package;
+			var results = new System.Collections.Generic.List<bool>();
+			MonetizationHelper.PurchaseItemWithPreloader(package, (status, id) => results.Add(status && id == package));
+			Store.PayNextPurchase(package);
+			MonetizationHelper.PurchaseItemWithPreloader(package, (status, id) => results.Add(status && id == package));
+			Assert.Equal(new[] { false, true }, results);
+			Assert.False(manager.IsWidgedShowed<PopupPreloader>());
+		}
+		finally
+		{
+			Resources.Root = savedRoot;
+		}
 	}
 
 	static bool Validate(string productId, string key)
