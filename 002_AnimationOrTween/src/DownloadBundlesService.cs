@@ -183,7 +183,7 @@ public class DownloadBundlesService : AdvancedBehaviour {
             task.PathToSave, task.BundleInfo.BundleId + ".unity3d", _startPackageFromByte, delegate(object data) {
                 // Completion is reported only after the file on disk passes the MD5 check. A
                 // mismatch restarts the download without resetting the error count.
-                if (string.IsNullOrEmpty(task.Md5) || Md5Utils.CheckFileMD5(task.PathToSave + "\\" + task.BundleInfo.BundleId + ".unity3d", task.Md5)) {
+                if (string.IsNullOrEmpty(task.Md5) || Md5Utils.CheckFileMD5(task.PathToSave + "/" + task.BundleInfo.BundleId + ".unity3d", task.Md5)) {
                     OnPackageDownloaded(task);
                 } else {
                     Debug.LogError("Error on checking MD5 summ of file " + task.BundleInfo.BundleId + ". Restarting downloading.");

@@ -211,8 +211,9 @@ public class FileDownloader
             lock (_lock)
             {
                 //Create the local file
-                _fileStream = new FileStream(_downloadedFilePath, FileMode.Append);
-                //Seek the stream to the resume position
+                _fileStream = new FileStream(_downloadedFilePath, FileMode.OpenOrCreate);
+                //Drop what lies past the resume position and seek the stream to it
+                _fileStream.SetLength(startPosition);
 
                 if (startPosition > 0)
                     _fileStream.Seek(startPosition, SeekOrigin.Begin);

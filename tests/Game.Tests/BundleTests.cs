@@ -1,0 +1,53 @@
+using System;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+public class BundleTests : GameTest
+{
+	private readonly LocalServer _server = new LocalServer();
+	private readonly byte[] _file = Enumerable.Range(0, 10000).Select(i => (byte)(i * 7)).ToArray();
+	private int _reported = -1, _reportThread;
+
+	public BundleTests()
+	{
+		_server.Files["/b1.unity3d"] = _file;
+	}
+
+	private DownloadBundleTask Download(DownloadBundleTask.SetValueDelegate saveProgress = null)
+	{
+		string md5 = BitConverter.ToString(MD5.HashData(_file)).Replace("-", "");
+		var task = new DownloadBundleTask(new BundleInfo("b1", _server.Url + "b1.unity3d", 1, null, _file.Length),
+			DataPath + "/Bundles", v => { _reported = v; _reportThread = Environment.CurrentManagedThreadId; }, saveProgress ?? (v => { }), md5);
+		DownloadBundlesService.Instance.DownloadAssetBundle(task);
+		LocalServer.StepUntil(() => _reported >= 0);
+		Assert.Equal(_file, File.ReadAllBytes(DataPath + "/Bundles/b1.unity3d"));
+		Assert.Equal(_file.Length, _reported);
+		return task;
+	}
+
+	[Fact]
+	public void DownloadsBundleChecksItsMd5AndReportsOnTheMainThread()
+	{
+		Download();
+		Assert.Equal(Environment.CurrentManagedThreadId, _reportThread);
+		Assert.False(DownloadBundlesService.Instance.HasWork);
+		Assert.Equal("/b1.unity3d bytes=0- ", _server.Requests.Single());
+	}
+
+	[Fact]
+	public void DownloadsAgainWhenMd5Fails()
+	{
+		_server.Fault = data =>
+		{
+			_server.Fault = null;
+			return data.Reverse().ToArray();
+		};
+		Download();
+		Assert.Equal(2, _server.Requests.Count);
+	}
+}
