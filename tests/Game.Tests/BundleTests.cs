@@ -18,16 +18,17 @@ public class BundleTests : GameTest
 		_server.Files["/b1.unity3d"] = _file;
 	}
 
-	private DownloadBundleTask Download(DownloadBundleTask.SetValueDelegate saveProgress = null)
+	private void Download(bool saveProgress = false)
 	{
 		string md5 = BitConverter.ToString(MD5.HashData(_file)).Replace("-", "");
 		var task = new DownloadBundleTask(new BundleInfo("b1", _server.Url + "b1.unity3d", 1, null, _file.Length),
-			DataPath + "/Bundles", v => { _reported = v; _reportThread = Environment.CurrentManagedThreadId; }, saveProgress ?? (v => { }), md5);
+			DataPath + "/Bundles", v => { _reported = v; _reportThread = Environment.CurrentManagedThreadId; }, v => { }, md5);
+		if (saveProgress)
+			task.SaveProgressOnAbort = v => task.CurrentBytesDownloaded = v;
 		DownloadBundlesService.Instance.DownloadAssetBundle(task);
 		LocalServer.StepUntil(() => _reported >= 0);
 		Assert.Equal(_file, File.ReadAllBytes(DataPath + "/Bundles/b1.unity3d"));
 		Assert.Equal(_file.Length, _reported);
-		return task;
 	}
 
 	[Fact]
@@ -49,5 +50,17 @@ public class BundleTests : GameTest
 		};
 		Download();
 		Assert.Equal(2, _server.Requests.Count);
+	}
+
+	[Fact]
+	public void ResumesACutOffDownloadFromTheSavedByte()
+	{
+		_server.Fault = data =>
+		{
+			_server.Fault = null;
+			return data.Take(6000).ToArray();
+		};
+		Download(true);
+		Assert.Equal("/b1.unity3d bytes=6000- ", _server.Requests[1]);
 	}
 }
