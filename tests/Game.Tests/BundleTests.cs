@@ -7,7 +7,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-public class BundleTests : GameTest
+public class BundleTests : GameTest, IDisposable
 {
 	private readonly LocalServer _server = new LocalServer();
 	private readonly byte[] _file = Enumerable.Range(0, 10000).Select(i => (byte)(i * 7)).ToArray();
@@ -16,6 +16,12 @@ public class BundleTests : GameTest
 	public BundleTests()
 	{
 		_server.Files["/b1.unity3d"] = _file;
+	}
+
+	public new void Dispose()
+	{
+		_server.Dispose();
+		base.Dispose();
 	}
 
 	private void Download(bool saveProgress = false)
@@ -62,5 +68,52 @@ public class BundleTests : GameTest
 		};
 		Download(true);
 		Assert.Equal("/b1.unity3d bytes=6000- ", _server.Requests[1]);
+	}
+
+	private static byte[] Pack()
+	{
+		var zip = new MemoryStream();
+		using (var archive = new ZipArchive(zip, ZipArchiveMode.Create))
+			archive.CreateEntry("Level1");
+		return zip.ToArray();
+	}
+
+	private bool LoadPack(bool unloadOnSceneChange = true)
+	{
+		bool loaded = false;
+		AssetBundlesManager.Instance.LoadBundle("pack", 1, _server.Url + "pack", unloadOnSceneChange, () => loaded = true);
+		LocalServer.StepUntil(() => loaded);
+		return AssetBundlesManager.Instance.GetAssetBundle("pack") != null;
+	}
+
+	[Fact]
+	public void LoadsBundlesThroughTheCacheAndUnloadsThem()
+	{
+		_server.Files["/pack"] = Pack();
+		var manager = AssetBundlesManager.Instance;
+		Assert.True(LoadPack());
+		manager.UnloadAllBundles();
+		Assert.False(manager.AssetBundleIsLoaded("pack"));
+		Assert.True(LoadPack(false));
+		Assert.Single(_server.Requests);
+		manager.UnloadAllBundles();
+		Assert.True(manager.AssetBundleIsLoaded("pack"));
+		manager.UnloadBundle("pack");
+		Caching.CleanCache();
+		Assert.True(LoadPack());
+		Assert.Equal(2, _server.Requests.Count);
+	}
+
+	[Fact]
+	public void RetriesAFailedBundleDownload()
+	{
+		_server.Files["/pack"] = Pack();
+		_server.Fault = data =>
+		{
+			_server.Fault = null;
+			return null;
+		};
+		Assert.True(LoadPack());
+		Assert.Equal(2, _server.Requests.Count);
 	}
 }
