@@ -10,7 +10,9 @@ public enum Boosters
 	Manipulator, 	// клешня
 	Retake, 		// повтор хода
 	Time,			// +10сек
-	Moves			// + 5 ходов
+	Moves,			// + 5 ходов
+	Time25,			// last chance: time (price booster25)
+	Moves25			// last chance: moves (price booster26)
 }
 
 public static class BoostersValues

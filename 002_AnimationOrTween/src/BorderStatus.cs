@@ -1,0 +1,10 @@
+/// <summary>
+/// The kind of border drawn at a corner point between four cells.
+/// </summary>
+public enum BorderStatus
+{
+	ConerInner,
+	ConerInnerDouble,
+	Linear,
+	CornerOuter
+}
