@@ -178,7 +178,7 @@ public class LevelController : MonoBehaviour, ILevelProvider {
         var moveEvent = (MoveActionEvent) @event;
         var result = false;
         var target = Index2DUtility.GetIndexFromDirection(moveEvent.MovedCandyIndex, moveEvent.Direction);
-        if (!_isFinished && _field.Cells.Contains(moveEvent.MovedCandyIndex) && _field.Cells.Contains(target)) {
+        if (!_isFinished && _gameStateController.ProcessGameState() == GameState.Playing && _field.Cells.Contains(moveEvent.MovedCandyIndex) && _field.Cells.Contains(target)) {
             StopHint();
             var state = _field.TrySwap(moveEvent.MovedCandyIndex, target);
             if (state != null) {

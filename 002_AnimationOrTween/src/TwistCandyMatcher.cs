@@ -7,7 +7,7 @@ using System.Linq;
 public class TwistCandyMatcher : BaseCandyMatcher {
     public override SpecialCandyMatchInfo OnCandyMatched(ICandy candy, Index2D candyIndex, ICandyField field) {
         var horisontal = ((TwistCandy) candy).Disposition == Disposition.Horisontal;
-        return ProcessLines(field, candyIndex, horisontal ? 0 : 1, horisontal ? 1 : 0,
+        return ProcessLines(field, candyIndex, horisontal ? 1 : 0, horisontal ? 0 : 1,
             horisontal ? PlayEffectCommand.Effects.TwistHorisontalBlow : PlayEffectCommand.Effects.TwistVerticalBlow,
             DestroyItemsCommand.RemoveSources.Twist);
     }
