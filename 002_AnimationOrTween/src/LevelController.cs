@@ -39,6 +39,7 @@ public class LevelController : MonoBehaviour, ILevelProvider {
         return controller;
     }
 
+    public LevelModel LevelModel { get { return _levelModel; } }
     public LevelStats LevelStats { get { return _levelStats; } }
     public IScoreActionsHub ActionsHub { get { return _actionsHub; } }
     public IGameStateController GameStateController { get { return _gameStateController; } }

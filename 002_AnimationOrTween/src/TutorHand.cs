@@ -24,11 +24,11 @@ public class TutorHand : MonoBehaviour
         _sprite = GetComponent<UISprite>();
         if (_tweenAlpha == null)
         {
-            _tweenAlpha = TweenManager.TweenAlphaStart(gameObject, Speed, 0.0f, 1f);
+            _tweenAlpha = (TweenAlpha)TweenManager.TweenAlphaStart(gameObject, Speed, 0.0f, 1f);
         }
         if (_tweenPosition == null)
         {
-            _tweenPosition = TweenManager.TweenPositionStart(gameObject, UITweener.Method.Linear, Speed, Vector3.zero, Vector3.zero);
+            _tweenPosition = (TweenPosition)TweenManager.TweenPositionStart(gameObject, UITweener.Method.Linear, Speed, Vector3.zero, Vector3.zero);
         }
         // Both tweens loop and stay disabled until StartTween.
         var style = _tweenPosition.style = _tweenAlpha.style = UITweener.Style.Loop;

@@ -29,10 +29,10 @@ public class TutorMessage : BaseWidget
         _hand = Body.GetComponentInChildren<TutorHand>();
         _mask = Body.GetComponentInChildren<tk2dUIMask>().gameObject;
         _maskParent = _mask.transform.parent.gameObject;
-        _tkCamera = FindObjectOfType<tk2dCamera>().camera;
-        _nguiCAmera = FindObjectOfType<UICamera>().camera;
+        _tkCamera = UnityEngine.Object.FindObjectOfType<tk2dCamera>().camera;
+        _nguiCAmera = UnityEngine.Object.FindObjectOfType<UICamera>().camera;
 
-        FieldView = FindObjectOfType<CandyFieldView>();
+        FieldView = UnityEngine.Object.FindObjectOfType<CandyFieldView>();
     }
 
     protected virtual bool IsPausable
@@ -167,7 +167,7 @@ public class TutorMessage : BaseWidget
         // Maps the field point from the tk2d camera into NGUI space via screen coordinates.
         mask.transform.position = _nguiCAmera.ScreenToWorldPoint(_tkCamera.WorldToScreenPoint(target));
         mask.transform.localPosition = new Vector3(mask.transform.localPosition.x, mask.transform.localPosition.y, 1f);
-        var zoom = FindObjectOfType<GameCamera>().GetComponent<tk2dCamera>().ZoomFactor;
+        var zoom = UnityEngine.Object.FindObjectOfType<GameCamera>().GetComponent<tk2dCamera>().ZoomFactor;
         // Size comes from the per-resolution table, scaled by the game camera zoom.
         mask.size = ConstantsForResolution.TutorMaskSize[GUIResolution.ResolutionIndex] * zoom;
         mask.Build();
