@@ -66,6 +66,7 @@ public class UILabel : UIWidget
 public class UISprite : UIWidget
 {
 	public string spriteName;
+	public float fillAmount = 1f;
 }
 
 public class UITexture : UIWidget
