@@ -76,6 +76,11 @@ public static class PopupManager
   {
     int pos = DepthStep * index;
     UIPanel panel = popup.GetComponent<UIPanel>();
+    // A popup whose body went with the last scene has no depth left to set.
+    if (panel == null)
+    {
+      return;
+    }
     UIPanel[] children = popup.GetComponentsInChildren<UIPanel>();
     panel.depth = pos;
     foreach (UIPanel child in children)

@@ -1,0 +1,195 @@
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The level's screens: goals, the level screen, its end, lives and friends, tutorials; shown
+/// through WindowManager on a scene of the start or game scene's objects, clicked as a player does.
+/// </summary>
+public class LevelScreensTests : GameTest
+{
+	public LevelScreensTests()
+	{
+		Translator.Init();
+		GUIStarter.StartSceneName = "Start";
+		GUIStarter.GameSceneName = "Game";
+		Engine.RegisterScene("Start", () => BuildScene(false));
+		Engine.RegisterScene("Game", () => BuildScene(true));
+		Application.LoadLevel("Start");
+		Engine.Step();
+	}
+
+	private static void BuildScene(bool game)
+	{
+		var root = new GameObject("UI Root");
+		new GameObject("Camera").AddComponent<Camera>().gameObject.AddComponent<UICamera>();
+		new GameObject("WindowManager").AddComponent<WindowManager>().MenuParent = root;
+		if (!game)
+			return;
+		new GameObject("GameCamera").AddComponent<Camera>().gameObject.AddComponent<GameCamera>().gameObject.AddComponent<tk2dCamera>();
+		new GameObject("CandyFieldView").AddComponent<CandyFieldView>();
+		var ads = new GameObject("Ads");
+		ads.SetActive(false);
+		typeof(AdColonyManager).GetField("_androidZoneId", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ads.AddComponent<AdColonyManager>(), "zone");
+		ads.SetActive(true);
+	}
+
+	private static WindowManager Manager { get { return WindowManager.Instance; } }
+
+	private static GameObject Find(string path)
+	{
+		var parts = path.Split(new[] { '/' }, 2);
+		var widget = Manager.MenuParent.transform.Find(parts[0]);
+		return (parts.Length == 1 ? widget : widget.Find(parts[1])).gameObject;
+	}
+
+	private static void Click(string path)
+	{
+		var button = Find(path).GetComponent<UIButton>();
+		Assert.True(button.gameObject.activeInHierarchy, path + " is not shown");
+		button.OnClick();
+		Engine.Step(30);
+	}
+
+	private static string Label(string path)
+	{
+		return Find(path).GetComponent<UILabel>().text;
+	}
+
+	private static void Show<T>() where T : BaseWidget
+	{
+		Manager.ShowWidget<T>();
+		Engine.Step(30);
+	}
+
+	private static void StartLevel(int level)
+	{
+		Application.LoadLevel("Game");
+		Engine.Step();
+		GameplaySettings.Level = level;
+		LevelDataLoader.SetupLevelModel(level);
+		LevelController.StartLevel(AppModel.LevelModel);
+		Engine.Step();
+	}
+
+	[Fact]
+	public void GoalsPlayTakesTheChosenBoosterAndLoadsTheGame()
+	{
+		GameplaySettings.Level = 1;
+		GameDbController.Instance.AddToInventory("booster7", 2);
+		Show<PopupTargets>();
+		Assert.Equal("Level 1", Label("PopupTargets/Body/LevelName"));
+		// Level 1 has a move limit and a score target.
+		Assert.Equal("TurnScore", Find("PopupTargets/Body/Targets/0/TargetIcon").GetComponent<UISprite>().spriteName
+			+ Find("PopupTargets/Body/Targets/1/TargetIcon").GetComponent<UISprite>().spriteName);
+		Assert.False(Find("PopupTargets/Body/Targets/2").activeSelf);
+		Assert.Equal("2", Label("PopupTargets/Body/Bonuses/1/BonusCount"));
+
+		Click("PopupTargets/Body/Bonuses/1");
+		Click("PopupTargets/Body/Play");
+		Assert.Equal(1, GameDbController.Instance.CountInInventory("booster7"));
+		Assert.True(AppModel.LevelModel.Bonuses.Twist);
+		Assert.False(AppModel.LevelModel.Bonuses.Cross);
+		Assert.Equal("Game", Application.loadedLevelName);
+		Assert.Equal(1, GameplaySettings.LastPlayedLevel);
+		// The preloader that went with the start scene does not keep the level paused.
+		Assert.False(PauseController.Paused);
+	}
+
+	[Fact]
+	public void LevelScreenShowsTheTaskAndTheMovesAndPauses()
+	{
+		GameplaySettings.Level = 2;
+		LevelDataLoader.SetupLevelModel(2);
+		Application.LoadLevel("Game");
+		Engine.Step();
+		Manager.OpenWindow<WindowGame>();
+		Engine.Step(2);
+		Assert.Equal(PlayerLifes.LifesMax - 1, PlayerLifes.Lifes);
+		Assert.True(Manager.IsWidgedShowed<PopupTask>());
+		Assert.Equal(AppModel.LevelModel.Metadata.MoveLimit.ToString(), Label("PopupTask/Body/AmountLabel"));
+		Engine.Wait(1.5f);
+		Assert.False(Manager.IsWidgedShowed<PopupTask>());
+
+		LevelController.StartLevel(AppModel.LevelModel);
+		Engine.Step();
+		Assert.Equal("Moves", Label("WindowGame/Background/TargetLabel"));
+		Assert.Equal(AppModel.LevelModel.Metadata.MoveLimit.ToString(), Label("WindowGame/Background/TargetValue"));
+
+		Click("WindowGame/Background/Pause");
+		Assert.True(Manager.IsWidgedShowed<PopupPause>());
+		Assert.True(PauseController.Paused);
+		Click("PopupPause/Body/Sound");
+		Assert.False(GameplaySettings.IsSoundOn);
+		Click("PopupPause/Body/Back");
+		Assert.False(Manager.IsWidgedShowed<PopupPause>());
+
+		Assert.False(PauseController.Paused);
+		new GameObject("Suspend").AddComponent<PauseOnSuspend>();
+		Engine.SendToAll("OnApplicationPause", true);
+		Engine.Step(30);
+		Assert.True(Manager.IsWidgedShowed<PopupPause>());
+		Click("PopupPause/Body/Replay");
+		Click("PopupExit/Yes");
+		Assert.Equal(1, GameDbController.Instance.GetLevelInfo(2) == null ? 1 : GameDbController.Instance.GetLevelInfo(2).LooseCount);
+		Assert.True(Manager.IsWidgedShowed<PopupTargets>());
+	}
+
+	[Fact]
+	public void WinCountsTheScoreUpAndNextShowsTheNextGoals()
+	{
+		StartLevel(1);
+		GameDbController.Instance.UpdateLevelInfo(new LevelInfo(2, 0, 0), false);
+		GameplaySettings.TotalScore = 1234567;
+		Show<PopupWin>();
+		Engine.Wait(4f);
+		Assert.Equal("1 234 567", Label("PopupWin/Body/Score"));
+		Assert.True(Find("PopupWin/Body/Background").GetComponentsInChildren<UIToggle>().All(star => star.value));
+		Click("PopupWin/Body/Next");
+		Assert.Equal(2, GameplaySettings.Level);
+		Assert.True(Manager.IsWidgedShowed<PopupTargets>());
+		Assert.Equal("Level 2", Label("PopupTargets/Body/LevelName"));
+	}
+
+	[Fact]
+	public void LastChanceSellsMovesAndItsCloseLeadsToFailAndTheLivesCheck()
+	{
+		StartLevel(1);
+		var level = UnityEngine.Object.FindObjectOfType<LevelController>();
+		int moves = level.MovesLeft;
+		Show<PopupLastChance>();
+		Assert.Equal("15", Label("PopupLastChance/Body/Buy/Cost"));
+		Assert.False(Find("PopupLastChance/Body/Show").activeSelf);
+		Click("PopupLastChance/Body/Buy");
+		Assert.Equal(moves + BoostersValues.BoosterBonusMoves, level.MovesLeft);
+		Assert.Equal(MoneyService.StartMoney - 15, GameDbController.Instance.GetMoney());
+		Assert.False(Manager.IsWidgedShowed<PopupLastChance>());
+
+		Show<PopupLastChance>();
+		Click("PopupLastChance/Body/Close");
+		Assert.True(Manager.IsWidgedShowed<PopupFail>());
+		PlayerLifes.Lifes = 0;
+		Click("PopupFail/Body/Replay");
+		Assert.True(Manager.IsWidgedShowed<PopupLifes>());
+		Assert.Equal("x5", Label("PopupLifes/Inapp/Amount"));
+		Assert.Equal("40", Label("PopupLifes/Inapp/Price"));
+	}
+
+	[Fact]
+	public void LeaderboardListsThePlayerAndMailWithoutItemsSaysSo()
+	{
+		GameplaySettings.Level = 1;
+		GameDbController.Instance.UpdateLevelInfo(new LevelInfo(1, 2500, 1), false);
+		Show<PopupTargets>();
+		Assert.True(Find("PopupTargets/Panel/Boxes/0/Items/0").activeSelf);
+		Assert.Equal("Player", Label("PopupTargets/Panel/Boxes/0/Items/0/RecordName"));
+		Assert.Equal("2 500", Label("PopupTargets/Panel/Boxes/0/Items/0/RecordScore"));
+		Assert.False(Find("PopupTargets/Panel/Boxes/0/Items/1").activeSelf);
+		Click("PopupTargets/Body/Close");
+
+		Show<PopupMail>();
+		Assert.True(Find("PopupMail/Body/Message").activeSelf);
+		Assert.False(Find("PopupMail/Body/Grid/Box/Items/0").activeSelf);
+	}
+}
