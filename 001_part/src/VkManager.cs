@@ -17,6 +17,11 @@ public class VkManager : MonoBehaviour, IVKListener {
 	public static event System.Action<string, string> requestSucceededEvent;
 	public static event System.Action<string, string> requestFailedEvent;
 
+	/// <summary>
+	/// The VK API's address, a setting the host and the tests point at the stand-in server.
+	/// </summary>
+	public string ApiUrl = "https://api.vkontakte.ru/method/";
+
 	void Awake() {
 		if (I != null && I != this) {
 			Destroy(gameObject);
@@ -74,7 +79,7 @@ public class VkManager : MonoBehaviour, IVKListener {
 				method = pars[1];
 			}
 		});
-		WWW apiReq = new WWW ("https://api.vkontakte.ru/method/" + method, frm);
+		WWW apiReq = new WWW (ApiUrl + method, frm);
 		yield return apiReq;
 		if(!string.IsNullOrEmpty(apiReq.error)){
 			var handler = requestFailedEvent;
