@@ -18,25 +18,25 @@ public static class RemoteService
 
     public static string Authkey { get; private set; }
 
-    /// <summary>The network and user the authkey was given to.</summary>
-    private static string _authkeyOwner;
+    /// <summary>The access token the authkey was given for.</summary>
+    private static string _authkeyToken;
 
     /// <summary>
-    /// Checks the token with the server unless the signed-in user already has an authkey.
+    /// Checks the token with the server unless an authkey was already given for it.
     /// </summary>
     public static void Autorize(Action onSuccess, Action onError)
     {
         var network = SocialNetwork.Get;
-        var owner = SocialNetwork.CurrentNetworkId + ":" + network.UserId;
-        if (Authkey != null && _authkeyOwner == owner)
+        var token = network.AccessToken;
+        if (Authkey != null && _authkeyToken == token)
         {
             onSuccess();
             return;
         }
-        new AutorizeAccessTokenRequest(network.AccessToken, network.UserId, authkey =>
+        new AutorizeAccessTokenRequest(token, network.UserId, authkey =>
         {
             Authkey = authkey;
-            _authkeyOwner = owner;
+            _authkeyToken = token;
             onSuccess();
         }, error =>
         {
