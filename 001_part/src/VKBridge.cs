@@ -88,8 +88,7 @@ public class VKBridge : MonoBehaviour
     {
         var list = new AttachmentList();
         list.Add(url);
-        // The callback is never called; wall.post is sent with no callback registered.
-        VKUnity.WallPost(message, list);
+        VKUnity.WallPost(message, list, callback);
     }
 
     public static string CurrentUserId()

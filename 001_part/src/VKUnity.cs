@@ -21,10 +21,10 @@ public class VKUnity
     /// </summary>
     /// <param name="message">Текст записи</param>
     /// <param name="attachments">Вложенные объекты к записи</param>
-    public static void WallPost(string message, AttachmentList attachments = null)
+    public static void WallPost(string message, AttachmentList attachments = null, Action<string> callback = null)
     {
         // The owner id is left empty, so the post goes to the current user's wall.
-        WallPost(string.Empty, message, attachments);
+        WallPost(string.Empty, message, attachments, callback);
     }
 
     /// <summary>
@@ -33,7 +33,7 @@ public class VKUnity
     /// <param name="owner_id">Идентификатор пользователя или сообщества, владельца страницы, на которую должна быть опубликована запись (по умолчанию — текущий пользователь)</param>
     /// <param name="message">Текст записи (обязательный параметр, если не задан параметр attachments)</param>
     /// <param name="attachments">Объект или несколько объектов, приложенных к записи. Указывается идентификатор медиа-ресурса в формате <type><owner_id>_<media_id>.</type></param>
-    public static void WallPost(string owner_id, string message, AttachmentList attachments = null)
+    public static void WallPost(string owner_id, string message, AttachmentList attachments = null, Action<string> callback = null)
     {
         // Only the exact empty string counts as missing; a null message passes this check and is
         // added as a parameter.
@@ -60,9 +60,11 @@ public class VKUnity
             parameters.Add("attachments=" + attachments.ToString());
         }
 
-        // "wall.post" is passed as the format, so it falls back to "json", and the same text
-        // becomes the request id, which has no callback.
-        SendApiRequest("wall.post", parameters.ToArray(), "wall.post");
+        // Without a callback the request gets no id, and its answer goes to no one.
+        if (callback != null)
+            SendApiRequest("wall.post", parameters.ToArray(), callback);
+        else
+            SendApiRequest("wall.post", parameters.ToArray());
 
     }
 

@@ -68,11 +68,11 @@ public class VkManager : MonoBehaviour, IVKListener {
 		WWWForm frm = new WWWForm ();
 		string method = string.Empty;
 		string[] pars;
-		// Each entry must be "key=value"; an entry without '=' throws on pars[1], and a value
-		// holding '=' is cut at the first one. The "method" entry picks the endpoint instead of
+		// Each entry must be "key=value"; an entry without '=' throws on pars[1]. Only the first
+		// '=' splits, so a value may hold more. The "method" entry picks the endpoint instead of
 		// becoming a field.
 		reqParams.ForEach (p => {
-			pars = p.Split ('=');
+			pars = p.Split (new[] { '=' }, 2);
 			if(pars[0] != "method"){
 				frm.AddField(pars[0], pars[1]);
 			} else {

@@ -1,0 +1,67 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class SocialNetworkExtrasTests : SocialTest
+{
+	[Fact]
+	public void VkPostsToTheWallTracksTheVisitFindsOnlineFriendsAndSignsOutWhenTheTokenExpires()
+	{
+		SignIn("vk");
+		Assert.Contains("vk stats.trackVisitor", SocialUsers.Sent);
+
+		string posted = null;
+		VKBridge.PostToWall("Level 5!", "https://vk.com/app5001?ref=wall", answer => posted = answer);
+		Pump(() => posted != null);
+		Assert.Contains("post_id", posted);
+		Assert.Contains("vk wall.post attachments=https://vk.com/app5001?ref=wall message=Level 5!", SocialUsers.Sent);
+
+		string[] online = null;
+		SocialNetwork.Get.GetOnlineFriends(ids => online = ids, -1, true);
+		Pump(() => online != null);
+		Assert.Equal(new[] { "3", "5" }, online);
+
+		SocialUsers.ExpireTokens("vk");
+		string error = null;
+		SocialNetwork.Get.GetAppFriends(ids => { }, e => error = e);
+		Pump(() => !VKBridge.IsLoggined());
+		Assert.Null(error);
+	}
+
+	[Fact]
+	public void OkRefreshesItsTokenEveryTwentyMinutesAndWhenARequestFindsItExpired()
+	{
+		SignIn("ok");
+		var token = OKBridge.AccessToken();
+		Engine.Wait(20 * 60);
+		Assert.NotEqual(token, OKBridge.AccessToken());
+
+		token = OKBridge.AccessToken();
+		SocialUsers.ExpireTokens("ok");
+		string error = null;
+		SocialNetwork.Get.GetAppFriends(ids => { }, e => error = e);
+		Assert.Contains("PARAM_SESSION_EXPIRED", error);
+		Assert.NotEqual(token, OKBridge.AccessToken());
+		Assert.True(SocialNetwork.Get.IsLoggedIn);
+	}
+
+	[Fact]
+	public void DemoScreensDriveTheNetworksThroughTheirButtons()
+	{
+		var okDemo = new GameObject("OKDemo");
+		okDemo.AddComponent<OKDemo>();
+		Engine.Step(1);
+		Assert.True(GUI.Press("1. Login"));
+		Assert.True(GUI.Press("7. Get all frinends"));
+		Assert.Contains(GUI.Shown, s => s.Contains("FirstName:Polina") && s.Contains("User authorized 100000000001"));
+
+		Object.Destroy(okDemo);
+		SocialNetwork.SetDefaultSocialNetwork("vk");
+		new GameObject("VkDemo").AddComponent<VkontakteSDKUsageExample>();
+		Engine.Step(1);
+		Assert.True(LogConsole.IsInitialized);
+		GUI.Press("1. Login");
+		GUI.Press("7. Get all friends (10)");
+		Pump(() => { GUI.Draw(); return GUI.Shown.Any(s => s.StartsWith("profiles count 4")); });
+	}
+}
