@@ -1,6 +1,6 @@
 // Stand-in for Unity's WWW: a real HTTP request through HttpClient (a GET, or a POST of a WWWForm)
 // or a file:// read, run off the main thread; a coroutine may yield it until it is done.
-// LoadFromCacheOrDownload keeps asset bundles in the Caching folder by URL and version.
+// texture gives a downloaded picture. LoadFromCacheOrDownload keeps asset bundles in the Caching folder by URL and version.
 using System;
 using System.IO;
 using System.Net.Http;
@@ -51,6 +51,18 @@ namespace UnityEngine
 		public byte[] bytes { get { return _isDone ? _bytes : new byte[0]; } }
 
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
+
+		/// <summary>A PNG's blank texture of its size (read from its header), or null for other data.</summary>
+		public Texture2D texture
+		{
+			get
+			{
+				var b = bytes;
+				if (b.Length < 24 || b[1] != 'P' || b[2] != 'N' || b[3] != 'G')
+					return null;
+				return new Texture2D(b[16] << 24 | b[17] << 16 | b[18] << 8 | b[19], b[20] << 24 | b[21] << 16 | b[22] << 8 | b[23]);
+			}
+		}
 
 		public AssetBundle assetBundle
 		{

@@ -64,4 +64,20 @@ public class SocialNetworkExtrasTests : SocialTest
 		GUI.Press("7. Get all friends (10)");
 		Pump(() => { GUI.Draw(); return GUI.Shown.Any(s => s.StartsWith("profiles count 4")); });
 	}
+
+	[Fact]
+	public void FriendsPicturesAreCachedAndServedFromTheCacheTheNextTime()
+	{
+		var url = SocialUsers.Get("vk", "2").Photo(100);
+		Texture2D first = null, second = null;
+		ImageCashService.GetTexture(url, t => first = t);
+		Pump(() => first != null);
+		Assert.Single(System.IO.Directory.GetFiles(System.IO.Path.Combine(DataPath, "ImagesCash")));
+
+		Server.Dispose();
+		ImageCashService.GetTexture(url, t => second = t);
+		Pump(() => second != null);
+		Assert.Equal(url, second.name);
+		Assert.Equal(1, second.width);
+	}
 }
