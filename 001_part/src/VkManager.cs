@@ -17,6 +17,11 @@ public class VkManager : MonoBehaviour, IVKListener {
 	public static event System.Action<string, string> requestSucceededEvent;
 	public static event System.Action<string, string> requestFailedEvent;
 
+	/// <summary>
+	/// The VK API's address, a setting the host and the tests point at the stand-in server.
+	/// </summary>
+	public string ApiUrl = "https://api.vkontakte.ru/method/";
+
 	void Awake() {
 		if (I != null && I != this) {
 			Destroy(gameObject);
@@ -63,18 +68,18 @@ public class VkManager : MonoBehaviour, IVKListener {
 		WWWForm frm = new WWWForm ();
 		string method = string.Empty;
 		string[] pars;
-		// Each entry must be "key=value"; an entry without '=' throws on pars[1], and a value
-		// holding '=' is cut at the first one. The "method" entry picks the endpoint instead of
+		// Each entry must be "key=value"; an entry without '=' throws on pars[1]. Only the first
+		// '=' splits, so a value may hold more. The "method" entry picks the endpoint instead of
 		// becoming a field.
 		reqParams.ForEach (p => {
-			pars = p.Split ('=');
+			pars = p.Split (new[] { '=' }, 2);
 			if(pars[0] != "method"){
 				frm.AddField(pars[0], pars[1]);
 			} else {
 				method = pars[1];
 			}
 		});
-		WWW apiReq = new WWW ("https://api.vkontakte.ru/method/" + method, frm);
+		WWW apiReq = new WWW (ApiUrl + method, frm);
 		yield return apiReq;
 		if(!string.IsNullOrEmpty(apiReq.error)){
 			var handler = requestFailedEvent;
