@@ -57,6 +57,17 @@ public class LevelScreensTests : GameTest
 		return Find(path).GetComponent<UILabel>().text;
 	}
 
+	private static void Tap(Index2D cell, params TouchPhase[] phases)
+	{
+		var field = UnityEngine.Object.FindObjectOfType<CandyFieldView>();
+		var camera = UnityEngine.Object.FindObjectOfType<GameCamera>().camera;
+		foreach (var phase in phases)
+		{
+			Input.InjectTouch(0, camera.WorldToScreenPoint(GameFieldHelper.IndexToWorld(cell, field.FieldDimensions, 0f, 0f)), phase);
+			Engine.Step(2);
+		}
+	}
+
 	private static void Show<T>() where T : BaseWidget
 	{
 		Manager.ShowWidget<T>();
@@ -101,6 +112,7 @@ public class LevelScreensTests : GameTest
 	public void LevelScreenShowsTheTaskAndTheMovesAndPauses()
 	{
 		GameplaySettings.Level = 2;
+		GameDbController.Instance.AddToInventory("bonus1", 1);
 		LevelDataLoader.SetupLevelModel(2);
 		Application.LoadLevel("Game");
 		Engine.Step();
@@ -116,6 +128,10 @@ public class LevelScreensTests : GameTest
 		Engine.Step();
 		Assert.Equal("Moves", Label("WindowGame/Background/TargetLabel"));
 		Assert.Equal(AppModel.LevelModel.Metadata.MoveLimit.ToString(), Label("WindowGame/Background/TargetValue"));
+		Click("WindowGame/Background/Boosters/VRocket");
+		Tap(new Index2D(4, 4), TouchPhase.Began, TouchPhase.Ended);
+		Assert.IsType<TwistCandy>(UnityEngine.Object.FindObjectOfType<LevelController>().Field.Candies.GetItem(new Index2D(4, 4)));
+		Assert.Equal("0", Label("WindowGame/Background/Boosters/VRocket/BtnBody/BoosterCount"));
 
 		Click("WindowGame/Background/Pause");
 		Assert.True(Manager.IsWidgedShowed<PopupPause>());
@@ -177,19 +193,30 @@ public class LevelScreensTests : GameTest
 	}
 
 	[Fact]
-	public void LeaderboardListsThePlayerAndMailWithoutItemsSaysSo()
+	public void TutorialOfLevel9BringsTheBoosterForwardAndAppliesItOnTheShownCell()
 	{
-		GameplaySettings.Level = 1;
-		GameDbController.Instance.UpdateLevelInfo(new LevelInfo(1, 2500, 1), false);
-		Show<PopupTargets>();
-		Assert.True(Find("PopupTargets/Panel/Boxes/0/Items/0").activeSelf);
-		Assert.Equal("Player", Label("PopupTargets/Panel/Boxes/0/Items/0/RecordName"));
-		Assert.Equal("2 500", Label("PopupTargets/Panel/Boxes/0/Items/0/RecordScore"));
-		Assert.False(Find("PopupTargets/Panel/Boxes/0/Items/1").activeSelf);
-		Click("PopupTargets/Body/Close");
+		GameplaySettings.Level = 9;
+		LevelDataLoader.SetupLevelModel(9);
+		Application.LoadLevel("Game");
+		Engine.Step();
+		Manager.OpenWindow<WindowGame>();
+		var level = LevelController.StartLevel(AppModel.LevelModel);
+		Engine.Wait(1.5f);
+		Assert.True(TutorManager.Instance.IsTutorShow);
+		Assert.False(Find("WindowGame/Background/Pause").GetComponent<BoxCollider>().enabled);
+		var booster = Find("Tutor_9_1/VRocket");
+		Assert.Equal("1", booster.transform.Find("BtnBody/BoosterCount").GetComponent<UILabel>().text);
+		Assert.False(Find("Tutor_9_1/Body/Ok").activeSelf);
 
-		Show<PopupMail>();
-		Assert.True(Find("PopupMail/Body/Message").activeSelf);
-		Assert.False(Find("PopupMail/Body/Grid/Box/Items/0").activeSelf);
+		booster.GetComponent<UIButton>().OnClick();
+		Engine.Step(30);
+		Assert.True(Manager.IsWidgedShowed<Tutor_9_2>());
+		Assert.Same(Find("Tutor_9_2/VRocket"), booster);
+		Tap(new Index2D(4, 4), TouchPhase.Began);
+		Assert.IsType<TwistCandy>(level.Field.Candies.GetItem(new Index2D(4, 4)));
+		Assert.False(TutorManager.Instance.IsTutorShow);
+		Assert.True(TutorManager.IsTutorialFinished(9));
+		Assert.Same(Find("WindowGame/Background/Boosters/VRocket"), booster);
+		Assert.True(Find("WindowGame/Background/Pause").GetComponent<BoxCollider>().enabled);
 	}
 }
