@@ -1,11 +1,13 @@
+using System;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
 /// Lives and friends through the screens, signed in to the stand-in VK with its server.
 /// </summary>
-public class LivesAndFriendsTests : SocialTest
+public class LivesAndFriendsTests : SocialTest, IDisposable
 {
 	private readonly Transform _root;
 
@@ -15,6 +17,17 @@ public class LivesAndFriendsTests : SocialTest
 		_root = new GameObject("UI Root").transform;
 		new GameObject("WindowManager").AddComponent<WindowManager>().MenuParent = _root.gameObject;
 		SignIn("vk");
+	}
+
+	/// <summary>
+	/// Lets the friends' pictures that the rows asked for arrive, so that the picture loader is free
+	/// for the next test.
+	/// </summary>
+	void IDisposable.Dispose()
+	{
+		var busy = typeof(ImageCashService).GetField("_taskIsStarted", BindingFlags.NonPublic | BindingFlags.Static);
+		Pump(() => !(bool)busy.GetValue(null));
+		Dispose();
 	}
 
 	private GameObject Find(string path)

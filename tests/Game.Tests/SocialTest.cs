@@ -34,7 +34,7 @@ public abstract class SocialTest : GameTest, IDisposable
 	/// <summary>Runs frames until the condition holds, while the server answers on its threads.</summary>
 	protected static void Pump(Func<bool> done)
 	{
-		for (int i = 0; i < 400 && !done(); i++)
+		for (int i = 0; i < 2000 && !done(); i++)
 		{
 			Engine.Step(1);
 			Thread.Sleep(2);
