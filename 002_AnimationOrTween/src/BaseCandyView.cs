@@ -4,7 +4,7 @@ using UnityEngine;
 /// A candy view that can hold one aggregated candy. The aggregated candy is parented under this
 /// view and destroyed with it.
 /// </summary>
-public abstract class BaseCandyView : AdvancedGameBehaviour, ICandyView {
+public abstract class BaseCandyView : AdvancedBehaviour, ICandyView {
     #region Fields
     protected ICandyView _aggregatedCandy;
     private GlowEffect _glowEffect;

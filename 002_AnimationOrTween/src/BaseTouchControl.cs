@@ -36,7 +36,7 @@ public class BaseTouchControl : ITouchControlState
 
         if (t.Phase == TouchPhase.Moved)
         {
-            if (type == TouchContolType.Default)
+            if (type == TouchContolType.Candy)
                 TochCandy(t.Position, t.Distance);
         }
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-public class FieldBackBuilder : AdvancedGameBehaviour {
+public class FieldBackBuilder : AdvancedBehaviour {
 	#region Fields
 	public GameObject CellPrefab;
 	public GameObject CornerOuter;
