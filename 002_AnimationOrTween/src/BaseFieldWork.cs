@@ -79,6 +79,14 @@ public abstract class BaseFieldWork : IFieldWork
 		var old = _fieldView.CandyViews.GetItem(index);
 		if (old != null)
 			old.DestroyCandy(false);
+		return AddCandy(index, candy);
+	}
+
+	/// <summary>
+	/// Shows the candy at the index, where another candy's view may still be on its way out.
+	/// </summary>
+	protected ICandyView AddCandy(Index2D index, ICandy candy)
+	{
 		var view = ViewFactory.CreateCandyView(candy);
 		view.transform.parent = _fieldView.transform;
 		view.transform.localPosition = Position(index);

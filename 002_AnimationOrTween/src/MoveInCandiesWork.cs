@@ -8,7 +8,7 @@ public class MoveInCandiesWork : BaseFieldWork
 		for (var i = 0; i < command.Candies.Count; i++)
 		{
 			var index = new Index2D(command.SpawnIndex.x, command.SpawnIndex.y - i);
-			var view = ShowCandy(index, command.Candies[i]);
+			var view = AddCandy(index, command.Candies[i]);
 			view.transform.localPosition = Position(new Index2D(index.x, index.y - command.MoveDeltaY));
 			MoveView(view, index, command.Timeout * command.MoveDeltaY);
 		}

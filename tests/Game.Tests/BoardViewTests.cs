@@ -1,85 +1,9 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using Dir = briveRaUtils.InputUtils.TouchDirection;
 
-/// <summary>
-/// The game scene's board as the host builds it: the sounds, the game camera and the board's view
-/// with its back builder, playing level 1.
-/// </summary>
-public class BoardViewTests : GameTest
+public class BoardViewTests : BoardViewTest
 {
-	protected CandyFieldView View;
-
-	public BoardViewTests()
-	{
-		UnityEngine.Random.seed = 7;
-	}
-
-	protected void BuildScene(int level = 1)
-	{
-		LevelDataLoader.SetupLevelModel(level);
-		new GameObject("AudioManager").AddComponent<AudioManager>();
-		var camera = new GameObject("GameCamera");
-		camera.transform.position = new Vector3(0f, 0f, -10f);
-		camera.AddComponent<Camera>().orthographicSize = 8f;
-		camera.AddComponent<GameCamera>();
-		var field = new GameObject("CandyFieldView");
-		var backs = field.AddComponent<FieldBackBuilder>();
-		backs.CellPrefab = Prefab("CellBack");
-		backs.CornerOuter = Prefab("CornerOuter");
-		backs.CornerOuter2 = Prefab("CornerOuter2");
-		backs.ConerInner = Prefab("ConerInner");
-		backs.VerticalLine = Prefab("VerticalLine");
-		backs.HorisontalLine = Prefab("HorisontalLine");
-		backs.DepthMask = Prefab("DepthMask");
-		View = field.AddComponent<CandyFieldView>();
-		Settle();
-	}
-
-	private static GameObject Prefab(string name)
-	{
-		return (GameObject) Resources.Load("Prefabs/Field/" + name, typeof(GameObject));
-	}
-
-	protected LevelController Level
-	{
-		get { return Object.FindObjectOfType<LevelController>(); }
-	}
-
-	protected void Settle()
-	{
-		for (var i = 0; i < 3000 && (i < 2 || View.HasActiveWork); i++)
-			Engine.Step();
-		Assert.False(View.HasActiveWork);
-	}
-
-	/// <summary>
-	/// Each candy of the model has a view of its kind standing at its cell, and nothing else does.
-	/// </summary>
-	protected void AssertViewsWhereTheModelSays()
-	{
-		Level.Field.ForEachIndex(index =>
-		{
-			var candy = Level.Field.Candies.GetItem(index);
-			var view = View.CandyViews.GetItem(index);
-			Assert.Equal(candy == null, view == null);
-			if (view == null)
-				return;
-			Assert.True(view.gameObject.activeInHierarchy);
-			Assert.Equal(View.transform, view.transform.parent);
-			Assert.Equal(index.IndexToWorld(View.FieldDimensions), view.transform.localPosition);
-			var colored = candy as BaseColoredCandy;
-			if (colored != null)
-				Assert.Equal(colored.Color, ((BaseColoredCandyView) view).Color);
-		});
-	}
-
-	protected static Dir Direction(Index2D from, Index2D to)
-	{
-		return to.x > from.x ? Dir.Right : to.x < from.x ? Dir.Left : to.y > from.y ? Dir.Bottom : Dir.Top;
-	}
-
 	[Fact]
 	public void TheGameSceneBuildsTheBoardsViewsAndFreesThemToThePool()
 	{
@@ -140,8 +64,43 @@ public class BoardViewTests : GameTest
 	}
 
 	[Fact]
-	public void TheMusicIsMutedWhenTheMusicSettingIsOff()
+	public void MovesThroughPortalsPastBlockedCellsAndWithFruitRestWithTheViewsWhereTheModelSays()
 	{
+		BuildScene(35);
+		for (var i = 0; i < 6; i++)
+		{
+			var move = Level.Field.FindPossibleMoves()[0];
+			EventsBus.Publish(new MoveActionEvent(move.Key, Direction(move.Key, move.Value)));
+			Settle();
+			AssertViewsWhereTheModelSays();
+		}
+	}
+
+	[Fact]
+	public void TimeGainedShowsOnTheViewsClock()
+	{
+		BuildScene(27);
+		var applied = false;
+		EventsBus.Publish(new ApplyBoosterEvent(Boosters.Time, result => applied = result, null, false));
+		Assert.True(applied);
+		Settle();
+		Assert.Equal(AppModel.LevelModel.ControllerTimeLeft, AppModel.LevelModel.ViewTimeLeft, 3);
+	}
+
+	[Fact]
+	public void TheBoostersCameraShowsWhileNeededAndTheMusicFollowsTheSetting()
+	{
+		var boosters = new GameObject("BoostersCamera");
+		boosters.AddComponent<Camera>();
+		boosters.AddComponent<BoostersCamera>();
+		Assert.False(boosters.activeSelf);
+		BoostersCamera.IncreaseRenderTarget();
+		BoostersCamera.IncreaseRenderTarget();
+		BoostersCamera.DecreaseRenderTarget();
+		Assert.True(boosters.activeSelf);
+		BoostersCamera.DecreaseRenderTarget();
+		Assert.False(boosters.activeSelf);
+
 		var music = new GameObject("Music").AddComponent<AudioSource>();
 		music.clip = new AudioClip();
 		music.gameObject.AddComponent<GameBackgroundMelodyPlayer>();
