@@ -97,7 +97,8 @@ public class CandyFieldView : MonoBehaviour, ICandyFieldView
 	private void OnHideHint(IEvent @event)
 	{
 		foreach (var view in _hinted)
-			new HintTween().Stop(view, GameTweenManager.Instance.LinearCurve);
+			if (view.gameObject != null)
+				new HintTween().Stop(view, GameTweenManager.Instance.LinearCurve);
 		_hinted.Clear();
 	}
 
