@@ -109,7 +109,7 @@ public class LevelScreensTests : GameTest
 	}
 
 	[Fact]
-	public void LevelScreenShowsTheTaskAndTheMovesAndPauses()
+	public void LevelScreenShowsTheTaskAppliesABoosterAndASwipeAndPauses()
 	{
 		GameplaySettings.Level = 2;
 		GameDbController.Instance.AddToInventory("bonus1", 1);
@@ -132,6 +132,12 @@ public class LevelScreensTests : GameTest
 		Tap(new Index2D(4, 4), TouchPhase.Began, TouchPhase.Ended);
 		Assert.IsType<TwistCandy>(UnityEngine.Object.FindObjectOfType<LevelController>().Field.Candies.GetItem(new Index2D(4, 4)));
 		Assert.Equal("0", Label("WindowGame/Background/Boosters/VRocket/BtnBody/BoosterCount"));
+		Engine.Step(20);
+		var move = UnityEngine.Object.FindObjectOfType<LevelController>().Field.FindPossibleMoves()[0];
+		Tap(move.Key, TouchPhase.Began);
+		Tap(move.Value, TouchPhase.Moved, TouchPhase.Ended);
+		Engine.Step(20);
+		Assert.Equal((AppModel.LevelModel.Metadata.MoveLimit - 1).ToString(), Label("WindowGame/Background/TargetValue"));
 
 		Click("WindowGame/Background/Pause");
 		Assert.True(Manager.IsWidgedShowed<PopupPause>());
