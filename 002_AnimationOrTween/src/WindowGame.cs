@@ -46,6 +46,7 @@ public class WindowGame : BaseWindow
         // and Destroy remove it whether or not it was added.
         EventsBus.AddEventListener(typeof(InitTargetsEvent), OntargetInit);
         EventsBus.AddEventListener(typeof(WrongTimeModeEnabledEvent), OnWrongTimeModeEnabledEvent);
+        EventsBus.AddEventListener(typeof(LevelFinishedEvent), OnLevelFinished);
         TouchControl.Instance.Subscribers.Add(OnUpdate);
         _timeProgress.fillAmount = 0f;
         
@@ -117,6 +118,7 @@ public class WindowGame : BaseWindow
         EventsBus.RemoveEventListener(OnChangeMove);
         EventsBus.RemoveEventListener(OntargetInit);
         EventsBus.RemoveEventListener(OnWrongTimeModeEnabledEvent);
+        EventsBus.RemoveEventListener(OnLevelFinished);
 
         base.Hide();
     }
@@ -127,6 +129,7 @@ public class WindowGame : BaseWindow
         EventsBus.RemoveEventListener(OnChangeMove);
         EventsBus.RemoveEventListener(OntargetInit);
         EventsBus.RemoveEventListener(OnWrongTimeModeEnabledEvent);
+        EventsBus.RemoveEventListener(OnLevelFinished);
 
         base.Destroy();
     }
@@ -187,6 +190,28 @@ public class WindowGame : BaseWindow
         
         // The template is removed even when no item targets were cloned, so only clones remain.
         NGUITools.Destroy(partsContainer);
+    }
+
+    /// <summary>
+    /// A won level keeps its result and opens the next one, unless a lock closes its sector, before
+    /// the win popup; a lost one offers the last chance.
+    /// </summary>
+    private void OnLevelFinished(IEvent @event)
+    {
+        if (GameplaySettings.CurrentLevelResult.GameStatus != GameState.Win)
+        {
+            Manager.ShowWidget<PopupLastChance>();
+            return;
+        }
+        var finished = (LevelFinishedEvent)@event;
+        var level = GameplaySettings.Level;
+        var isBonus = GameMapMetaManager.Instance.LevelIsBonus(level);
+        GameDbController.Instance.UpdateLevelInfo(new LevelInfo(level, finished.Score, finished.Stars, false, isBonus));
+        if (!isBonus && level != GameMapMetaManager.Instance.LastLevel && GameMapMetaManager.Instance.GetLockMeta(level) == null && GameDbController.Instance.GetLevelInfo(level + 1) == null)
+        {
+            GameDbController.Instance.UpdateLevelInfo(new LevelInfo(level + 1, 0, 0));
+        }
+        Manager.ShowWidget<PopupWin>();
     }
 
     private void OnWrongTimeModeEnabledEvent(IEvent @event)

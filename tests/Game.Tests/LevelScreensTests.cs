@@ -74,14 +74,19 @@ public class LevelScreensTests : GameTest
 		Engine.Step(30);
 	}
 
-	private static void StartLevel(int level)
+	/// <summary>
+	/// The level screen of the level in the game scene, past its task popup.
+	/// </summary>
+	private static GameStateController OpenLevel(int level)
 	{
 		Application.LoadLevel("Game");
 		Engine.Step();
 		GameplaySettings.Level = level;
 		LevelDataLoader.SetupLevelModel(level);
-		LevelController.StartLevel(AppModel.LevelModel);
-		Engine.Step();
+		Manager.OpenWindow<WindowGame>();
+		var controller = LevelController.StartLevel(AppModel.LevelModel);
+		Engine.Wait(1.5f);
+		return (GameStateController)controller.GameStateController;
 	}
 
 	[Fact]
@@ -159,36 +164,42 @@ public class LevelScreensTests : GameTest
 	}
 
 	[Fact]
-	public void WinCountsTheScoreUpAndNextShowsTheNextGoals()
+	public void AWonLevelIsKeptItsScoreCountsUpAndNextShowsTheNextGoals()
 	{
-		StartLevel(1);
-		GameDbController.Instance.UpdateLevelInfo(new LevelInfo(2, 0, 0), false);
-		GameplaySettings.TotalScore = 1234567;
-		Show<PopupWin>();
+		// Level 4 is won when its jelly is cleared; the moves left turn into bonus twists.
+		var rules = OpenLevel(4);
+		var jelly = rules.Targets.Single(target => target.Type == TargetType.Jelly);
+		EventsBus.Publish(new UpdateTargetsEvent(TargetType.Jelly, -jelly.Value));
+		for (int i = 0; i < 50 && !Manager.IsWidgedShowed<PopupWin>(); i++)
+			Engine.Step(10);
+		Assert.True(Manager.IsWidgedShowed<PopupWin>());
+		Assert.Equal(GameplaySettings.Stars, GameDbController.Instance.GetLevelInfo(4).StarsCount);
+		Assert.NotNull(GameDbController.Instance.GetLevelInfo(5));
 		Engine.Wait(4f);
-		Assert.Equal("1 234 567", Label("PopupWin/Body/Score"));
-		Assert.True(Find("PopupWin/Body/Background").GetComponentsInChildren<UIToggle>().All(star => star.value));
+		Assert.Equal(ScoreFormatting.Formatting(GameplaySettings.TotalScore), Label("PopupWin/Body/Score"));
+		Assert.Equal(GameplaySettings.Stars, Find("PopupWin/Body/Background").GetComponentsInChildren<UIToggle>().Count(star => star.value));
 		Click("PopupWin/Body/Next");
-		Assert.Equal(2, GameplaySettings.Level);
+		Assert.Equal(5, GameplaySettings.Level);
 		Assert.True(Manager.IsWidgedShowed<PopupTargets>());
-		Assert.Equal("Level 2", Label("PopupTargets/Body/LevelName"));
+		Assert.Equal("Level 5", Label("PopupTargets/Body/LevelName"));
 	}
 
 	[Fact]
 	public void LastChanceSellsMovesAndItsCloseLeadsToFailAndTheLivesCheck()
 	{
-		StartLevel(1);
-		var level = UnityEngine.Object.FindObjectOfType<LevelController>();
-		int moves = level.MovesLeft;
-		Show<PopupLastChance>();
+		var rules = OpenLevel(1);
+		rules.MovesLeft = 0;
+		Engine.Step(30);
+		Assert.True(Manager.IsWidgedShowed<PopupLastChance>());
 		Assert.Equal("15", Label("PopupLastChance/Body/Buy/Cost"));
 		Assert.False(Find("PopupLastChance/Body/Show").activeSelf);
 		Click("PopupLastChance/Body/Buy");
-		Assert.Equal(moves + BoostersValues.BoosterBonusMoves, level.MovesLeft);
+		Assert.Equal(BoostersValues.BoosterBonusMoves, rules.MovesLeft);
 		Assert.Equal(MoneyService.StartMoney - 15, GameDbController.Instance.GetMoney());
 		Assert.False(Manager.IsWidgedShowed<PopupLastChance>());
 
-		Show<PopupLastChance>();
+		rules.MovesLeft = 0;
+		Engine.Step(30);
 		Click("PopupLastChance/Body/Close");
 		Assert.True(Manager.IsWidgedShowed<PopupFail>());
 		PlayerLifes.Lifes = 0;
