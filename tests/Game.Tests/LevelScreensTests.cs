@@ -166,6 +166,9 @@ public class LevelScreensTests : GameTest
 	[Fact]
 	public void AWonLevelIsKeptItsScoreCountsUpAndNextShowsTheNextGoals()
 	{
+		// The rating test's first case asks for a rating at the first win after it has started.
+		PlayerPrefs.SetInt(BaseABTest.TestKeyPrefix + "RatingABTest", 0);
+		RatingABTest.IsStarted = true;
 		// Level 4 is won when its jelly is cleared; the moves left turn into bonus twists.
 		var rules = OpenLevel(4);
 		var jelly = rules.Targets.Single(target => target.Type == TargetType.Jelly);
@@ -180,6 +183,8 @@ public class LevelScreensTests : GameTest
 		Assert.Equal(GameplaySettings.Stars, Find("PopupWin/Body/Background").GetComponentsInChildren<UIToggle>().Count(star => star.value));
 		Click("PopupWin/Body/Next");
 		Assert.Equal(5, GameplaySettings.Level);
+		Assert.True(Manager.IsWidgedShowed<PopupRating>());
+		Click("PopupRating/No");
 		Assert.True(Manager.IsWidgedShowed<PopupTargets>());
 		Assert.Equal("Level 5", Label("PopupTargets/Body/LevelName"));
 	}
