@@ -8,7 +8,7 @@ public class TweenWindow: BaseWidgetTween
 		// finishes.
 		Tween = TweenManager.TweenPositionStart(this.Target, Method, this.Time, this.PointStart, this.PointTarget);
 
-		Tween.onFinished.Add(new System.Action(EventOpen));
+		Tween.onFinished.Add(EventOpen);
     }
         
 	override public void Hide()
@@ -17,6 +17,6 @@ public class TweenWindow: BaseWidgetTween
 		// window currently is.
 		Tween = TweenManager.TweenPositionStart(this.Target, Method, this.Time * this.TimeFactor, this.PointFinish);
 
-		Tween.onFinished.Add(new System.Action(EventClose));
+		Tween.onFinished.Add(EventClose);
     }
 }

@@ -139,7 +139,7 @@ namespace UnityEngine
 				return reference(text, type);
 			if (type.IsArray && typeof(Object).IsAssignableFrom(type.GetElementType()))
 			{
-				var items = text.Split(';').Select(p => reference(p.Trim(), type.GetElementType())).ToArray();
+				var items = text.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries).Select(p => reference(p.Trim(), type.GetElementType())).ToArray();
 				var array = Array.CreateInstance(type.GetElementType(), items.Length);
 				Array.Copy(items, array, items.Length);
 				return array;

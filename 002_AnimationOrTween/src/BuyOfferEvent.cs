@@ -1,0 +1,6 @@
+/// <summary>
+/// Published when the starter offer has been bought.
+/// </summary>
+public class BuyOfferEvent : IEvent
+{
+}

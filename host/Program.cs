@@ -1,0 +1,191 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+/// <summary>
+/// The engine host's part: starts the game as Unity would, then reads typed commands, runs frames
+/// until the screen is idle and prints the screen. It holds no game logic.
+/// </summary>
+public static class Program
+{
+	/// <summary>At most this many frames (20 s) are run waiting for the screen to settle.</summary>
+	private const int MaxIdleFrames = 1200;
+
+	/// <summary>
+	/// The board's cell to screen point (issue 7: CandyFieldView and GameFieldHelper); null while
+	/// no board is on the screen.
+	/// </summary>
+	public static Func<int, int, Vector2> CellToScreen;
+
+	/// <summary>The board's grid as text lines, and whether it is busy (issue 7).</summary>
+	public static Func<string[]> BoardGrid;
+	public static Func<bool> BoardBusy;
+
+	public static int Main(string[] args)
+	{
+		Application.platform = RuntimePlatform.Android;
+		Application.persistentDataPath = args.Length > 0 ? args[0] : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "match3-game");
+		Directory.CreateDirectory(Application.persistentDataPath);
+		// The stand-in servers' settings (issue 5's local server) come here.
+		StartGame();
+		Console.Write(Screen());
+		string line;
+		while (!Application.QuitRequested && (line = Console.ReadLine()) != null)
+		{
+			if (line.Trim().Length == 0)
+				continue;
+			Console.WriteLine("> " + line.Trim());
+			if (line.Trim() == "quit")
+				break;
+			try
+			{
+				Console.Write(Run(line));
+			}
+			catch (Exception e)
+			{
+				Console.WriteLine("Error: " + e);
+			}
+		}
+		GameDbController.Instance.CloseAll();
+		return 0;
+	}
+
+	/// <summary>Registers the scenes and loads the start scene, as the engine does at launch.</summary>
+	public static void StartGame()
+	{
+		Scenes.Register();
+		Application.LoadLevel(Scenes.Start);
+		RunUntilIdle();
+	}
+
+	/// <summary>Runs one command, then frames until idle; gives the screen, or what went wrong.</summary>
+	public static string Run(string line)
+	{
+		var words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		var arg = words.Skip(1).ToArray();
+		switch (words[0])
+		{
+			case "click":
+				if (arg.Length != 1 || !Click(arg[0]))
+					return "No active button " + string.Join(" ", arg) + "\n";
+				break;
+			case "swipe":
+			case "tap":
+				if (CellToScreen == null)
+					return "No board on the screen\n";
+				Touch(words[0] == "tap" ? null : arg.Length > 2 ? arg[2] : "", int.Parse(arg[0]), int.Parse(arg[1]));
+				break;
+			case "back":
+				Input.InjectKey(KeyCode.Escape);
+				break;
+			case "pause":
+			case "resume":
+				Engine.SendToAll("OnApplicationPause", words[0] == "pause");
+				break;
+			case "wait":
+				Engine.Wait(float.Parse(arg[0], CultureInfo.InvariantCulture));
+				break;
+			case "screen":
+				return Screen();
+			default:
+				return "Commands: click NAME, swipe X Y up|down|left|right, tap X Y, back, pause, resume, wait SECONDS, screen, quit\n";
+		}
+		RunUntilIdle();
+		return Application.QuitRequested ? "The game quit\n" : Screen();
+	}
+
+	/// <summary>Clicks the active button of that name on top: NGUI sends OnClick to its object.</summary>
+	public static bool Click(string name)
+	{
+		var button = Buttons(Widgets().Reverse().Concat(Others())).FirstOrDefault(b => b.name == name);
+		if (button == null)
+			return false;
+		button.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		return true;
+	}
+
+	private static void Touch(string direction, int x, int y)
+	{
+		var from = CellToScreen(x, y);
+		var to = direction == null ? from : CellToScreen(
+			x + (direction == "right" ? 1 : direction == "left" ? -1 : 0),
+			y + (direction == "up" ? 1 : direction == "down" ? -1 : 0));
+		Input.InjectTouch(0, from, TouchPhase.Began);
+		Engine.Step();
+		if (direction != null)
+		{
+			Input.InjectTouch(0, (from + to) * 0.5f, TouchPhase.Moved);
+			Engine.Step();
+		}
+		Input.InjectTouch(0, to, TouchPhase.Ended);
+		Engine.Step();
+	}
+
+	/// <summary>Runs frames until no tween or spring has moved for two frames (a widget's animation
+	/// ends a frame after its tweens) and the board rests.</summary>
+	public static void RunUntilIdle()
+	{
+		for (int frame = 0, idle = 0; frame < MaxIdleFrames && idle < 2; frame++)
+		{
+			Engine.Step();
+			bool busy = Object.FindObjectsOfType<UITweener>().Any(t => t.enabled) ||
+				Object.FindObjectsOfType<SpringPanel>().Any(s => s.enabled) || (BoardBusy != null && BoardBusy());
+			idle = busy ? 0 : idle + 1;
+		}
+	}
+
+	/// <summary>The widgets shown (under the UI root), each with its buttons and labels; then other
+	/// objects with buttons (the map) and the board.</summary>
+	public static string Screen()
+	{
+		var text = new StringBuilder();
+		foreach (var widget in Widgets().Concat(Others()).Where(go => go.GetComponentInChildren<UIWidget>() != null || Buttons(new[] { go }).Any()))
+		{
+			text.Append("== ").Append(widget.name).Append('\n');
+			var buttons = Buttons(new[] { widget }).ToArray();
+			if (buttons.Length > 0)
+				text.Append("  ").Append(string.Join(" ", buttons.Select(Describe))).Append('\n');
+			foreach (var label in widget.GetComponentsInChildren<UILabel>().Where(l => l.text != "" && !buttons.Any(b => l.transform.IsChildOf(b.transform))))
+				text.Append("  ").Append(label.name).Append(": ").Append(label.text.Replace("\n", " ")).Append('\n');
+		}
+		if (BoardGrid != null)
+			foreach (var row in BoardGrid())
+				text.Append("  ").Append(row).Append('\n');
+		return text.ToString();
+	}
+
+	private static string Describe(UIButton button)
+	{
+		var label = button.GetComponentsInChildren<UILabel>().Select(l => l.text).FirstOrDefault(t => t != "" && t != button.name);
+		var toggle = button.GetComponent<UIToggle>();
+		return "[" + button.name + (label != null ? " \"" + label.Replace("\n", " ") + "\"" : "") +
+			(toggle != null ? (toggle.value ? " checked" : " unchecked") : "") + (button.isEnabled ? "" : " off") + "]";
+	}
+
+	private static IEnumerable<UIButton> Buttons(IEnumerable<GameObject> roots)
+	{
+		return roots.SelectMany(go => go.GetComponentsInChildren<UIButton>());
+	}
+
+	/// <summary>The widgets shown, in the order they came up: the active objects under the UI root.</summary>
+	private static IEnumerable<GameObject> Widgets()
+	{
+		var manager = WindowManager.Instance;
+		if (manager == null || manager.MenuParent == null)
+			return new GameObject[0];
+		return manager.MenuParent.transform.Cast<Transform>().Select(t => t.gameObject).Where(go => go.activeInHierarchy).ToArray();
+	}
+
+	/// <summary>The active root objects outside the UI, such as the map's islands.</summary>
+	private static IEnumerable<GameObject> Others()
+	{
+		var manager = WindowManager.Instance;
+		return Object.FindObjectsOfType<Transform>().Where(t => t.parent == null && (manager == null || t.gameObject != manager.MenuParent))
+			.Select(t => t.gameObject).ToArray();
+	}
+}
