@@ -52,6 +52,7 @@ namespace UnityEngine
 			_pendingScene = null;
 			Application.loadedLevelName = "";
 			Time.Reset();
+			Input.Reset();
 		}
 
 		/// <summary>Advances the world by the given number of frames.</summary>

@@ -61,6 +61,13 @@ namespace UnityEngine
 			InjectedKeys.Add(new KeyValuePair<int, KeyCode>(Time.frameCount + 1, key));
 		}
 
+		/// <summary>Forgets what was injected, for a fresh start of the engine.</summary>
+		internal static void Reset()
+		{
+			InjectedTouches.Clear();
+			InjectedKeys.Clear();
+		}
+
 		private static void Forget()
 		{
 			InjectedTouches.RemoveAll(p => p.Key < Time.frameCount || p.Key > Time.frameCount + 1);
