@@ -22,6 +22,38 @@ public class ScreenTests : GameTest
 		return GameObject.Find(name).GetComponent<UILabel>().text;
 	}
 
+	/// <summary>Options, shown as WindowMain's Options button shows them (WindowMain waits for WindowMap).</summary>
+	[Fact]
+	public void OptionsKeepTheSwitchesAndOpenHelpAndCredits()
+	{
+		WindowManager.Instance.ShowWidget<PopupOptions>();
+		Program.RunUntilIdle();
+		var music = GameObject.Find("Music").GetComponent<UIToggle>();
+		Assert.False(music.value);
+		Click("Music");
+		Assert.True(music.value);
+		Click("Back");
+		Assert.Null(GameObject.Find("PopupOptions"));
+
+		Restart();
+		Assert.False(GameplaySettings.IsMusicOn);
+		Assert.True(GameplaySettings.IsSoundOn);
+		WindowManager.Instance.ShowWidget<PopupOptions>();
+		Program.RunUntilIdle();
+		Assert.True(music.value);
+
+		Click("Help");
+		Assert.True(WindowManager.Instance.IsWidgedShowed<PopupHelp>());
+		Click("Close");
+		Click("Credits");
+		Assert.False(WindowManager.Instance.IsWidgedShowed<PopupOptions>());
+		Assert.True(WindowManager.Instance.IsWidgedShowed<WindowCredits>());
+		Engine.Wait(10);
+		Assert.Equal(0.5f, GameObject.Find("Scroll").GetComponent<UIScrollView>().dragAmount.y, 1);
+		Click("License");
+		Assert.Equal(Translator.Translate("terms_of_service"), Application.LastOpenedURL);
+	}
+
 	[Fact]
 	public void HelpTurnsItsThreePages()
 	{
