@@ -8,13 +8,13 @@ public class SocialNetworkExtrasTests : SocialTest
 	public void VkPostsToTheWallTracksTheVisitFindsOnlineFriendsAndSignsOutWhenTheTokenExpires()
 	{
 		SignIn("vk");
-		Assert.Contains("vk stats.trackVisitor", SocialUsers.Sent);
+		Assert.True(WasSent(s => s == "vk stats.trackVisitor"));
 
 		string posted = null;
 		VKBridge.PostToWall("Level 5!", "https://vk.com/app5001?ref=wall", answer => posted = answer);
 		Pump(() => posted != null);
 		Assert.Contains("post_id", posted);
-		Assert.Contains("vk wall.post attachments=https://vk.com/app5001?ref=wall message=Level 5!", SocialUsers.Sent);
+		Assert.True(WasSent(s => s == "vk wall.post attachments=https://vk.com/app5001?ref=wall message=Level 5!"));
 
 		string[] online = null;
 		SocialNetwork.Get.GetOnlineFriends(ids => online = ids, -1, true);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using UnityEngine;
@@ -40,6 +41,14 @@ public abstract class SocialTest : GameTest, IDisposable
 			Thread.Sleep(2);
 		}
 		Assert.True(done());
+	}
+
+	/// <summary>Waits, bounded, for the stand-ins to record something the game sent through a network.</summary>
+	protected static bool WasSent(Func<string, bool> match)
+	{
+		Func<bool> sent = () => { lock (SocialUsers.Lock) return SocialUsers.Sent.Any(match); };
+		Pump(sent);
+		return sent();
 	}
 
 	/// <summary>Taps a social button, as a screen hands the tap on to SocialButtons.</summary>

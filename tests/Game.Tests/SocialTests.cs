@@ -71,7 +71,7 @@ public class SocialTests : SocialTest
 		Pump(() => asked != null);
 		Assert.Equal(new[] { "2", "4" }, MailService.ActualMail.LifeRequestUsers);
 		Assert.Equal("1", Server.GetPlayer("vk", "4").Requests.Single().From);
-		Assert.Contains(SocialUsers.Sent, s => s.StartsWith("vk apps.sendRequest") && s.Contains("user_id=2") && s.Contains("type=request"));
+		Assert.True(WasSent(s => s.StartsWith("vk apps.sendRequest") && s.Contains("user_id=2") && s.Contains("type=request")));
 
 		Server.SendLife("vk", "2", "1");
 		Server.GetPlayer("vk", "1").Requests.Add(new StandInServer.Mail { Id = 99, Type = StandInServer.LifeMail, From = "3" });
