@@ -3,8 +3,8 @@ using UnityEngine;
 /// <summary>
 /// One booster to take into the level, in the goals popup. Parts are named by slot: "0" is more
 /// moves (more time on a timed level), "1" a twist, "2" a cross, "3" a jocker. A click chooses one
-/// held in the inventory, or buys one first; PopupTargets takes the chosen ones when Play starts
-/// the level.
+/// held in the inventory, or lets it go; PopupTargets takes the chosen ones when Play starts the
+/// level.
 /// </summary>
 public class PartBonus : AdvancedBehaviour
 {
@@ -49,11 +49,6 @@ public class PartBonus : AdvancedBehaviour
 
     private void OnClick()
     {
-        if (!IsActive && GameDbController.Instance.CountInInventory(Id) == 0 && !MoneyService.BuyItem(Id))
-        {
-            WindowManager.Instance.ShowWidget<PopupMoney>();
-            return;
-        }
-        SetActive(!IsActive);
+        SetActive(!IsActive && GameDbController.Instance.CountInInventory(Id) > 0);
     }
 }
