@@ -20,19 +20,34 @@ public class LevelScreensTests : GameTest
 		Engine.Step();
 	}
 
+	/// <summary>
+	/// The scene's UI; the game scene adds the board's view, which starts AppModel.LevelModel's level,
+	/// its camera and the ads, and opens the level screen as GUIStarter does there.
+	/// </summary>
 	private static void BuildScene(bool game)
 	{
 		var root = new GameObject("UI Root");
 		new GameObject("Camera").AddComponent<Camera>().gameObject.AddComponent<UICamera>();
-		new GameObject("WindowManager").AddComponent<WindowManager>().MenuParent = root;
+		var manager = new GameObject("WindowManager").AddComponent<WindowManager>();
+		manager.MenuParent = root;
 		if (!game)
 			return;
-		new GameObject("GameCamera").AddComponent<Camera>().gameObject.AddComponent<GameCamera>().gameObject.AddComponent<tk2dCamera>();
-		new GameObject("CandyFieldView").AddComponent<CandyFieldView>();
+		new GameObject("AudioManager").AddComponent<AudioManager>();
+		var camera = new GameObject("GameCamera");
+		camera.transform.position = new Vector3(0f, 0f, -10f);
+		camera.AddComponent<Camera>().orthographicSize = 8f;
+		camera.AddComponent<GameCamera>();
+		camera.AddComponent<tk2dCamera>();
+		var field = new GameObject("CandyFieldView");
+		var backs = field.AddComponent<FieldBackBuilder>();
+		foreach (var part in new[] { "CellPrefab:CellBack", "CornerOuter", "CornerOuter2", "ConerInner", "VerticalLine", "HorisontalLine", "DepthMask" })
+			typeof(FieldBackBuilder).GetField(part.Split(':')[0]).SetValue(backs, Resources.Load("Prefabs/Field/" + part.Split(':').Last(), typeof(GameObject)));
+		field.AddComponent<CandyFieldView>();
 		var ads = new GameObject("Ads");
 		ads.SetActive(false);
 		typeof(AdColonyManager).GetField("_androidZoneId", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ads.AddComponent<AdColonyManager>(), "zone");
 		ads.SetActive(true);
+		manager.OpenWindow<WindowGame>();
 	}
 
 	private static WindowManager Manager { get { return WindowManager.Instance; } }
@@ -79,14 +94,11 @@ public class LevelScreensTests : GameTest
 	/// </summary>
 	private static GameStateController OpenLevel(int level)
 	{
-		Application.LoadLevel("Game");
-		Engine.Step();
 		GameplaySettings.Level = level;
 		LevelDataLoader.SetupLevelModel(level);
-		Manager.OpenWindow<WindowGame>();
-		var controller = LevelController.StartLevel(AppModel.LevelModel);
+		Application.LoadLevel("Game");
 		Engine.Wait(1.5f);
-		return (GameStateController)controller.GameStateController;
+		return (GameStateController)UnityEngine.Object.FindObjectOfType<LevelController>().GameStateController;
 	}
 
 	[Fact]
@@ -120,17 +132,12 @@ public class LevelScreensTests : GameTest
 		GameDbController.Instance.AddToInventory("bonus1", 1);
 		LevelDataLoader.SetupLevelModel(2);
 		Application.LoadLevel("Game");
-		Engine.Step();
-		Manager.OpenWindow<WindowGame>();
 		Engine.Step(2);
 		Assert.Equal(PlayerLifes.LifesMax - 1, PlayerLifes.Lifes);
 		Assert.True(Manager.IsWidgedShowed<PopupTask>());
 		Assert.Equal(AppModel.LevelModel.Metadata.MoveLimit.ToString(), Label("PopupTask/Body/AmountLabel"));
 		Engine.Wait(1.5f);
 		Assert.False(Manager.IsWidgedShowed<PopupTask>());
-
-		LevelController.StartLevel(AppModel.LevelModel);
-		Engine.Step();
 		Assert.Equal("Moves", Label("WindowGame/Background/TargetLabel"));
 		Assert.Equal(AppModel.LevelModel.Metadata.MoveLimit.ToString(), Label("WindowGame/Background/TargetValue"));
 		Click("WindowGame/Background/Boosters/VRocket");
@@ -217,13 +224,8 @@ public class LevelScreensTests : GameTest
 	[Fact]
 	public void TutorialOfLevel9BringsTheBoosterForwardAndAppliesItOnTheShownCell()
 	{
-		GameplaySettings.Level = 9;
-		LevelDataLoader.SetupLevelModel(9);
-		Application.LoadLevel("Game");
-		Engine.Step();
-		Manager.OpenWindow<WindowGame>();
-		var level = LevelController.StartLevel(AppModel.LevelModel);
-		Engine.Wait(1.5f);
+		OpenLevel(9);
+		var level = UnityEngine.Object.FindObjectOfType<LevelController>();
 		Assert.True(TutorManager.Instance.IsTutorShow);
 		Assert.False(Find("WindowGame/Background/Pause").GetComponent<BoxCollider>().enabled);
 		var booster = Find("Tutor_9_1/VRocket");
