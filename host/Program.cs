@@ -16,22 +16,27 @@ public static class Program
 	/// <summary>At most this many frames (20 s) are run waiting for the screen to settle.</summary>
 	private const int MaxIdleFrames = 1200;
 
-	/// <summary>
-	/// The board's cell to screen point (issue 7: CandyFieldView and GameFieldHelper); null while
-	/// no board is on the screen.
-	/// </summary>
-	public static Func<int, int, Vector2> CellToScreen;
+	/// <summary>The board's view while the game scene is loaded, else null.</summary>
+	private static CandyFieldView Board
+	{
+		get { return Object.FindObjectOfType<CandyFieldView>(); }
+	}
 
-	/// <summary>The board's grid as text lines, and whether it is busy (issue 7).</summary>
-	public static Func<string[]> BoardGrid;
-	public static Func<bool> BoardBusy;
+	/// <summary>The screen point of the board's cell, as the game camera shows it.</summary>
+	public static Vector2 CellToScreen(int x, int y)
+	{
+		var view = Board;
+		return Object.FindObjectOfType<GameCamera>().camera.WorldToScreenPoint(view.transform.TransformPoint(new Index2D(x, y).IndexToWorld(view.FieldDimensions)));
+	}
 
 	public static int Main(string[] args)
 	{
 		Application.platform = RuntimePlatform.Android;
 		Application.persistentDataPath = args.Length > 0 ? args[0] : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "match3-game");
 		Directory.CreateDirectory(Application.persistentDataPath);
-		// The stand-in servers' settings (issue 5's local server) come here.
+		// The game's server and the VK API: the stand-in server on this machine.
+		var server = new StandInServer();
+		RemoteSettings.ServerHost = Scenes.ServerUrl = server.Url;
 		StartGame();
 		Console.Write(Screen());
 		string line;
@@ -52,6 +57,7 @@ public static class Program
 			}
 		}
 		GameDbController.Instance.CloseAll();
+		server.Dispose();
 		return 0;
 	}
 
@@ -76,7 +82,7 @@ public static class Program
 				break;
 			case "swipe":
 			case "tap":
-				if (CellToScreen == null)
+				if (Board == null)
 					return "No board on the screen\n";
 				Touch(words[0] == "tap" ? null : arg.Length > 2 ? arg[2] : "", int.Parse(arg[0]), int.Parse(arg[1]));
 				break;
@@ -114,12 +120,12 @@ public static class Program
 		var from = CellToScreen(x, y);
 		var to = direction == null ? from : CellToScreen(
 			x + (direction == "right" ? 1 : direction == "left" ? -1 : 0),
-			y + (direction == "up" ? 1 : direction == "down" ? -1 : 0));
+			y + (direction == "up" ? -1 : direction == "down" ? 1 : 0));
 		Input.InjectTouch(0, from, TouchPhase.Began);
 		Engine.Step();
 		if (direction != null)
 		{
-			Input.InjectTouch(0, (from + to) * 0.5f, TouchPhase.Moved);
+			Input.InjectTouch(0, from + (to - from) * 0.6f, TouchPhase.Moved);
 			Engine.Step();
 		}
 		Input.InjectTouch(0, to, TouchPhase.Ended);
@@ -134,7 +140,7 @@ public static class Program
 		{
 			Engine.Step();
 			bool busy = Object.FindObjectsOfType<UITweener>().Any(t => t.enabled) ||
-				Object.FindObjectsOfType<SpringPanel>().Any(s => s.enabled) || (BoardBusy != null && BoardBusy());
+				Object.FindObjectsOfType<SpringPanel>().Any(s => s.enabled) || (Board != null && Board.HasActiveWork);
 			idle = busy ? 0 : idle + 1;
 		}
 	}
@@ -153,9 +159,25 @@ public static class Program
 			foreach (var label in widget.GetComponentsInChildren<UILabel>().Where(l => l.text != "" && !buttons.Any(b => l.transform.IsChildOf(b.transform))))
 				text.Append("  ").Append(label.name).Append(": ").Append(label.text.Replace("\n", " ")).Append('\n');
 		}
-		if (BoardGrid != null)
-			foreach (var row in BoardGrid())
-				text.Append("  ").Append(row).Append('\n');
+		var board = Board;
+		if (board != null)
+		{
+			// A candy by its colour's initial (lower case for a special one), * another item,
+			// _ an empty cell, blank where there is no cell; row 0 on top.
+			text.Append("== Board\n     ").Append(string.Join(" ", Enumerable.Range(0, board.CandyViews.Width))).Append('\n');
+			for (int y = 0; y < board.CandyViews.Height; y++)
+			{
+				text.Append("  ").Append(y.ToString().PadLeft(2)).Append(' ');
+				for (int x = 0; x < board.CandyViews.Width; x++)
+				{
+					var candy = board.CandyViews.GetItem(x, y);
+					var colored = candy as BaseColoredCandyView;
+					var cell = colored != null ? colored.Color.ToString().Substring(0, 1) : candy != null ? "*" : board.CellIsFree(x, y) ? "_" : " ";
+					text.Append(' ').Append(colored != null && !(candy is OrdynaryCandyView) ? cell.ToLower() : cell);
+				}
+				text.Append('\n');
+			}
+		}
 		return text.ToString();
 	}
 

@@ -1,5 +1,9 @@
 using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 /// <summary>
 /// The start and game scenes' root objects with their inspector values, as Unity's scene files
@@ -10,8 +14,8 @@ public static class Scenes
 	public const string Start = "Start";
 	public const string Game = "Game";
 
-	/// <summary>The GUI sounds that AudioManager plays, from Resources/Sounds.</summary>
-	private static readonly string[] Sounds = { "window_open", "window_close", "button_click" };
+	/// <summary>The stand-in server's address, ending with '/', that the VK API is pointed at.</summary>
+	public static string ServerUrl = "http://127.0.0.1/";
 
 	public static void Register()
 	{
@@ -29,15 +33,83 @@ public static class Scenes
 		mapCamera.AddComponent<Camera>().orthographicSize = Screen.height / 2f;
 		mapCamera.AddComponent<MapCamera>();
 		mapCamera.SetActive(true);
+		// The objects kept across scenes (statistics, ads, the social bridges) come with the first
+		// load only.
+		if (Object.FindObjectOfType<VkManager>() == null)
+		{
+			var services = Inactive("Services");
+			services.AddComponent<Statistic>().AndroidFlurryKey = "flurry-key";
+			var ads = services.AddComponent<AdColonyManager>();
+			typeof(AdColonyManager).GetField("_androidAppId", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ads, "app");
+			typeof(AdColonyManager).GetField("_androidZoneId", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ads, "zone");
+			services.AddComponent<VkManager>().ApiUrl = ServerUrl + "method/";
+			var vk = services.AddComponent<VKBridge>();
+			vk.AppId = "5001";
+			vk.Requirements = new[] { "friends", "wall" };
+			services.AddComponent<OKBridge>().AppId = "6001";
+			services.AddComponent<FBBridge>().Requirements = new[] { "user_friends" };
+			services.SetActive(true);
+		}
 		AddStarter();
 	}
 
 	private static void BuildGame()
 	{
 		BuildCommon();
-		// The board's view and its cameras (CandyFieldView, GameCamera, BoostersCamera: issue 7)
-		// come here.
+		BuildBoard();
 		AddStarter();
+	}
+
+	/// <summary>
+	/// The board's cameras, its view (reading AppModel.LevelModel, set before the scene loads), the
+	/// music and the effects' pool.
+	/// </summary>
+	public static CandyFieldView BuildBoard()
+	{
+		var camera = Inactive("GameCamera");
+		camera.transform.position = new Vector3(0f, 0f, -10f);
+		camera.AddComponent<Camera>().orthographicSize = 8f;
+		camera.AddComponent<GameCamera>();
+		camera.AddComponent<tk2dCamera>();
+		camera.AddComponent<CameraResolutionScaler>();
+		camera.SetActive(true);
+
+		var boosters = new GameObject("BoostersCamera");
+		boosters.AddComponent<Camera>();
+		boosters.AddComponent<BoostersCamera>();
+
+		var field = Inactive("CandyFieldView");
+		var backs = field.AddComponent<FieldBackBuilder>();
+		backs.CellPrefab = Prefab("CellBack");
+		backs.CornerOuter = Prefab("CornerOuter");
+		backs.CornerOuter2 = Prefab("CornerOuter2");
+		backs.ConerInner = Prefab("ConerInner");
+		backs.VerticalLine = Prefab("VerticalLine");
+		backs.HorisontalLine = Prefab("HorisontalLine");
+		backs.DepthMask = Prefab("DepthMask");
+		var view = field.AddComponent<CandyFieldView>();
+		field.SetActive(true);
+
+		var music = Inactive("Music");
+		music.AddComponent<AudioSource>().clip = Resources.Load<AudioClip>("Music/game");
+		music.AddComponent<GameBackgroundMelodyPlayer>();
+		music.SetActive(true);
+
+		var pool = Inactive("ObjectsPoolInitializer");
+		pool.AddComponent<ObjectsPoolInitializer>().Paths = Names("Prefabs/Effects");
+		pool.SetActive(true);
+		return view;
+	}
+
+	private static GameObject Prefab(string name)
+	{
+		return (GameObject) Resources.Load("Prefabs/Field/" + name, typeof(GameObject));
+	}
+
+	/// <summary>The Resources paths of the files in a Resources folder, without extension.</summary>
+	private static string[] Names(string folder)
+	{
+		return Directory.GetFiles(Path.Combine(Resources.Root, folder)).Select(f => folder + "/" + Path.GetFileNameWithoutExtension(f)).OrderBy(p => p).ToArray();
 	}
 
 	private static void BuildCommon()
@@ -53,30 +125,22 @@ public static class Scenes
 		manager.AddComponent<WindowManager>().MenuParent = uiRoot;
 		manager.SetActive(true);
 
+		// The GUI's and the game's sounds, every clip under Resources/Sounds.
 		var audio = Inactive("AudioManager");
-		audio.AddComponent<AudioManager>().Clips = Array.ConvertAll(Sounds, name => Resources.Load<AudioClip>("Sounds/" + name));
+		audio.AddComponent<AudioManager>().Clips = Array.ConvertAll(Names("Sounds"), Resources.Load<AudioClip>);
 		audio.SetActive(true);
 	}
 
-	/// <summary>
-	/// GUIStarter opens the scene's first window. It joins the build only with the classes of the
-	/// other issues, so it is found by name.
-	/// </summary>
+	/// <summary>GUIStarter opens the scene's first window.</summary>
 	private static void AddStarter()
 	{
-		Type type = Type.GetType("GUIStarter, Game");
-		if (type == null)
-		{
-			Debug.LogError("GUIStarter is not in the build yet: no window opens.");
-			return;
-		}
 		var go = Inactive("GUIStarter");
-		Component starter = go.AddComponent(type);
-		type.GetField("StartScene").SetValue(starter, Start);
-		type.GetField("GameScene").SetValue(starter, Game);
-		type.GetField("StartWindow").SetValue(starter, "WindowMain");
-		type.GetField("SecondWindow").SetValue(starter, "WindowMap");
-		type.GetField("GameWindow").SetValue(starter, "WindowGame");
+		var starter = go.AddComponent<GUIStarter>();
+		starter.StartScene = Start;
+		starter.GameScene = Game;
+		starter.StartWindow = "WindowMain";
+		starter.SecondWindow = "WindowMap";
+		starter.GameWindow = "WindowGame";
 		go.SetActive(true);
 	}
 

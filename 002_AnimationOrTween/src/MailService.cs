@@ -19,13 +19,17 @@ public static class MailService
     }
 
     /// <summary>
-    /// Loads the mail from the server; onComplete runs at the end, whether or not it came.
+    /// Loads the mail from the server; onComplete runs at the end, whether or not it came. The
+    /// day's bonus goes to the string queue, for GUIStarter to show at the next start.
     /// </summary>
     public static void UpdateMail(Action onComplete = null)
     {
         new ServerRequest("mail", "get", null, answer =>
         {
             ActualMail = new MailBox(answer);
+            foreach (var bonus in ActualMail.Inbox.Where(item => item.Type == MailItemType.DailyBonus))
+                GameDbController.Instance.PushString(DailyBonuses.BonusesByDay[bonus.Day].ToString());
+            ActualMail.Inbox.RemoveAll(item => item.Type == MailItemType.DailyBonus);
             OnMailUpdated();
             if (onComplete != null)
                 onComplete();

@@ -42,7 +42,7 @@ namespace UnityEngine
 		/// <summary>The last address given to OpenURL; nothing is opened.</summary>
 		public static string LastOpenedURL { get; private set; }
 		/// <summary>True once the game asked to quit.</summary>
-		public static bool QuitRequested { get; private set; }
+		public static bool QuitRequested { get; internal set; }
 
 		private static string _persistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-data");
 

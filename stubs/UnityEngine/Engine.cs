@@ -51,6 +51,7 @@ namespace UnityEngine
 			Scenes.Clear();
 			_pendingScene = null;
 			Application.loadedLevelName = "";
+			Application.QuitRequested = false;
 			Time.Reset();
 			Input.Reset();
 		}

@@ -3,8 +3,8 @@ using Xunit;
 using Dir = briveRaUtils.InputUtils.TouchDirection;
 
 /// <summary>
-/// The game scene's board as the host builds it: the sounds, the game camera and the board's view
-/// with its back builder, playing level 1.
+/// The game scene's board as the host builds it (the cameras, the board's view with its back
+/// builder, the music), with the sounds, playing level 1.
 /// </summary>
 public abstract class BoardViewTest : GameTest
 {
@@ -19,26 +19,8 @@ public abstract class BoardViewTest : GameTest
 	{
 		LevelDataLoader.SetupLevelModel(level);
 		new GameObject("AudioManager").AddComponent<AudioManager>();
-		var camera = new GameObject("GameCamera");
-		camera.transform.position = new Vector3(0f, 0f, -10f);
-		camera.AddComponent<Camera>().orthographicSize = 8f;
-		camera.AddComponent<GameCamera>();
-		var field = new GameObject("CandyFieldView");
-		var backs = field.AddComponent<FieldBackBuilder>();
-		backs.CellPrefab = Prefab("CellBack");
-		backs.CornerOuter = Prefab("CornerOuter");
-		backs.CornerOuter2 = Prefab("CornerOuter2");
-		backs.ConerInner = Prefab("ConerInner");
-		backs.VerticalLine = Prefab("VerticalLine");
-		backs.HorisontalLine = Prefab("HorisontalLine");
-		backs.DepthMask = Prefab("DepthMask");
-		View = field.AddComponent<CandyFieldView>();
+		View = Scenes.BuildBoard();
 		Settle();
-	}
-
-	private static GameObject Prefab(string name)
-	{
-		return (GameObject) Resources.Load("Prefabs/Field/" + name, typeof(GameObject));
 	}
 
 	protected LevelController Level

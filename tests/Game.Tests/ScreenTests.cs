@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -8,7 +9,14 @@ public class ScreenTests : GameTest
 {
 	public ScreenTests()
 	{
+		// A start of the program: its first visit of the start scene.
+		typeof(GUIStarter).GetField("_isSecond", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		Program.StartGame();
+	}
+
+	private static bool Shown<T>() where T : BaseWidget
+	{
+		return WindowManager.Instance.IsWidgedShowed<T>();
 	}
 
 	private static void Click(string name)
@@ -84,5 +92,95 @@ public class ScreenTests : GameTest
 		Click("Close");
 		Assert.False(WindowManager.Instance.IsWidgedShowed<PopupHelp>());
 		Assert.Null(GameObject.Find("PopupHelp"));
+	}
+
+	[Fact]
+	public void TheStartOpensTheMainMenuThenTheMapAndShowsAQueuedBonus()
+	{
+		var widgets = WindowManager.Instance.MenuParent.transform;
+		Assert.True(Shown<WindowMain>());
+		Assert.Equal("Play", widgets.Find("WindowMain/Play/Play").GetComponent<UILabel>().text);
+		Assert.False(widgets.Find("WindowMap").gameObject.activeSelf);
+
+		GameDbController.Instance.PushString(new AwardMeta("money", 15).ToString());
+		Application.LoadLevel(Scenes.Start);
+		Program.RunUntilIdle();
+		Assert.True(Shown<WindowMap>() && Shown<PopupAward>());
+		Assert.Equal("Daily bonus", Label("PopupName"));
+		Assert.Equal(45, GameDbController.Instance.GetMoney());
+		Assert.False(GameDbController.Instance.HasStrings());
+	}
+
+	[Fact]
+	public void PlayGoesToLevelOneFirstThenToTheMapAndBackAsksToQuit()
+	{
+		Click("Play");
+		Assert.Equal(Scenes.Game, Application.loadedLevelName);
+		Assert.Equal("1", AppModel.LevelModel.Metadata.Id);
+		Assert.NotNull(Object.FindObjectOfType<CandyFieldView>());
+
+		typeof(GUIStarter).GetField("_isSecond", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		Application.LoadLevel(Scenes.Start);
+		Program.RunUntilIdle();
+		Click("Play");
+		Assert.True(Shown<WindowMap>());
+		Click("Back");
+		Click("Options");
+		Assert.True(Shown<PopupOptions>());
+		Program.Run("back");
+		Assert.False(Shown<PopupOptions>());
+		Program.Run("back");
+		Assert.True(Shown<PopupExit>());
+		Click("Yes");
+		Assert.True(Application.QuitRequested);
+	}
+
+	[Fact]
+	public void TheMapShowsTheIslandsAndOpensLevelsLocksAndTheShops()
+	{
+		var db = GameDbController.Instance;
+		for (int level = 1; level <= 10; level++)
+			db.UpdateLevelInfo(new LevelInfo(level, 100, 1), false);
+		Click("Play");
+		Assert.Equal(GameMapMetaManager.Instance.ChaptersCount - 1, Object.FindObjectsOfType<Island>().Length);
+		Assert.Equal("30", Label("AmountMoney"));
+		Assert.Equal("10", Label("AmountStars"));
+		Click("Level1");
+		Assert.True(Shown<PopupTargets>());
+		Click("Close");
+		Click("Level11");
+		Assert.True(Shown<PopupLock>());
+		Click("Open");
+		Assert.True(Shown<PopupMoney>());
+		Click("Close");
+		db.AddMoney(10, false);
+		Click("Open");
+		Assert.True(Shown<PopupTargets>() && !Shown<PopupLock>());
+		Assert.Equal(0, db.GetMoney());
+		Assert.NotNull(db.GetLevelInfo(11));
+		Click("Close");
+		Click("Shop");
+		Assert.True(Shown<PopupShop>());
+		Click("Close");
+		Click("Money");
+		Assert.True(Shown<PopupMoney>());
+		Click("Close");
+		Click("Back");
+		Assert.True(Shown<WindowMain>());
+	}
+
+	[Fact]
+	public void AMoveSwipedOnLevelOneIsPlayedToRest()
+	{
+		Click("Play");
+		Program.Run("wait 3");
+		var level = Object.FindObjectOfType<LevelController>();
+		var move = level.Field.FindPossibleMoves()[0];
+		var moves = level.MovesLeft;
+		var to = move.Value;
+		Program.Run("swipe " + move.Key.x + " " + move.Key.y + " " + (to.x > move.Key.x ? "right" : to.x < move.Key.x ? "left" : to.y > move.Key.y ? "down" : "up"));
+		Assert.Equal(moves - 1, level.MovesLeft);
+		Assert.False(Object.FindObjectOfType<CandyFieldView>().HasActiveWork);
+		Assert.Empty(level.Field.FindMatches());
 	}
 }

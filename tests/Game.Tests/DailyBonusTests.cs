@@ -1,0 +1,31 @@
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The day's bonus: the game server's mail brings it to a player signed in from the main menu, and
+/// the next start shows it.
+/// </summary>
+public class DailyBonusTests : SocialTest
+{
+	[Fact]
+	public void ASignInBringsTheDaysBonusOnceAndTheNextStartGivesIt()
+	{
+		typeof(GUIStarter).GetField("_isSecond", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		Program.StartGame();
+		Synced(() => Assert.True(Program.Click("VK")));
+		Program.RunUntilIdle();
+		Assert.True(SocialNetwork.Get.IsLoggedIn);
+		Assert.False(WindowManager.Instance.IsWidgedShowed<PopupPreloader>());
+		Assert.Equal(0, GameDbController.Instance.CountInInventory("booster7"));
+
+		Application.LoadLevel(Scenes.Start);
+		Program.RunUntilIdle();
+		Assert.True(WindowManager.Instance.IsWidgedShowed<PopupAward>());
+		Assert.Equal(1, GameDbController.Instance.CountInInventory("booster7"));
+		Assert.Equal(1, Server.GetPlayer("vk", "1").BonusDay);
+
+		Synced(SyncGameService.Instance.Synchronize);
+		Assert.False(GameDbController.Instance.HasStrings());
+	}
+}
