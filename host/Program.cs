@@ -133,7 +133,7 @@ public static class Program
 	}
 
 	/// <summary>Runs frames until no tween or spring has moved for two frames (a widget's animation
-	/// ends a frame after its tweens) and the board rests.</summary>
+	/// ends a frame after its tweens), the board rests and no request waits for the server.</summary>
 	public static void RunUntilIdle()
 	{
 		for (int frame = 0, idle = 0; frame < MaxIdleFrames && idle < 2; frame++)
@@ -141,6 +141,11 @@ public static class Program
 			Engine.Step();
 			bool busy = Object.FindObjectsOfType<UITweener>().Any(t => t.enabled) ||
 				Object.FindObjectsOfType<SpringPanel>().Any(s => s.enabled) || (Board != null && Board.HasActiveWork);
+			if (WWW.Pending > 0)
+			{
+				busy = true;
+				System.Threading.Thread.Sleep(2);
+			}
 			idle = busy ? 0 : idle + 1;
 		}
 	}
@@ -156,8 +161,9 @@ public static class Program
 			var buttons = Buttons(new[] { widget }).ToArray();
 			if (buttons.Length > 0)
 				text.Append("  ").Append(string.Join(" ", buttons.Select(Describe))).Append('\n');
-			foreach (var label in widget.GetComponentsInChildren<UILabel>().Where(l => l.text != "" && !buttons.Any(b => l.transform.IsChildOf(b.transform))))
-				text.Append("  ").Append(label.name).Append(": ").Append(label.text.Replace("\n", " ")).Append('\n');
+			// Labels of one name (a list's rows) share a line.
+			foreach (var labels in widget.GetComponentsInChildren<UILabel>().Where(l => l.text != "" && !buttons.Any(b => l.transform.IsChildOf(b.transform))).GroupBy(l => l.name))
+				text.Append("  ").Append(labels.Key).Append(": ").Append(string.Join(" | ", labels.Select(l => l.text.Replace("\n", " ")))).Append('\n');
 		}
 		var board = Board;
 		if (board != null)

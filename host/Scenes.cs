@@ -57,6 +57,8 @@ public static class Scenes
 	{
 		BuildCommon();
 		BuildBoard();
+		// The level's pause when the app goes to the background.
+		new GameObject("PauseOnSuspend").AddComponent<PauseOnSuspend>();
 		AddStarter();
 	}
 

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Debug: each call writes a line to the console.
+// Stand-in for Unity's Debug: each call writes a line to the error stream, Unity's log apart from the screen.
 using System;
 
 namespace UnityEngine
@@ -9,12 +9,12 @@ namespace UnityEngine
 
 		public static void Log(object message)
 		{
-			Console.WriteLine(message);
+			Console.Error.WriteLine(message);
 		}
 
 		public static void LogWarning(object message)
 		{
-			Console.WriteLine("Warning: " + message);
+			Console.Error.WriteLine("Warning: " + message);
 		}
 
 		public static void LogError(object message)

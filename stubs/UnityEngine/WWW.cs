@@ -12,6 +12,10 @@ namespace UnityEngine
 	public class WWW : IWaitable
 	{
 		private static readonly HttpClient Client = new HttpClient();
+		private static int _pending;
+
+		/// <summary>How many requests are still running; the host waits for them.</summary>
+		public static int Pending { get { return _pending; } }
 
 		private readonly string _cacheFile;
 		private byte[] _bytes = new byte[0];
@@ -31,6 +35,7 @@ namespace UnityEngine
 		{
 			this.url = url;
 			_cacheFile = cacheFile;
+			System.Threading.Interlocked.Increment(ref _pending);
 			Task.Run(() => Load(form));
 		}
 
@@ -97,6 +102,7 @@ namespace UnityEngine
 				_error = e.Message;
 			}
 			_isDone = true;
+			System.Threading.Interlocked.Decrement(ref _pending);
 		}
 
 		private async Task Download(WWWForm form)
