@@ -4,7 +4,7 @@ using Xunit;
 
 /// <summary>
 /// The day's bonus: the game server's mail brings it to a player signed in from the main menu, and
-/// the next start shows it.
+/// the next start shows it over the map, whose mail button then works.
 /// </summary>
 public class DailyBonusTests : SocialTest
 {
@@ -24,6 +24,9 @@ public class DailyBonusTests : SocialTest
 		Assert.True(WindowManager.Instance.IsWidgedShowed<PopupAward>());
 		Assert.Equal(1, GameDbController.Instance.CountInInventory("booster7"));
 		Assert.Equal(1, Server.GetPlayer("vk", "1").BonusDay);
+		Assert.True(Program.Click("Ok") && Program.Click("Mail"));
+		Program.RunUntilIdle();
+		Assert.True(WindowManager.Instance.IsWidgedShowed<PopupMail>());
 
 		Synced(SyncGameService.Instance.Synchronize);
 		Assert.False(GameDbController.Instance.HasStrings());

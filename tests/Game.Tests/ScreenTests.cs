@@ -141,7 +141,12 @@ public class ScreenTests : GameTest
 		var db = GameDbController.Instance;
 		for (int level = 1; level <= 10; level++)
 			db.UpdateLevelInfo(new LevelInfo(level, 100, 1), false);
-		Click("Play");
+		// A later start of a Russian player who has played past level 18: the map, with the offer.
+		Application.systemLanguage = SystemLanguage.Russian;
+		GameplaySettings.LastPlayedLevel = 19;
+		Application.LoadLevel(Scenes.Start);
+		Program.RunUntilIdle();
+		Assert.True(Shown<WindowMap>());
 		Assert.Equal(GameMapMetaManager.Instance.ChaptersCount - 1, Object.FindObjectsOfType<Island>().Length);
 		Assert.Equal("30", Label("AmountMoney"));
 		Assert.Equal("10", Label("AmountStars"));
@@ -164,6 +169,9 @@ public class ScreenTests : GameTest
 		Click("Close");
 		Click("Money");
 		Assert.True(Shown<PopupMoney>());
+		Click("Close");
+		Click("Offer");
+		Assert.True(Shown<PopupOffer>());
 		Click("Close");
 		Click("Back");
 		Assert.True(Shown<WindowMain>());
