@@ -1,46 +1,15 @@
 using System;
+using System.Collections.Generic;
 
 /// <summary>
-/// Reports an error the game met to its server's log.
+/// Reports an error the game met to its server's log; onComplete runs when the server answered,
+/// whatever the answer.
 /// </summary>
-public class LogErrorRequest : BaseRemoteRequest
+public class LogErrorRequest : ServerRequest
 {
-    private readonly string _title;
-    private readonly string _message;
-    private readonly Action _onComplete;
-
     public LogErrorRequest(string title, string message, Action onComplete)
+        : base("log", "error", new Dictionary<string, string> { { "title", title }, { "message", message } },
+            answer => { if (onComplete != null) onComplete(); }, onComplete)
     {
-        _title = title;
-        _message = message;
-        _onComplete = onComplete;
-    }
-
-    protected override string ServerUrl
-    {
-        get { return RemoteSettings.ServerURL; }
-    }
-
-    protected override string Controller
-    {
-        get { return "log"; }
-    }
-
-    protected override string Method
-    {
-        get { return "error"; }
-    }
-
-    protected override void MakeRequest(RequestParams form)
-    {
-        form.AddField("title", _title);
-        form.AddField("message", _message);
-    }
-
-    protected override void OnComplete(string result)
-    {
-        CheckResponseIsError(result);
-        if (_onComplete != null)
-            _onComplete();
     }
 }
