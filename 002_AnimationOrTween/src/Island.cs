@@ -97,7 +97,7 @@ public class Island : MonoBehaviour
         GameplaySettings.Level = levelId;
         if (GameDbController.Instance.GetLevelInfo(levelId) != null)
         {
-            WindowManager.Instance.ShowWidget<PopupTargets>();
+            ShowTargets();
             return;
         }
 
@@ -123,6 +123,19 @@ public class Island : MonoBehaviour
     {
         GameplaySettings.Level = levelId;
         UpdateLevels();
+        ShowTargets();
+    }
+
+    /// <summary>
+    /// The level's goals; with no life left, the lives popup instead, as a replay does.
+    /// </summary>
+    private static void ShowTargets()
+    {
+        if (PlayerLifes.Lifes == 0)
+        {
+            WindowManager.Instance.ShowWidget<PopupLifes>();
+            return;
+        }
         WindowManager.Instance.ShowWidget<PopupTargets>();
     }
 }

@@ -57,6 +57,7 @@ public class LevelController : MonoBehaviour, ILevelProvider {
         if (!int.TryParse(metadata.Id, out _levelId))
             _levelId = GameplaySettings.Level;
         CandyColorHelper.SetupRandomGenerationPolicy(ColorGenerationPolicyFactory.GetPolicy(_levelId));
+        Statistic.LevelStarted(_levelId, CandyColorHelper.ActivePolicy.Name);
 
         _levelStats = new LevelStats();
         GameplaySettings.CurrentLevelResult = _levelStats;
@@ -86,6 +87,7 @@ public class LevelController : MonoBehaviour, ILevelProvider {
         EventsBus.Publish(new InitTargetsEvent(_gameStateController.Targets));
         EventsBus.AddEventListener(typeof(MoveActionEvent), OnMoveAction);
         EventsBus.AddEventListener(typeof(ApplyBoosterEvent), OnApplyBooster);
+        EventsBus.AddEventListener(typeof(HideHintEvent), OnHideHint);
         _checkCombinations = true;
     }
 
@@ -175,6 +177,14 @@ public class LevelController : MonoBehaviour, ILevelProvider {
         _hint = null;
     }
 
+    /// <summary>
+    /// Whatever hid the hint (a touch, a tutorial, its stop), the next one comes after the idle time.
+    /// </summary>
+    private void OnHideHint(IEvent @event) {
+        _idleTime = 0f;
+        _hint = null;
+    }
+
     private void OnMoveAction(IEvent @event) {
         var moveEvent = (MoveActionEvent) @event;
         var result = false;
@@ -199,13 +209,15 @@ public class LevelController : MonoBehaviour, ILevelProvider {
         var isTimeLimited = _levelModel.Metadata.IsTimeLimitedLevel;
         var applied = false;
         var lastChance = boosterEvent.Booster == Boosters.Time25 || boosterEvent.Booster == Boosters.Moves25;
+        // A tap on a square with no cell applies nothing, as one outside the board.
+        var onCell = boosterEvent.TargetIndex.HasValue && _field.Cells.Contains(boosterEvent.TargetIndex.Value) && _field.Cells.GetItem(boosterEvent.TargetIndex.Value) != null;
         if (!_isFinished || lastChance) {
             switch (boosterEvent.Booster) {
                 case Boosters.Mixer:
-                    applied = boosterEvent.TargetIndex.HasValue && MixerBooster.Apply(_field, boosterEvent.TargetIndex.Value);
+                    applied = onCell && MixerBooster.Apply(_field, boosterEvent.TargetIndex.Value);
                     break;
                 case Boosters.Manipulator:
-                    if (!boosterEvent.TargetIndex.HasValue)
+                    if (!onCell)
                         break;
                     ICandyFieldState nextState = null;
                     applied = ManipulatorBooster.Apply(_field, boosterEvent.TargetIndex.Value, new MatchCandiesState(_field, this), this, ref nextState);
@@ -311,6 +323,7 @@ public class LevelController : MonoBehaviour, ILevelProvider {
     /// into bonus twists that go off; then the result is kept and EndGameCommand queued.
     /// </summary>
     private void Finish(GameState state) {
+        StopHint();
         if (state == GameState.Win)
             PlayWinBonus();
         _levelStats.GameStatus = state;
@@ -364,6 +377,7 @@ public class LevelController : MonoBehaviour, ILevelProvider {
     private void OnDestroy() {
         EventsBus.RemoveEventListener(OnMoveAction);
         EventsBus.RemoveEventListener(OnApplyBooster);
+        EventsBus.RemoveEventListener(OnHideHint);
         if (_field != null)
             _field.Destroy();
         if (_gameStateController != null)

@@ -14,12 +14,6 @@ public class PartBonus : AdvancedBehaviour
     public string Id { get; private set; }
     public bool IsActive { get; private set; }
 
-    private void Start()
-    {
-        // Added here, after the popup cloned the slots, so that each slot's button calls its own part.
-        GetComponent<UIButton>().onClick.Add(new EventDelegate(OnClick));
-    }
-
     public void ChangeBonus(int slot)
     {
         switch (slot)

@@ -25,8 +25,6 @@ public class PartBooster : AdvancedBehaviour
         // WindowGame's CreateGroup names the slots "0", "1"…
         Type = (BoosterTypesUtil)int.Parse(name);
         name = Type.ToString();
-        // Added here, after the window cloned the slots, so that each slot's button calls its own part.
-        GetComponent<UIButton>().onClick.Add(new EventDelegate(OnClick));
         UpdateItem("bonus" + ((int)Type + 1));
     }
 

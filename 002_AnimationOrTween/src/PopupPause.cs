@@ -110,13 +110,13 @@ public class PopupPause : BasePopup
 
     void OnReplay()
     {
-        _isReplay = true;
-
         if (PlayerLifes.Lifes == 0)
         {
             Manager.ShowWidget<PopupLifes>();
             return;
         }
+
+        _isReplay = true;
 
         // A restart counts as a loss and is recorded and synced before the popup hides and Close
         // opens the targets popup.

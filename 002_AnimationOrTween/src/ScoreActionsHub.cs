@@ -63,6 +63,7 @@ public class ScoreActionsHub : IScoreActionsHub {
 
     private int Add(int score) {
         _score += score;
+        EventsBus.Publish(new UpdateTargetsEvent(TargetType.Score, -score));
         return score;
     }
 }

@@ -211,7 +211,17 @@ public class WindowGame : BaseWindow
         {
             GameDbController.Instance.UpdateLevelInfo(new LevelInfo(level + 1, 0, 0));
         }
+        if (!isBonus && level >= RatingABTest.StartedLevel)
+        {
+            RatingABTest.IsStarted = true;
+        }
         Manager.ShowWidget<PopupWin>();
+        LevelAwardMeta award;
+        if (GameMapMetaManager.Instance.Meta.Awards.TryGetValue(level, out award))
+        {
+            var count = finished.Stars >= 3 ? award.Star3Count : finished.Stars == 2 ? award.Star2Count : award.Star1Count;
+            AwardsService.ApplyAwardWithDialog(new AwardMeta(award.Id, count), true, "awardsPopupName");
+        }
     }
 
     private void OnWrongTimeModeEnabledEvent(IEvent @event)

@@ -213,7 +213,10 @@ public class BoardModelTests : BoardTest
 		Assert.Empty(Published<LevelFinishedEvent>());
 		Engine.Wait(5f);
 		Assert.Equal(0, Published<LevelFinishedEvent>().Single().Stars);
-		Assert.False(Take().OfType<EndGameCommand>().Single().IsWin);
+		var commands = Take();
+		Assert.False(commands.OfType<EndGameCommand>().Single().IsWin);
+		// The hint that came while the time ran out stops with the level.
+		Assert.Same(commands.OfType<HintStartCommand>().Single().Hint, commands.OfType<HintStopCommand>().Single().Hint);
 	}
 
 	[Fact]
@@ -257,6 +260,10 @@ public class BoardModelTests : BoardTest
 		Assert.NotEmpty(Field.FindPossibleMoves());
 		Assert.Empty(Field.FindMatches());
 		Engine.Wait(FieldSettings.CheckCombinationsTimeout + 0.1f);
+		Take().OfType<HintStartCommand>().Single();
+		// A tap hides the hint; another comes after the idle time.
+		EventsBus.Publish(new HideHintEvent());
+		Engine.Wait(FieldSettings.CheckCombinationsTimeout + 0.1f);
 		var hint = Take().OfType<HintStartCommand>().Single().Hint;
 		Assert.True(Move(hint[0].x, hint[0].y, hint[1].x > hint[0].x ? Dir.Right : Dir.Bottom));
 		Assert.Same(hint, Take().OfType<HintStopCommand>().Single().Hint);
@@ -266,6 +273,9 @@ public class BoardModelTests : BoardTest
 	public void BoostersApplyAtTheirCellOrAddMoves()
 	{
 		Start(Json(Classic, Moves10), Board);
+		// A square with no cell takes no booster.
+		Assert.False(Booster(Boosters.Mixer, I(6, 6)));
+		Assert.False(Booster(Boosters.Manipulator, I(6, 6)));
 		Assert.True(Booster(Boosters.Mixer, I(1, 1)));
 		Assert.Equal(CandyColors.Green, Assert.IsType<TwistCandy>(Field.Candies.GetItem(1, 1)).Color);
 		Assert.Equal(I(1, 1), Take().OfType<ApplyMixerBoosterCommand>().Single().CandyIndex);

@@ -4,50 +4,16 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The level's screens: goals, the level screen, its end, lives and friends, tutorials; shown
-/// through WindowManager on a scene of the start or game scene's objects, clicked as a player does.
+/// The level's screens: goals, the level screen, its end, lives and friends, tutorials; reached
+/// from the start scene that the host builds, clicked as a player does.
 /// </summary>
 public class LevelScreensTests : GameTest
 {
 	public LevelScreensTests()
 	{
-		Translator.Init();
-		GUIStarter.StartSceneName = "Start";
-		GUIStarter.GameSceneName = "Game";
-		Engine.RegisterScene("Start", () => BuildScene(false));
-		Engine.RegisterScene("Game", () => BuildScene(true));
-		Application.LoadLevel("Start");
-		Engine.Step();
-	}
-
-	/// <summary>
-	/// The scene's UI; the game scene adds the board's view, which starts AppModel.LevelModel's level,
-	/// its camera and the ads, and opens the level screen as GUIStarter does there.
-	/// </summary>
-	private static void BuildScene(bool game)
-	{
-		var root = new GameObject("UI Root");
-		new GameObject("Camera").AddComponent<Camera>().gameObject.AddComponent<UICamera>();
-		var manager = new GameObject("WindowManager").AddComponent<WindowManager>();
-		manager.MenuParent = root;
-		if (!game)
-			return;
-		new GameObject("AudioManager").AddComponent<AudioManager>();
-		var camera = new GameObject("GameCamera");
-		camera.transform.position = new Vector3(0f, 0f, -10f);
-		camera.AddComponent<Camera>().orthographicSize = 8f;
-		camera.AddComponent<GameCamera>();
-		camera.AddComponent<tk2dCamera>();
-		var field = new GameObject("CandyFieldView");
-		var backs = field.AddComponent<FieldBackBuilder>();
-		foreach (var part in new[] { "CellPrefab:CellBack", "CornerOuter", "CornerOuter2", "ConerInner", "VerticalLine", "HorisontalLine", "DepthMask" })
-			typeof(FieldBackBuilder).GetField(part.Split(':')[0]).SetValue(backs, Resources.Load("Prefabs/Field/" + part.Split(':').Last(), typeof(GameObject)));
-		field.AddComponent<CandyFieldView>();
-		var ads = new GameObject("Ads");
-		ads.SetActive(false);
-		typeof(AdColonyManager).GetField("_androidZoneId", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ads.AddComponent<AdColonyManager>(), "zone");
-		ads.SetActive(true);
-		manager.OpenWindow<WindowGame>();
+		// A start of the program: its first visit of the start scene.
+		typeof(GUIStarter).GetField("_isSecond", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		Program.StartGame();
 	}
 
 	private static WindowManager Manager { get { return WindowManager.Instance; } }
@@ -59,12 +25,12 @@ public class LevelScreensTests : GameTest
 		return (parts.Length == 1 ? widget : widget.Find(parts[1])).gameObject;
 	}
 
-	private static void Click(string path)
+	private static void Click(string path, int frames = 30)
 	{
 		var button = Find(path).GetComponent<UIButton>();
 		Assert.True(button.gameObject.activeInHierarchy, path + " is not shown");
-		button.OnClick();
-		Engine.Step(30);
+		button.gameObject.SendMessage("OnClick");
+		Engine.Step(frames);
 	}
 
 	private static string Label(string path)
@@ -83,73 +49,98 @@ public class LevelScreensTests : GameTest
 		}
 	}
 
-	private static void Show<T>() where T : BaseWidget
+	/// <summary>
+	/// The map, with the levels up to this one open (the first before it won), and the level's
+	/// button clicked.
+	/// </summary>
+	private static void ClickLevelOnTheMap(int level)
 	{
-		Manager.ShowWidget<T>();
-		Engine.Step(30);
+		for (int open = 1; open <= Mathf.Max(2, level); open++)
+			GameDbController.Instance.UpdateLevelInfo(new LevelInfo(open, 0, open < level ? 1 : 0), false);
+		Assert.True(Program.Click("Play"));
+		Program.RunUntilIdle();
+		Assert.True(Program.Click("Level" + level));
+		Program.RunUntilIdle();
 	}
 
 	/// <summary>
-	/// The level screen of the level in the game scene, past its task popup.
+	/// The level screen of the level, started from its goals on the map, past its task popup.
 	/// </summary>
 	private static GameStateController OpenLevel(int level)
 	{
-		GameplaySettings.Level = level;
-		LevelDataLoader.SetupLevelModel(level);
-		Application.LoadLevel("Game");
+		ClickLevelOnTheMap(level);
+		Click("PopupTargets/Body/Play");
 		Engine.Wait(1.5f);
 		return (GameStateController)UnityEngine.Object.FindObjectOfType<LevelController>().GameStateController;
 	}
 
 	[Fact]
-	public void GoalsPlayTakesTheChosenBoosterAndLoadsTheGame()
+	public void GoalsTakeTheChosenBoosterAndTheLevelScreenAppliesABoosterAndAMove()
 	{
-		GameplaySettings.Level = 1;
 		GameDbController.Instance.AddToInventory("booster7", 2);
-		Show<PopupTargets>();
-		Assert.Equal("Level 1", Label("PopupTargets/Body/LevelName"));
-		// Level 1 has a move limit and a score target.
+		GameDbController.Instance.AddToInventory("bonus1", 2);
+		ClickLevelOnTheMap(2);
+		Assert.Equal("Level 2", Label("PopupTargets/Body/LevelName"));
+		// Level 2 has a move limit and a score target.
 		Assert.Equal("TurnScore", Find("PopupTargets/Body/Targets/0/TargetIcon").GetComponent<UISprite>().spriteName
 			+ Find("PopupTargets/Body/Targets/1/TargetIcon").GetComponent<UISprite>().spriteName);
 		Assert.False(Find("PopupTargets/Body/Targets/2").activeSelf);
 		Assert.Equal("2", Label("PopupTargets/Body/Bonuses/1/BonusCount"));
 
 		Click("PopupTargets/Body/Bonuses/1");
-		Click("PopupTargets/Body/Play");
+		// The task popup shows for a second.
+		Click("PopupTargets/Body/Play", 10);
 		Assert.Equal(1, GameDbController.Instance.CountInInventory("booster7"));
 		Assert.True(AppModel.LevelModel.Bonuses.Twist);
 		Assert.False(AppModel.LevelModel.Bonuses.Cross);
-		Assert.Equal("Game", Application.loadedLevelName);
-		Assert.Equal(1, GameplaySettings.LastPlayedLevel);
-		// The preloader that went with the start scene does not keep the level paused.
-		Assert.False(PauseController.Paused);
-	}
-
-	[Fact]
-	public void LevelScreenShowsTheTaskAppliesABoosterAndASwipeAndPauses()
-	{
-		GameplaySettings.Level = 2;
-		GameDbController.Instance.AddToInventory("bonus1", 1);
-		LevelDataLoader.SetupLevelModel(2);
-		Application.LoadLevel("Game");
-		Engine.Step(2);
+		Assert.Equal(Scenes.Game, Application.loadedLevelName);
+		Assert.Equal(2, GameplaySettings.LastPlayedLevel);
 		Assert.Equal(PlayerLifes.LifesMax - 1, PlayerLifes.Lifes);
+		Assert.Contains(FlurryAgent.Instance.Events, e => e.Key == "LEVEL_2_PLAY" && e.Value["restarted"] == "0");
 		Assert.True(Manager.IsWidgedShowed<PopupTask>());
 		Assert.Equal(AppModel.LevelModel.Metadata.MoveLimit.ToString(), Label("PopupTask/Body/AmountLabel"));
 		Engine.Wait(1.5f);
 		Assert.False(Manager.IsWidgedShowed<PopupTask>());
+		// The preloader that went with the start scene does not keep the level paused.
+		Assert.False(PauseController.Paused);
 		Assert.Equal("Moves", Label("WindowGame/Background/TargetLabel"));
 		Assert.Equal(AppModel.LevelModel.Metadata.MoveLimit.ToString(), Label("WindowGame/Background/TargetValue"));
+
+		// The rocket, chosen by a click, goes on a candy; a square with no cell takes none.
+		var level = UnityEngine.Object.FindObjectOfType<LevelController>();
+		var candy = Enumerable.Range(0, 81).Select(i => new Index2D(i % 9, i / 9)).First(i => level.Field.Candies.GetItem(i) is OrdynaryCandy);
 		Click("WindowGame/Background/Boosters/VRocket");
-		Tap(new Index2D(4, 4), TouchPhase.Began, TouchPhase.Ended);
-		Assert.IsType<TwistCandy>(UnityEngine.Object.FindObjectOfType<LevelController>().Field.Candies.GetItem(new Index2D(4, 4)));
-		Assert.Equal("0", Label("WindowGame/Background/Boosters/VRocket/BtnBody/BoosterCount"));
+		Tap(new Index2D(0, 0), TouchPhase.Began, TouchPhase.Ended);
+		Assert.Equal("2", Label("WindowGame/Background/Boosters/VRocket/BtnBody/BoosterCount"));
+		Tap(candy, TouchPhase.Began, TouchPhase.Ended);
+		Assert.IsType<TwistCandy>(level.Field.Candies.GetItem(candy));
+		Assert.Equal("1", Label("WindowGame/Background/Boosters/VRocket/BtnBody/BoosterCount"));
 		Engine.Step(20);
-		var move = UnityEngine.Object.FindObjectOfType<LevelController>().Field.FindPossibleMoves()[0];
+		// A move: one move less, and the score target counts the score down.
+		var move = level.Field.FindPossibleMoves()[0];
 		Tap(move.Key, TouchPhase.Began);
 		Tap(move.Value, TouchPhase.Moved, TouchPhase.Ended);
 		Engine.Step(20);
 		Assert.Equal((AppModel.LevelModel.Metadata.MoveLimit - 1).ToString(), Label("WindowGame/Background/TargetValue"));
+		Assert.True(level.ActionsHub.Score > 0);
+		Assert.Equal(Mathf.Max(0, AppModel.LevelModel.Metadata.ScoreTargets[0] - level.ActionsHub.Score).ToString(),
+			Label("WindowGame/Background/Targets/" + (int)TargetType.Score + "/ItemCount"));
+	}
+
+	[Fact]
+	public void PauseAndItsReplayRecordALossOrWithNoLifeAskForLives()
+	{
+		PlayerLifes.Lifes = 0;
+		ClickLevelOnTheMap(1);
+		Assert.True(Manager.IsWidgedShowed<PopupLifes>());
+		Assert.False(Manager.IsWidgedShowed<PopupTargets>());
+		Click("PopupLifes/Close");
+		PlayerLifes.Lifes = 1;
+		Assert.True(Program.Click("Level1"));
+		Program.RunUntilIdle();
+		Click("PopupTargets/Body/Play");
+		Engine.Wait(1.5f);
+		Assert.Equal(0, PlayerLifes.Lifes);
 
 		Click("WindowGame/Background/Pause");
 		Assert.True(Manager.IsWidgedShowed<PopupPause>());
@@ -158,42 +149,75 @@ public class LevelScreensTests : GameTest
 		Assert.False(GameplaySettings.IsSoundOn);
 		Click("PopupPause/Body/Back");
 		Assert.False(Manager.IsWidgedShowed<PopupPause>());
-
 		Assert.False(PauseController.Paused);
-		new GameObject("Suspend").AddComponent<PauseOnSuspend>();
+
+		// The app suspended pauses the level; a replay with no life asks for lives, and Resume goes
+		// back to the level.
 		Engine.SendToAll("OnApplicationPause", true);
 		Engine.Step(30);
 		Assert.True(Manager.IsWidgedShowed<PopupPause>());
 		Click("PopupPause/Body/Replay");
 		Click("PopupExit/Yes");
-		Assert.Equal(1, GameDbController.Instance.GetLevelInfo(2) == null ? 1 : GameDbController.Instance.GetLevelInfo(2).LooseCount);
+		Assert.True(Manager.IsWidgedShowed<PopupLifes>());
+		Click("PopupLifes/Close");
+		Click("PopupPause/Body/Back");
+		Assert.False(Manager.IsWidgedShowed<PopupTargets>());
+		Assert.False(PauseController.Paused);
+		Assert.Equal(0, GameDbController.Instance.GetLevelInfo(1).LooseCount);
+
+		PlayerLifes.Lifes = 1;
+		Click("WindowGame/Background/Pause");
+		Click("PopupPause/Body/Replay");
+		Click("PopupExit/Yes");
+		Assert.Equal(1, GameDbController.Instance.GetLevelInfo(1).LooseCount);
 		Assert.True(Manager.IsWidgedShowed<PopupTargets>());
 	}
 
 	[Fact]
-	public void AWonLevelIsKeptItsScoreCountsUpAndNextShowsTheNextGoals()
+	public void AWonLevelIsKeptGivesItsAwardAndNextShowsTheRatingAndTheNextGoals()
 	{
-		// The rating test's first case asks for a rating at the first win after it has started.
+		// The rating test's first case asks for a rating once a win at level 15 or later has started it.
 		PlayerPrefs.SetInt(BaseABTest.TestKeyPrefix + "RatingABTest", 0);
-		RatingABTest.IsStarted = true;
-		// Level 4 is won when its jelly is cleared; the moves left turn into bonus twists.
-		var rules = OpenLevel(4);
+		// Level 15 is won when its jelly is cleared; the moves left turn into bonus twists.
+		var rules = OpenLevel(15);
 		var jelly = rules.Targets.Single(target => target.Type == TargetType.Jelly);
 		EventsBus.Publish(new UpdateTargetsEvent(TargetType.Jelly, -jelly.Value));
 		for (int i = 0; i < 50 && !Manager.IsWidgedShowed<PopupWin>(); i++)
 			Engine.Step(10);
 		Assert.True(Manager.IsWidgedShowed<PopupWin>());
-		Assert.Equal(GameplaySettings.Stars, GameDbController.Instance.GetLevelInfo(4).StarsCount);
-		Assert.NotNull(GameDbController.Instance.GetLevelInfo(5));
+		Assert.Equal(GameplaySettings.Stars, GameDbController.Instance.GetLevelInfo(15).StarsCount);
+		Assert.NotNull(GameDbController.Instance.GetLevelInfo(16));
+		Assert.True(RatingABTest.IsStarted);
+		// Level 15's award is money: 5, 10 or 15 by the stars won.
+		Assert.True(Manager.IsWidgedShowed<PopupAward>());
+		Assert.Equal(MoneyService.StartMoney + 5 * GameplaySettings.Stars, GameDbController.Instance.GetMoney());
+		Click("PopupAward/Body/Ok");
 		Engine.Wait(4f);
 		Assert.Equal(ScoreFormatting.Formatting(GameplaySettings.TotalScore), Label("PopupWin/Body/Score"));
 		Assert.Equal(GameplaySettings.Stars, Find("PopupWin/Body/Background").GetComponentsInChildren<UIToggle>().Count(star => star.value));
 		Click("PopupWin/Body/Next");
-		Assert.Equal(5, GameplaySettings.Level);
+		Assert.Equal(16, GameplaySettings.Level);
 		Assert.True(Manager.IsWidgedShowed<PopupRating>());
 		Click("PopupRating/No");
 		Assert.True(Manager.IsWidgedShowed<PopupTargets>());
-		Assert.Equal("Level 5", Label("PopupTargets/Body/LevelName"));
+		Assert.Equal("Level 16", Label("PopupTargets/Body/LevelName"));
+	}
+
+	[Fact]
+	public void ALevelWithNoMoveLeftShowsPopupMixingWhileTheBoardIsReshuffled()
+	{
+		OpenLevel(1);
+		var field = UnityEngine.Object.FindObjectOfType<LevelController>().Field;
+		// No line can be made: each candy's colour steps on along its row and down its column.
+		field.ForEachIndex(i => field.Candies.SetItem(i, field.Candies.GetItem(i) == null ? null : new OrdynaryCandy((CandyColors)((i.x + 2 * i.y) % 5))));
+		Assert.Empty(field.FindPossibleMoves());
+		// The board is checked again after the moves a last chance buys.
+		EventsBus.Publish(new ApplyBoosterEvent(Boosters.Moves, null));
+		Engine.Step(2);
+		Assert.True(Manager.IsWidgedShowed<PopupMixing>());
+		Engine.Wait(2f);
+		Assert.False(Manager.IsWidgedShowed<PopupMixing>());
+		Assert.NotEmpty(field.FindPossibleMoves());
 	}
 
 	[Fact]
@@ -232,7 +256,7 @@ public class LevelScreensTests : GameTest
 		Assert.Equal("1", booster.transform.Find("BtnBody/BoosterCount").GetComponent<UILabel>().text);
 		Assert.False(Find("Tutor_9_1/Body/Ok").activeSelf);
 
-		booster.GetComponent<UIButton>().OnClick();
+		booster.SendMessage("OnClick");
 		Engine.Step(30);
 		Assert.True(Manager.IsWidgedShowed<Tutor_9_2>());
 		Assert.Same(Find("Tutor_9_2/VRocket"), booster);

@@ -55,7 +55,9 @@ public class MoneyTests : GameTest, IDisposable
 		Assert.True(MoneyService.UnlockLevelByMoney(10));
 		Assert.Equal(10, db.GetMoney());
 		Assert.NotNull(db.GetLevelInfo(11));
+		db.AddMoney(20);
 		Assert.True(MoneyService.UnlockLevelByMoney(10001, true));
+		Assert.Equal(0, db.GetMoney());
 		Assert.True(db.GetLevelInfo(10001).IsBonus);
 	}
 

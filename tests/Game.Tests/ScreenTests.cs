@@ -164,6 +164,14 @@ public class ScreenTests : GameTest
 		Assert.Equal(0, db.GetMoney());
 		Assert.NotNull(db.GetLevelInfo(11));
 		Click("Close");
+		// The bonus level after level 10 asks for its price too.
+		Click("Level10001");
+		Assert.Equal("30", Label("Price"));
+		Click("Open");
+		Assert.True(Shown<PopupMoney>());
+		Assert.Null(db.GetLevelInfo(10001));
+		Click("Close");
+		Click("Close");
 		Click("Shop");
 		Assert.True(Shown<PopupShop>());
 		Click("Close");
