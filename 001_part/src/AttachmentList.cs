@@ -54,8 +54,7 @@ public class Attachment
 
     public string ToString()
     {
-        // A URL is sent as it is; anything else becomes type, owner and media id joined with no
-        // separator.
-        return Type == AttachmentType.url ? MediaID : Type + OwnerID + MediaID;
+        // A URL is sent as it is; anything else becomes type and owner id, then '_' and the media id.
+        return Type == AttachmentType.url ? MediaID : Type + OwnerID + "_" + MediaID;
     }
 }

@@ -460,6 +460,12 @@ public class GameDbController
 		_db.Execute (builder.ToString ());
 	}
 	
+	public void ClearFriends ()
+	{
+		_db.Execute (string.Format ("DELETE FROM {0};", GameDbController.FriendsProgressTableName));
+		_db.Execute (string.Format ("DELETE FROM {0};", GameDbController.FriendsInfoTableName));
+	}
+	
 	public void UpdateFriendInfos (IEnumerable< SocialUserInfo > socialUserInfos)
 	{
 		_db.BeginTransaction ();

@@ -60,6 +60,7 @@ public static class RemoteService
         };
         network.GetAppFriends(ids => network.GetUserProfiles(ids.Concat(new[] { network.UserId }).ToArray(), profiles =>
         {
+            GameDbController.Instance.ClearFriends();
             GameDbController.Instance.UpdateFriendInfos(profiles);
             new ServerRequest("friends", "progress", new Dictionary<string, string> { { "friends", string.Join(",", ids) } }, answer =>
             {

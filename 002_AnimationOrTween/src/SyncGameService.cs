@@ -28,6 +28,8 @@ public class SyncGameService
         // The events the server keeps wait in the database for the next synchronisation.
         EventsBus.AddEventListener(typeof(PlayerMoneyChangedEvent), StoreEvent);
         EventsBus.AddEventListener(typeof(BoostersCountChangedEvent), StoreEvent);
+        // VK signs the player out on an expired token and never answers the request it cut short.
+        SocialNetwork.OnAccessTokenExpired += network => { if (_isSyncing) Finish(); };
     }
 
     private static void StoreEvent(IEvent e)

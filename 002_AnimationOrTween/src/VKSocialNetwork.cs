@@ -248,8 +248,7 @@ public class VKSocialNetwork : ISocialNetwork
                 {
                     try
                     {
-                        // The response is expected to be a single string. ParseID returns null for
-                        // anything else.
+                        // ParseID gives the text of the request's id.
                         onSuccess(VKUsersParser.ParseID(result));
                     }
                     catch (Exception ex)

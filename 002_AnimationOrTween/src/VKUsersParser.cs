@@ -44,8 +44,8 @@ public static class VKUsersParser
     public static string ParseID(string json)
     {
         var t = (Hashtable)JSON.JsonDecode(json);
-        // Gives null when response is not a string.
-        var array = t["response"] as string;
+        // VK answers the id as a number.
+        var array = t["response"].ToString();
         return array;
     }
 }

@@ -1,0 +1,40 @@
+using System.Linq;
+using Xunit;
+
+public class SocialFaultsTests : SocialTest
+{
+	[Fact]
+	public void SigningInWithAnotherNetworkLeavesOnlyItsFriendsOnTheLeaderboard()
+	{
+		SignIn("vk");
+		Click("VK");
+		SignIn("ok");
+		Assert.Equal(new[] { "Polina" }, GameDbController.Instance.GetFriendsLevelInfosWithProfiles(1).Select(r => r.Value.FirstName));
+	}
+
+	[Fact]
+	public void ASyncCutShortByTheExpiredVkTokenEndsSoTheNextSignInSynchronises()
+	{
+		SignIn("vk");
+		SocialUsers.ExpireTokens("vk");
+		Synced(SyncGameService.Instance.Synchronize);
+		Assert.False(SocialNetwork.Get.IsLoggedIn);
+		GameDbController.Instance.UpdateLevelInfo(new LevelInfo(2, 800, 1));
+		SignIn("vk");
+		Assert.Equal(new[] { 800, 1 }, Server.GetPlayer("vk", "1").Levels[2]);
+	}
+
+	[Fact]
+	public void VkAppRequestGetsItsIdAndAPhotoIsAttachedAsOwnerUnderscoreId()
+	{
+		SignIn("vk");
+		string id = "none";
+		SocialNetwork.Get.SendAppRequest("2", "Hi", "life", AppRequestType.Request, s => id = s);
+		Pump(() => id != "none");
+		lock (SocialUsers.Lock)
+			Assert.Equal((SocialUsers.Sent.FindIndex(s => s.StartsWith("vk apps.sendRequest")) + 1).ToString(), id);
+
+		VKUnity.WallPost("Level 5!", new AttachmentList().Add(AttachmentType.photo, "1", "456"));
+		Assert.True(WasSent(s => s.StartsWith("vk wall.post") && s.Contains("attachments=photo1_456")));
+	}
+}
