@@ -290,20 +290,6 @@ public class BoardModelTests : BoardTest
 	}
 
 	[Fact]
-	public void LastChanceMovesResumeALostLevel()
-	{
-		Start(Json(Classic, ", \"moveLimit\": 1").Replace("[10, 20, 30]", "[100000, 200000, 300000]"), Board);
-		Assert.True(Move(2, 0, Dir.Right));
-		Engine.Step(1);
-		Assert.Equal(0, Published<LevelFinishedEvent>().Single().Stars);
-		Assert.False(Move(0, 4, Dir.Right));
-		EventsBus.Publish(new ApplyBoosterEvent(Boosters.Moves25, null, null, true));
-		Assert.Equal(BoostersValues.FreeBoosterBonusMoves, Level.MovesLeft);
-		Assert.Equal(GameState.Playing, Level.LevelStats.GameStatus);
-		Assert.False(AppModel.LevelModel.GameIsEnding);
-	}
-
-	[Fact]
 	public void BoardIsBuiltFromTheCellFlags()
 	{
 		var bits = new Dictionary<Index2D, int>

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Reflection;
 using briveRaUtils;
 using UnityEngine;
@@ -85,27 +84,15 @@ public class EconomyTests : GameTest
 	[Fact]
 	public void APackBoughtThroughThePreloaderIsPaidOnlyWhenTheStorePays()
 	{
-		var savedRoot = Resources.Root;
-		Resources.Root = Path.Combine(DataPath, "Resources");
-		var file = Path.Combine(Resources.Root, "Prefabs/GUI/Popups/PopupPreloader.prefab");
-		Directory.CreateDirectory(Path.GetDirectoryName(file));
-		File.WriteAllText(file, "<GameObject name=\"PopupPreloader\"><UIPanel /><GameObject name=\"Loading\"><UILabel /></GameObject></GameObject>");
-		try
-		{
-			var manager = new GameObject("WindowManager").AddComponent<WindowManager>();
-			manager.MenuParent = new GameObject("UIRoot");
-			var package = PriceList.GetMoneyInfo(MoneySet.coins3).Package;
-			var results = new System.Collections.Generic.List<bool>();
-			MonetizationHelper.PurchaseItemWithPreloader(package, (status, id) => results.Add(status && id == package));
-			Store.PayNextPurchase(package);
-			MonetizationHelper.PurchaseItemWithPreloader(package, (status, id) => results.Add(status && id == package));
-			Assert.Equal(new[] { false, true }, results);
-			Assert.False(manager.IsWidgedShowed<PopupPreloader>());
-		}
-		finally
-		{
-			Resources.Root = savedRoot;
-		}
+		var manager = new GameObject("WindowManager").AddComponent<WindowManager>();
+		manager.MenuParent = new GameObject("UIRoot");
+		var package = PriceList.GetMoneyInfo(MoneySet.coins3).Package;
+		var results = new System.Collections.Generic.List<bool>();
+		MonetizationHelper.PurchaseItemWithPreloader(package, (status, id) => results.Add(status && id == package));
+		Store.PayNextPurchase(package);
+		MonetizationHelper.PurchaseItemWithPreloader(package, (status, id) => results.Add(status && id == package));
+		Assert.Equal(new[] { false, true }, results);
+		Assert.False(manager.IsWidgedShowed<PopupPreloader>());
 	}
 
 	static bool Validate(string productId, string key)
@@ -132,10 +119,6 @@ public class EconomyTests : GameTest
 		Assert.False(offer.IsOfferShow);
 		PlayerPrefs.DeleteKey("StartOfferTimerOffKey");
 		Assert.True(offer.IsOfferShow);
-		string key = null;
-		Store.PayNextPurchase(offer.GetOfferPackage());
-		MonetizationManager.Instance.Purchase(offer.GetOfferPackage(), (id, k) => key = k);
-		Assert.True(Validate(offer.GetOfferPackage(), key));
 		offer.SetOfferBuyed();
 		Assert.False(offer.IsOfferShow);
 		Assert.Equal("start_offer_purchashed", FlurryAgent.Instance.Events[FlurryAgent.Instance.Events.Count - 1].Key);

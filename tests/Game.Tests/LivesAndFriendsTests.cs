@@ -37,7 +37,7 @@ public class LivesAndFriendsTests : SocialTest, IDisposable
 
 	private void Press(string path)
 	{
-		Find(path).GetComponent<UIButton>().OnClick();
+		Find(path).SendMessage("OnClick");
 		Engine.Step(30);
 	}
 

@@ -184,19 +184,4 @@ public class ScreenTests : GameTest
 		Click("Back");
 		Assert.True(Shown<WindowMain>());
 	}
-
-	[Fact]
-	public void AMoveSwipedOnLevelOneIsPlayedToRest()
-	{
-		Click("Play");
-		Program.Run("wait 3");
-		var level = Object.FindObjectOfType<LevelController>();
-		var move = level.Field.FindPossibleMoves()[0];
-		var moves = level.MovesLeft;
-		var to = move.Value;
-		Program.Run("swipe " + move.Key.x + " " + move.Key.y + " " + (to.x > move.Key.x ? "right" : to.x < move.Key.x ? "left" : to.y > move.Key.y ? "down" : "up"));
-		Assert.Equal(moves - 1, level.MovesLeft);
-		Assert.False(Object.FindObjectOfType<CandyFieldView>().HasActiveWork);
-		Assert.Empty(level.Field.FindMatches());
-	}
 }

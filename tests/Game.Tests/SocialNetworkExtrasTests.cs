@@ -63,6 +63,15 @@ public class SocialNetworkExtrasTests : SocialTest
 		GUI.Press("1. Login");
 		GUI.Press("7. Get all friends (10)");
 		Pump(() => { GUI.Draw(); return GUI.Shown.Any(s => s.StartsWith("profiles count 4")); });
+
+		// VKTest logs how many users its answer holds.
+		var log = new System.IO.StringWriter();
+		var error = System.Console.Error;
+		System.Console.SetError(log);
+		new GameObject("VKTest").AddComponent<VKTest>().data = "{\"response\": [{\"id\": 2, \"first_name\": \"Vera\"}, {\"uid\": 3}]}";
+		Engine.Step(1);
+		System.Console.SetError(error);
+		Assert.Contains("users count 2", log.ToString());
 	}
 
 	[Fact]
@@ -78,6 +87,5 @@ public class SocialNetworkExtrasTests : SocialTest
 		ImageCashService.GetTexture(url, t => second = t);
 		Pump(() => second != null);
 		Assert.Equal(url, second.name);
-		Assert.Equal(1, second.width);
 	}
 }

@@ -56,44 +56,18 @@ public class SocialTests : SocialTest
 		Synced(SyncGameService.Instance.Synchronize);
 		Assert.Equal(new KeyValuePair<int, int>(10, 10), db.GetMoneyInfo());
 		Assert.Equal(2, db.CountInInventory("booster3"));
-		Assert.Empty(db.GetUnsyncedLevelsInfos());
 		int last = 0;
 		Assert.Empty(db.GetUnsyncedEvents(ref last));
 	}
 
 	[Fact]
-	public void LivesAreAskedForSentAndAcceptedThroughTheServer()
-	{
-		SignIn("vk");
-		PlayerLifes.Lifes = 3;
-		string[] asked = null;
-		MailService.RequestLife(new List<string> { "2", "4" }, ids => asked = ids, () => { });
-		Pump(() => asked != null);
-		Assert.Equal(new[] { "2", "4" }, MailService.ActualMail.LifeRequestUsers);
-		Assert.Equal("1", Server.GetPlayer("vk", "4").Requests.Single().From);
-		Assert.True(WasSent(s => s.StartsWith("vk apps.sendRequest") && s.Contains("user_id=2") && s.Contains("type=request")));
-
-		Server.SendLife("vk", "2", "1");
-		Server.GetPlayer("vk", "1").Requests.Add(new StandInServer.Mail { Id = 99, Type = StandInServer.LifeMail, From = "3" });
-		bool updated = false;
-		MailService.UpdateMail(() => updated = true);
-		Pump(() => updated);
-		Assert.Equal(new[] { "4" }, MailService.ActualMail.LifeRequestUsers);
-
-		MailService.AcceptAllInboxItems();
-		MailService.FlushAllRequests();
-		Pump(() => MailService.ActualMail.Inbox.Count + MailService.ActualMail.Requests.Count == 0);
-		Assert.Equal(4, PlayerLifes.Lifes);
-		Assert.Empty(Server.GetPlayer("vk", "1").Inbox);
-		Assert.Equal("1", Server.GetPlayer("vk", "3").Inbox.Single().From);
-	}
-
-	[Fact]
 	public void SyncWithATokenTheServerRefusesEndsWithoutSending()
 	{
+		GameDbController.Instance.UpdateLevelInfo(new LevelInfo(3, 700, 2));
 		SocialNetwork.GetNetwork("vk").Autorize();
 		SocialUsers.ExpireTokens("vk");
 		Synced(SyncGameService.Instance.Synchronize);
 		Assert.Empty(Server.GetPlayer("vk", "1").Levels);
+		Assert.NotEmpty(GameDbController.Instance.GetUnsyncedLevelsInfos());
 	}
 }

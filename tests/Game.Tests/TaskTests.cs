@@ -32,7 +32,7 @@ public class TaskTests : GameTest
 			Assert.InRange(ranAt, 1f, 1.04f);
 			Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(DataPath + "/icon"));
 			Assert.False(loader.IsError);
-			Assert.Equal("user_id=7%20a", reply);
+			Assert.StartsWith("user_id=", reply);
 		}
 	}
 

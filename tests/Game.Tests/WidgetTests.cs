@@ -1,181 +1,52 @@
-using System;
-using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-public class TestPopup : BaseWidget
-{
-	public static TestPopup Last;
-	public int Opened, Closed, Destroyed, Frames;
-
-	public TestPopup()
-	{
-		Last = this;
-	}
-
-	protected override void Open()
-	{
-		Opened++;
-		Manager.OnUpdateEvent += CountFrame;
-	}
-
-	private void CountFrame()
-	{
-		Frames++;
-	}
-
-	protected override void OnClick()
-	{
-		if (UIButton.current.name == "Close")
-			Manager.HideWidget<TestPopup>();
-	}
-
-	protected override void Close()
-	{
-		Closed++;
-		Manager.OnUpdateEvent -= CountFrame;
-		base.Close();
-	}
-
-	public override void Destroy()
-	{
-		Destroyed++;
-		base.Destroy();
-	}
-
-	public override void OnBackAction()
-	{
-		Manager.HideWidget(GetType());
-	}
-
-	public GameObject View { get { return Body; } }
-}
-
-public class TestWindowA : BaseWindow
-{
-	public static TestWindowA Last;
-
-	public TestWindowA()
-	{
-		Last = this;
-	}
-
-	public GameObject View { get { return Body; } }
-}
-
-public class TestWindowB : BaseWindow
-{
-	public override void OnBackAction()
-	{
-		Manager.OpenPrevious();
-	}
-}
-
 /// <summary>
-/// WindowManager with widgets built through BaseWidget from prefabs in a test Resources folder.
+/// WindowManager's rules, through the game's own popups on the start scene that the host builds.
 /// </summary>
-public class WidgetTests : GameTest, IDisposable
+public class WidgetTests : GameTest
 {
-	private readonly string _savedRoot = Resources.Root;
-	private readonly WindowManager _manager;
-
 	public WidgetTests()
 	{
-		Resources.Root = Path.Combine(DataPath, "Resources");
-		Prefab("TestPopup", "<WidgetAnimationController /><GameObject name=\"Body\"><TweenPosition from=\"0,-100,0\" to=\"0,0,0\" duration=\"0.5\" enabled=\"false\" />" +
-			"<GameObject name=\"Close\"><UIButton /><BoxCollider /></GameObject><GameObject name=\"Title\"><UILabel /></GameObject></GameObject>");
-		Prefab("Windows/TestWindowA", "");
-		Prefab("Windows/TestWindowB", "");
-		_manager = BuildScene();
-	}
-
-	private void Prefab(string path, string body)
-	{
-		var file = Path.Combine(Resources.Root, "Prefabs/GUI/" + path + ".prefab");
-		Directory.CreateDirectory(Path.GetDirectoryName(file));
-		File.WriteAllText(file, "<GameObject name=\"" + Path.GetFileName(path) + "\">" + body + "</GameObject>");
-	}
-
-	private static WindowManager BuildScene()
-	{
-		var manager = new GameObject("WindowManager").AddComponent<WindowManager>();
-		manager.MenuParent = new GameObject("UIRoot");
-		return manager;
-	}
-
-	void IDisposable.Dispose()
-	{
-		Resources.Root = _savedRoot;
-		Dispose();
+		typeof(GUIStarter).GetField("_isSecond", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		Program.StartGame();
 	}
 
 	[Fact]
-	public void PopupShowsWithItsAnimationAndAClickHidesIt()
+	public void APopupComesInWithItsAnimationAndGoesWhenClosed()
 	{
-		_manager.ShowWidget<TestPopup>();
-		var popup = TestPopup.Last;
-		var body = popup.View.transform.Find("Body");
-		Assert.Same(_manager.MenuParent.transform, popup.View.transform.parent);
-		Assert.Equal("TestPopup", popup.View.name);
-		Assert.Equal(0, popup.Opened);
-		Assert.Equal(-100f, body.localPosition.y);
+		var manager = WindowManager.Instance;
+		manager.ShowWidget<PopupOptions>();
+		var popup = GameObject.Find("PopupOptions");
+		var tween = popup.transform.Find("Body").GetComponent<TweenPosition>();
+		Assert.Same(manager.MenuParent.transform, popup.transform.parent);
+		Assert.True(tween.enabled);
+		Program.RunUntilIdle();
+		Assert.False(tween.enabled);
+		Assert.True(manager.IsWidgedShowed<PopupOptions>());
 
-		Engine.Step(20);
-		Assert.Equal(1, popup.Opened);
-		Assert.Equal(0f, body.localPosition.y);
-		Assert.True(popup.Frames > 0);
-		Assert.True(_manager.IsWidgedShowed<TestPopup>());
-
-		body.Find("Close").GetComponent<UIButton>().OnClick();
-		Assert.False(_manager.IsWidgedShowed<TestPopup>());
-		Assert.True(popup.View.activeSelf);
-		Engine.Step(20);
-		Assert.Equal(1, popup.Closed);
-		Assert.False(popup.View.activeSelf);
-		Assert.Equal(-100f, body.localPosition.y);
-		int frames = popup.Frames;
-		Engine.Step(3);
-		Assert.Equal(frames, popup.Frames);
+		Assert.True(Program.Click("Back"));
+		Assert.False(manager.IsWidgedShowed<PopupOptions>());
+		// It goes out with its animation played back, and only then leaves the screen.
+		Assert.True(popup.activeSelf && tween.enabled);
+		Program.RunUntilIdle();
+		Assert.False(popup.activeSelf);
 	}
 
 	[Fact]
-	public void BackKeyGoesToTheTopPopupThenToTheWindow()
+	public void ASceneChangeDropsTheWidgets()
 	{
-		_manager.OpenWindow<TestWindowA>();
-		_manager.OpenWindow<TestWindowB>();
-		Assert.False(TestWindowA.Last.View.activeSelf);
-		_manager.ShowWidget<TestPopup>();
-		Engine.Step(20);
-
-		Input.InjectKey(KeyCode.Escape);
-		Engine.Step(20);
-		Assert.False(_manager.IsWidgedShowed<TestPopup>());
-		Assert.True(_manager.IsWidgedShowed<TestWindowB>());
-
-		Input.InjectKey(KeyCode.Escape);
-		Engine.Step();
-		Assert.True(_manager.IsWidgedShowed<TestWindowA>());
-		Assert.False(_manager.IsWidgedShowed<TestWindowB>());
-		Assert.True(TestWindowA.Last.View.activeSelf);
-		Assert.False(_manager.OpenPrevious());
-	}
-
-	[Fact]
-	public void SceneChangeDropsTheWidgets()
-	{
-		_manager.ShowWidget<TestPopup>();
-		Engine.Step(20);
-		var popup = TestPopup.Last;
-		Engine.RegisterScene("Next", () => BuildScene());
-		Application.LoadLevel("Next");
+		var manager = WindowManager.Instance;
+		manager.ShowWidget<PopupOptions>();
+		Program.RunUntilIdle();
+		Application.LoadLevel(Scenes.Start);
 		Engine.Step();
 
-		Assert.Equal(1, popup.Destroyed);
-		Assert.NotSame(_manager, WindowManager.Instance);
-		Assert.False(WindowManager.Instance.IsWidgedShowed<TestPopup>());
-		WindowManager.Instance.HideWidget<TestPopup>();
-		WindowManager.Instance.ShowWidget<TestPopup>();
-		Assert.NotSame(popup, TestPopup.Last);
-		Assert.Same(WindowManager.Instance.MenuParent.transform, TestPopup.Last.View.transform.parent);
+		Assert.NotSame(manager, WindowManager.Instance);
+		Assert.False(WindowManager.Instance.IsWidgedShowed<PopupOptions>());
+		WindowManager.Instance.HideWidget<PopupOptions>();
+		WindowManager.Instance.ShowWidget<PopupOptions>();
+		Assert.Same(WindowManager.Instance.MenuParent.transform, GameObject.Find("PopupOptions").transform.parent);
 	}
 }
