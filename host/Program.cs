@@ -14,7 +14,7 @@ using Object = UnityEngine.Object;
 public static class Program
 {
 	/// <summary>At most this many frames (20 s) are run waiting for the screen to settle.</summary>
-	private const int MaxIdleFrames = 1200;
+	private const int MaxIdleFrames = 600;
 
 	/// <summary>The board's view while the game scene is loaded, else null.</summary>
 	private static CandyFieldView Board
@@ -34,6 +34,11 @@ public static class Program
 		Application.platform = RuntimePlatform.Android;
 		Application.persistentDataPath = args.Length > 0 ? args[0] : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "match3-game");
 		Directory.CreateDirectory(Application.persistentDataPath);
+		// The device's language, from the machine's locale ("ru_RU.UTF-8" gives Russian); English
+		// when it is unset or unknown.
+		var locale = (new[] { "LC_ALL", "LANG" }.Select(Environment.GetEnvironmentVariable).FirstOrDefault(v => !string.IsNullOrEmpty(v)) ?? "").Split('_', '.')[0];
+		SystemLanguage language;
+		Application.systemLanguage = locale.Length == 2 && Enum.TryParse(new CultureInfo(locale).EnglishName, out language) ? language : SystemLanguage.English;
 		// The game's server and the VK API: the stand-in server on this machine.
 		var server = new StandInServer();
 		RemoteSettings.ServerHost = Scenes.ServerUrl = server.Url;
@@ -61,9 +66,18 @@ public static class Program
 		return 0;
 	}
 
-	/// <summary>Registers the scenes and loads the start scene, as the engine does at launch.</summary>
+	/// <summary>Fills the store's catalogue, registers the scenes and loads the start scene, as the
+	/// device and the engine do at launch.</summary>
 	public static void StartGame()
 	{
+		// The products the game sells through the store: the coin packs of Xml/MoneyMobile.xml and
+		// the starter offer's two variants.
+		Store.Prices["com.almero.candy.coins_1"] = "0.99 USD";
+		Store.Prices["com.almero.candy.coins_2"] = "1.99 USD";
+		Store.Prices["com.almero.candy.coins_3"] = "4.99 USD";
+		Store.Prices["com.almero.candy.coins_4"] = "9.99 USD";
+		Store.Prices["com.almero.candy.offer_1a"] = "2.99 USD";
+		Store.Prices["com.almero.candy.offer_1b"] = "3.99 USD";
 		Scenes.Register();
 		Application.LoadLevel(Scenes.Start);
 		RunUntilIdle();
@@ -132,15 +146,17 @@ public static class Program
 		Engine.Step();
 	}
 
-	/// <summary>Runs frames until no tween or spring has moved for two frames (a widget's animation
-	/// ends a frame after its tweens), the board rests and no request waits for the server.</summary>
+	/// <summary>Runs frames until no tween but a looping one (the board's hint) or spring has moved
+	/// for two frames (a widget's animation ends a frame after its tweens), the board rests, no
+	/// request waits for the server and no preloader waits for the synchronisation.</summary>
 	public static void RunUntilIdle()
 	{
 		for (int frame = 0, idle = 0; frame < MaxIdleFrames && idle < 2; frame++)
 		{
 			Engine.Step();
-			bool busy = Object.FindObjectsOfType<UITweener>().Any(t => t.enabled) ||
-				Object.FindObjectsOfType<SpringPanel>().Any(s => s.enabled) || (Board != null && Board.HasActiveWork);
+			bool busy = Object.FindObjectsOfType<UITweener>().Any(t => t.enabled && t.style == UITweener.Style.Once) ||
+				Object.FindObjectsOfType<SpringPanel>().Any(s => s.enabled) || (Board != null && Board.HasActiveWork) ||
+				(WindowManager.Instance != null && WindowManager.Instance.IsWidgedShowed<PopupPreloader>());
 			if (WWW.Pending > 0)
 			{
 				busy = true;
@@ -189,9 +205,10 @@ public static class Program
 
 	private static string Describe(UIButton button)
 	{
-		var label = button.GetComponentsInChildren<UILabel>().Select(l => l.text).FirstOrDefault(t => t != "" && t != button.name);
+		// Every text on the button, as a coin pack's amount, bonus and price.
+		var label = string.Join(" ", button.GetComponentsInChildren<UILabel>().Select(l => l.text).Where(t => t != "" && t != button.name));
 		var toggle = button.GetComponent<UIToggle>();
-		return "[" + button.name + (label != null ? " \"" + label.Replace("\n", " ") + "\"" : "") +
+		return "[" + button.name + (label != "" ? " \"" + label.Replace("\n", " ") + "\"" : "") +
 			(toggle != null ? (toggle.value ? " checked" : " unchecked") : "") + (button.isEnabled ? "" : " off") + "]";
 	}
 

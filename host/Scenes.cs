@@ -33,8 +33,8 @@ public static class Scenes
 		mapCamera.AddComponent<Camera>().orthographicSize = Screen.height / 2f;
 		mapCamera.AddComponent<MapCamera>();
 		mapCamera.SetActive(true);
-		// The objects kept across scenes (statistics, ads, the social bridges) come with the first
-		// load only.
+		// The objects kept across scenes (statistics, ads, the lives notification, the social
+		// bridges) come with the first load only.
 		if (Object.FindObjectOfType<VkManager>() == null)
 		{
 			var services = Inactive("Services");
@@ -42,6 +42,7 @@ public static class Scenes
 			var ads = services.AddComponent<AdColonyManager>();
 			typeof(AdColonyManager).GetField("_androidAppId", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ads, "app");
 			typeof(AdColonyManager).GetField("_androidZoneId", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ads, "zone");
+			services.AddComponent<GameNotificationsManager>();
 			services.AddComponent<VkManager>().ApiUrl = ServerUrl + "method/";
 			var vk = services.AddComponent<VKBridge>();
 			vk.AppId = "5001";
@@ -57,6 +58,11 @@ public static class Scenes
 	{
 		BuildCommon();
 		BuildBoard();
+		// The level's background, one image a chapter of the map.
+		var background = Inactive("Background");
+		background.AddComponent<SpriteRenderer>();
+		background.AddComponent<BackgroundLoader>().BackgroundsForChapters = Names("Backgrounds");
+		background.SetActive(true);
 		// The level's pause when the app goes to the background.
 		new GameObject("PauseOnSuspend").AddComponent<PauseOnSuspend>();
 		AddStarter();

@@ -26,6 +26,11 @@ public class PopupOffer : BasePopup
 
     public override void Show()
     {
+        // The Buy label shows the offer's price, which comes with the store's prices.
+        if (!InapsLoader.IsLoaded)
+        {
+            InapsLoader.LoadInnaps();
+        }
         base.Show();
 
         _isComplete = false;

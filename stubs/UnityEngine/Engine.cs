@@ -1,7 +1,8 @@
 // The stand-in's own engine loop (no Unity counterpart): it holds the scene's objects, sends the
-// messages Unity sends (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy), runs
-// coroutines and Invoke, destroys objects at the end of the frame and loads the scenes that the
-// host registers. The host and the tests drive time only through Step.
+// messages Unity sends (Awake, OnEnable, OnApplicationPause(false) at the app's start, Start,
+// Update, LateUpdate, OnDisable, OnDestroy), runs coroutines and Invoke, destroys objects at the
+// end of the frame and loads the scenes that the host registers. The host and the tests drive time
+// only through Step.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -32,6 +33,7 @@ namespace UnityEngine
 		private static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
 		private static readonly Dictionary<string, MethodInfo> Methods = new Dictionary<string, MethodInfo>();
 		private static string _pendingScene;
+		private static bool _started;
 
 		/// <summary>Registers the builder that makes a scene's root objects, by scene name.</summary>
 		public static void RegisterScene(string name, Action builder)
@@ -50,6 +52,7 @@ namespace UnityEngine
 			DestroyQueue.Clear();
 			Scenes.Clear();
 			_pendingScene = null;
+			_started = false;
 			Application.loadedLevelName = "";
 			Application.QuitRequested = false;
 			Time.Reset();
@@ -235,11 +238,12 @@ namespace UnityEngine
 			var go = obj as GameObject;
 			if (go != null)
 			{
-				foreach (var child in go.transform.Children.ToArray())
-					DestroyNow(child.gameObject);
+				// The parent's components go first, so their OnDestroy still finds the children.
 				bool active = go.activeInHierarchy;
 				foreach (var c in go.ComponentList.ToArray())
 					DestroyComponent(c, active);
+				foreach (var child in go.transform.Children.ToArray())
+					DestroyNow(child.gameObject);
 				if (go.transform.parent != null)
 					go.transform.parent.Children.Remove(go.transform);
 				go.IsDestroyed = true;
@@ -297,6 +301,10 @@ namespace UnityEngine
 			builder();
 			foreach (var b in Behaviours())
 				Call(b, "OnLevelWasLoaded", 0);
+			// The app starts with its first scene: each script hears it is not paused, after its Awake.
+			if (!_started)
+				SendToAll("OnApplicationPause", false);
+			_started = true;
 		}
 
 		internal static MethodInfo FindMethod(Type type, string name)
