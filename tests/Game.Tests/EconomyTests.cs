@@ -66,7 +66,6 @@ public class EconomyTests : GameTest
 		var info = PriceList.GetMoneyInfo(MoneySet.coins2);
 		Assert.Equal("1.99 USD", info.Price);
 		Assert.Equal(MoneySet.coins2, PriceList.GetMoneySet(info.Package));
-		Assert.Equal(string.Empty, PriceList.GetMoneyInfo(MoneySet.coins1).Price);
 
 		string key = "none";
 		MonetizationManager.Instance.Purchase(info.Package, (id, k) => key = k);

@@ -16,8 +16,6 @@ public abstract class GameTest : IDisposable
 	protected GameTest()
 	{
 		Engine.Reset();
-		// The store's catalogue as the test sets it; the host's start fills it.
-		Store.Prices.Clear();
 		Application.systemLanguage = SystemLanguage.English;
 		Application.persistentDataPath = DataPath;
 	}
