@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -11,8 +10,7 @@ public class DailyBonusTests : SocialTest
 	[Fact]
 	public void ASignInBringsTheDaysBonusOnceAndTheNextStartGivesIt()
 	{
-		typeof(GUIStarter).GetField("_isSecond", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-		Program.StartGame();
+		StartProgram();
 		Synced(() => Assert.True(Program.Click("VK")));
 		Program.RunUntilIdle();
 		Assert.True(SocialNetwork.Get.IsLoggedIn);

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -27,6 +28,15 @@ public abstract class GameTest : IDisposable
 	{
 		GameDbController.Instance.CloseAll();
 		Application.persistentDataPath = DataPath;
+	}
+
+	/// <summary>
+	/// Starts the program as host/ does, on its first visit of the start scene.
+	/// </summary>
+	protected static void StartProgram()
+	{
+		typeof(GUIStarter).GetField("_isSecond", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		Program.StartGame();
 	}
 
 	public void Dispose()

@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -11,9 +10,7 @@ public class LevelScreensTests : GameTest
 {
 	public LevelScreensTests()
 	{
-		// A start of the program: its first visit of the start scene.
-		typeof(GUIStarter).GetField("_isSecond", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-		Program.StartGame();
+		StartProgram();
 	}
 
 	private static WindowManager Manager { get { return WindowManager.Instance; } }

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -15,9 +14,8 @@ public class RunningProgramTests : GameTest
 	/// <summary>A start of the program: its first visit of the start scene, no price loaded yet.</summary>
 	private static void Start()
 	{
-		typeof(GUIStarter).GetField("_isSecond", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		typeof(InapsLoader).GetProperty("IsLoaded").SetValue(null, false);
-		Program.StartGame();
+		StartProgram();
 	}
 
 	private static void Click(string name)

@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -9,9 +8,7 @@ public class ScreenTests : GameTest
 {
 	public ScreenTests()
 	{
-		// A start of the program: its first visit of the start scene.
-		typeof(GUIStarter).GetField("_isSecond", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-		Program.StartGame();
+		StartProgram();
 	}
 
 	private static bool Shown<T>() where T : BaseWidget
@@ -119,9 +116,7 @@ public class ScreenTests : GameTest
 		Assert.Equal("1", AppModel.LevelModel.Metadata.Id);
 		Assert.NotNull(Object.FindObjectOfType<CandyFieldView>());
 
-		typeof(GUIStarter).GetField("_isSecond", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-		Application.LoadLevel(Scenes.Start);
-		Program.RunUntilIdle();
+		StartProgram();
 		Click("Play");
 		Assert.True(Shown<WindowMap>());
 		Click("Back");

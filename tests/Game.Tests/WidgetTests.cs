@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -9,8 +8,7 @@ public class WidgetTests : GameTest
 {
 	public WidgetTests()
 	{
-		typeof(GUIStarter).GetField("_isSecond", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-		Program.StartGame();
+		StartProgram();
 	}
 
 	[Fact]
