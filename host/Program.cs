@@ -1,8 +1,10 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using UnityEngine;
 using Object = UnityEngine.Object;
@@ -122,7 +124,7 @@ public static class Program
 	/// <summary>Clicks the active button of that name on top: NGUI sends OnClick to its object.</summary>
 	public static bool Click(string name)
 	{
-		var button = Buttons(Widgets().Reverse().Concat(Others())).FirstOrDefault(b => b.name == name);
+		var button = Buttons(Widgets().Reverse().Concat(Others())).FirstOrDefault(b => b.name == name && b.isEnabled);
 		if (button == null)
 			return false;
 		button.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
@@ -148,13 +150,17 @@ public static class Program
 
 	/// <summary>Runs frames until no tween but a looping one (the board's hint) or spring has moved
 	/// for two frames (a widget's animation ends a frame after its tweens), the board rests, no
-	/// request waits for the server and no preloader waits for the synchronisation.</summary>
+	/// request waits for the server or in TaskManager's queue and no preloader waits for the
+	/// synchronisation.</summary>
 	public static void RunUntilIdle()
 	{
+		var tasks = typeof(TaskManager).GetField("_tasks", BindingFlags.NonPublic | BindingFlags.Instance);
 		for (int frame = 0, idle = 0; frame < MaxIdleFrames && idle < 2; frame++)
 		{
 			Engine.Step();
-			bool busy = Object.FindObjectsOfType<UITweener>().Any(t => t.enabled && t.style == UITweener.Style.Once) ||
+			var taskManager = Object.FindObjectOfType<TaskManager>();
+			bool busy = (taskManager != null && ((ICollection)tasks.GetValue(taskManager)).Count > 0) ||
+				Object.FindObjectsOfType<UITweener>().Any(t => t.enabled && t.style == UITweener.Style.Once) ||
 				Object.FindObjectsOfType<SpringPanel>().Any(s => s.enabled) || (Board != null && Board.HasActiveWork) ||
 				(WindowManager.Instance != null && WindowManager.Instance.IsWidgedShowed<PopupPreloader>());
 			if (WWW.Pending > 0)
@@ -217,13 +223,15 @@ public static class Program
 		return roots.SelectMany(go => go.GetComponentsInChildren<UIButton>());
 	}
 
-	/// <summary>The widgets shown, in the order they came up: the active objects under the UI root.</summary>
+	/// <summary>The widgets shown, the one on top last: the active objects under the UI root, in the
+	/// order WindowManager showed them (a widget's object is named by its class).</summary>
 	private static IEnumerable<GameObject> Widgets()
 	{
 		var manager = WindowManager.Instance;
 		if (manager == null || manager.MenuParent == null)
 			return new GameObject[0];
-		return manager.MenuParent.transform.Cast<Transform>().Select(t => t.gameObject).Where(go => go.activeInHierarchy).ToArray();
+		var shown = ((IEnumerable<BaseWidget>)typeof(WindowManager).GetField("_shown", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(manager)).Select(w => w.ToString()).ToList();
+		return manager.MenuParent.transform.Cast<Transform>().Select(t => t.gameObject).Where(go => go.activeInHierarchy).OrderBy(go => shown.LastIndexOf(go.name)).ToArray();
 	}
 
 	/// <summary>The active root objects outside the UI, such as the map's islands.</summary>

@@ -71,6 +71,7 @@ public class LevelController : MonoBehaviour, ILevelProvider {
 
         _gameStateController = new GameStateController(levelModel, _levelStats, _actionsHub);
         _field = new CandyField(metadata, this);
+        EventsBus.Publish(new InitTargetsEvent(_gameStateController.Targets));
         ApplyStartBonuses(levelModel.Bonuses);
 
         var cells = new AddCellsCommand();
@@ -84,7 +85,6 @@ public class LevelController : MonoBehaviour, ILevelProvider {
         CommandsQueue.Instance.Push(cells);
         CommandsQueue.Instance.Push(candies);
 
-        EventsBus.Publish(new InitTargetsEvent(_gameStateController.Targets));
         EventsBus.AddEventListener(typeof(MoveActionEvent), OnMoveAction);
         EventsBus.AddEventListener(typeof(ApplyBoosterEvent), OnApplyBooster);
         EventsBus.AddEventListener(typeof(HideHintEvent), OnHideHint);
@@ -114,7 +114,7 @@ public class LevelController : MonoBehaviour, ILevelProvider {
             if (_levelModel.Metadata.IsTimeLimitedLevel)
                 _levelModel.TimeLeft = _levelModel.ControllerTimeLeft + BoostersValues.BoosterBonusTime;
             else
-                _gameStateController.MovesLeft += BoostersValues.BoosterBonusMoves;
+                _gameStateController.AddMoves(BoostersValues.BoosterBonusMoves);
         }
     }
 
@@ -210,7 +210,7 @@ public class LevelController : MonoBehaviour, ILevelProvider {
         var applied = false;
         var lastChance = boosterEvent.Booster == Boosters.Time25 || boosterEvent.Booster == Boosters.Moves25;
         // A tap on a square with no cell applies nothing, as one outside the board.
-        var onCell = boosterEvent.TargetIndex.HasValue && _field.Cells.Contains(boosterEvent.TargetIndex.Value) && _field.Cells.GetItem(boosterEvent.TargetIndex.Value) != null;
+        var onCell = boosterEvent.TargetIndex.HasValue && _field.Cells.GetItem(boosterEvent.TargetIndex.Value) != null;
         if (!_isFinished || lastChance) {
             switch (boosterEvent.Booster) {
                 case Boosters.Mixer:

@@ -76,6 +76,7 @@ public class LevelScreensTests : GameTest
 	{
 		GameDbController.Instance.AddToInventory("booster7", 2);
 		GameDbController.Instance.AddToInventory("bonus1", 2);
+		GameDbController.Instance.AddToInventory("booster1", 1);
 		ClickLevelOnTheMap(2);
 		Assert.Equal("Level 2", Label("PopupTargets/Body/LevelName"));
 		// Level 2 has a move limit and a score target.
@@ -85,10 +86,11 @@ public class LevelScreensTests : GameTest
 		Assert.Equal("2", Label("PopupTargets/Body/Bonuses/1/BonusCount"));
 
 		Click("PopupTargets/Body/Bonuses/1");
+		Click("PopupTargets/Body/Bonuses/0");
 		// The task popup shows for a second.
 		Click("PopupTargets/Body/Play", 10);
 		Assert.Equal(1, GameDbController.Instance.CountInInventory("booster7"));
-		Assert.True(AppModel.LevelModel.Bonuses.Twist);
+		Assert.True(AppModel.LevelModel.Bonuses.Twist && AppModel.LevelModel.Bonuses.BonusResource);
 		Assert.False(AppModel.LevelModel.Bonuses.Cross);
 		Assert.Equal(Scenes.Game, Application.loadedLevelName);
 		Assert.Equal(2, GameplaySettings.LastPlayedLevel);
@@ -101,7 +103,9 @@ public class LevelScreensTests : GameTest
 		// The preloader that went with the start scene does not keep the level paused.
 		Assert.False(PauseController.Paused);
 		Assert.Equal("Moves", Label("WindowGame/Background/TargetLabel"));
-		Assert.Equal(AppModel.LevelModel.Metadata.MoveLimit.ToString(), Label("WindowGame/Background/TargetValue"));
+		// The moves booster's moves are shown from the start.
+		var moves = AppModel.LevelModel.Metadata.MoveLimit + BoostersValues.BoosterBonusMoves;
+		Assert.Equal(moves.ToString(), Label("WindowGame/Background/TargetValue"));
 
 		// The rocket, chosen by a click, goes on a candy; a square with no cell takes none.
 		var level = UnityEngine.Object.FindObjectOfType<LevelController>();
@@ -118,7 +122,7 @@ public class LevelScreensTests : GameTest
 		Tap(move.Key, TouchPhase.Began);
 		Tap(move.Value, TouchPhase.Moved, TouchPhase.Ended);
 		Engine.Step(20);
-		Assert.Equal((AppModel.LevelModel.Metadata.MoveLimit - 1).ToString(), Label("WindowGame/Background/TargetValue"));
+		Assert.Equal((moves - 1).ToString(), Label("WindowGame/Background/TargetValue"));
 		Assert.True(level.ActionsHub.Score > 0);
 		Assert.Equal(Mathf.Max(0, AppModel.LevelModel.Metadata.ScoreTargets[0] - level.ActionsHub.Score).ToString(),
 			Label("WindowGame/Background/Targets/" + (int)TargetType.Score + "/ItemCount"));
