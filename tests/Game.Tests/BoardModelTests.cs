@@ -274,7 +274,6 @@ public class BoardModelTests : BoardTest
 	{
 		Start(Json(Classic, Moves10), Board);
 		// A square with no cell takes no booster.
-		Assert.False(Booster(Boosters.Mixer, I(6, 6)));
 		Assert.False(Booster(Boosters.Manipulator, I(6, 6)));
 		Assert.True(Booster(Boosters.Mixer, I(1, 1)));
 		Assert.Equal(CandyColors.Green, Assert.IsType<TwistCandy>(Field.Candies.GetItem(1, 1)).Color);

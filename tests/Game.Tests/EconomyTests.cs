@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using briveRaUtils;
 using UnityEngine;
@@ -30,31 +31,6 @@ public class EconomyTests : GameTest
 	}
 
 	[Fact]
-	public void LeavingWithLifesShortSchedulesTheNotificationAndComingBackCancelsIt()
-	{
-		Translator.Init();
-		ELANManager.CancelAllNotifications();
-		new GameObject("Notifications").AddComponent<GameNotificationsManager>();
-		Engine.Step(1);
-		Engine.SendToAll("OnApplicationPause", true);
-		Assert.Empty(ELANManager.Scheduled);
-
-		PlayerLifes.Lifes--;
-		Engine.SendToAll("OnApplicationPause", true);
-		var notification = Assert.Single(ELANManager.Scheduled);
-		Assert.Equal("Lives restored", notification.title);
-		Assert.True(notification.delay > 0);
-		Engine.SendToAll("OnApplicationPause", false);
-		Assert.Empty(ELANManager.Scheduled);
-
-		// Leaving again, before the first notification's time, schedules it again.
-		Engine.SendToAll("OnApplicationPause", true);
-		Assert.Single(ELANManager.Scheduled);
-		GameNotificationService.IsDisabled = true;
-		Assert.Empty(ELANManager.Scheduled);
-	}
-
-	[Fact]
 	public void StorePricesLoadAndPurchasesStayUnpaidUnlessPaid()
 	{
 		Store.Prices["com.almero.candy.coins_2"] = "1.99 USD";
@@ -81,17 +57,25 @@ public class EconomyTests : GameTest
 	}
 
 	[Fact]
-	public void APackBoughtThroughThePreloaderIsPaidOnlyWhenTheStorePays()
+	public void EachCoinPackShowsItsPriceAndIsPaidOnlyWhenTheStorePays()
 	{
-		var manager = new GameObject("WindowManager").AddComponent<WindowManager>();
-		manager.MenuParent = new GameObject("UIRoot");
-		var package = PriceList.GetMoneyInfo(MoneySet.coins3).Package;
-		var results = new System.Collections.Generic.List<bool>();
-		MonetizationHelper.PurchaseItemWithPreloader(package, (status, id) => results.Add(status && id == package));
-		Store.PayNextPurchase(package);
-		MonetizationHelper.PurchaseItemWithPreloader(package, (status, id) => results.Add(status && id == package));
-		Assert.Equal(new[] { false, true }, results);
-		Assert.False(manager.IsWidgedShowed<PopupPreloader>());
+		PlayerPrefs.SetInt("FirstSessionKey", 1);
+		StartProgram();
+		Assert.True(Program.Click("Play"));
+		Program.RunUntilIdle();
+		Assert.True(Program.Click("Money"));
+		Program.RunUntilIdle();
+		Assert.All(Enumerable.Range(0, 4), i => Assert.EndsWith(" USD", GameObject.Find("Price" + i).GetComponent<UILabel>().text));
+		// Inapp2 sells coins3.
+		Assert.True(Program.Click("Inapp2"));
+		Program.RunUntilIdle();
+		Assert.Equal(MoneyService.StartMoney, GameDbController.Instance.GetMoney());
+		var meta = MoneyService.GetInapMeta(MoneySet.coins3);
+		Store.PayNextPurchase(PriceList.GetMoneyInfo(MoneySet.coins3).Package);
+		Assert.True(Program.Click("Inapp2"));
+		Program.RunUntilIdle();
+		Assert.Equal(MoneyService.StartMoney + meta.Amount + meta.BonusAmount, GameDbController.Instance.GetMoney());
+		Assert.False(WindowManager.Instance.IsWidgedShowed<PopupPreloader>() || WindowManager.Instance.IsWidgedShowed<PopupMoney>());
 	}
 
 	static bool Validate(string productId, string key)

@@ -31,11 +31,14 @@ public abstract class GameTest : IDisposable
 	}
 
 	/// <summary>
-	/// Starts the program as host/ does, on its first visit of the start scene.
+	/// Starts the program as host/ does, on its first visit of the start scene, with no price
+	/// loaded from the store yet.
 	/// </summary>
 	protected static void StartProgram()
 	{
 		typeof(GUIStarter).GetField("_isSecond", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		typeof(MonetizationManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		typeof(InapsLoader).GetProperty("IsLoaded").SetValue(null, false);
 		Program.StartGame();
 	}
 

@@ -35,6 +35,11 @@ public class LevelScreensTests : GameTest
 		return Find(path).GetComponent<UILabel>().text;
 	}
 
+	private static bool Played(string clip)
+	{
+		return AudioManager.Instance.GetComponents<AudioSource>().Any(s => s.clip.name == clip);
+	}
+
 	private static void Tap(Index2D cell, params TouchPhase[] phases)
 	{
 		var field = UnityEngine.Object.FindObjectOfType<CandyFieldView>();
@@ -179,13 +184,18 @@ public class LevelScreensTests : GameTest
 	{
 		// The rating test's first case asks for a rating once a win at level 15 or later has started it.
 		PlayerPrefs.SetInt(BaseABTest.TestKeyPrefix + "RatingABTest", 0);
-		// Level 15 is won when its jelly is cleared; the moves left turn into bonus twists.
+		// Level 15 is won when its jelly is cleared; the moves left turn into bonus twists. A
+		// button plays its click only with sound on.
+		GameplaySettings.IsSoundOn = false;
 		var rules = OpenLevel(15);
+		Assert.False(Played("button_click"));
+		GameplaySettings.IsSoundOn = true;
 		var jelly = rules.Targets.Single(target => target.Type == TargetType.Jelly);
 		EventsBus.Publish(new UpdateTargetsEvent(TargetType.Jelly, -jelly.Value));
 		for (int i = 0; i < 50 && !Manager.IsWidgedShowed<PopupWin>(); i++)
 			Engine.Step(10);
 		Assert.True(Manager.IsWidgedShowed<PopupWin>());
+		Assert.True(Played("finish_level") && Played("scorecard") && Played("stars_score"));
 		Assert.Equal(GameplaySettings.Stars, GameDbController.Instance.GetLevelInfo(15).StarsCount);
 		Assert.NotNull(GameDbController.Instance.GetLevelInfo(16));
 		Assert.True(RatingABTest.IsStarted);
@@ -193,6 +203,7 @@ public class LevelScreensTests : GameTest
 		Assert.True(Manager.IsWidgedShowed<PopupAward>());
 		Assert.Equal(MoneyService.StartMoney + 5 * GameplaySettings.Stars, GameDbController.Instance.GetMoney());
 		Click("PopupAward/Body/Ok");
+		Assert.True(Played("button_click"));
 		Engine.Wait(4f);
 		Assert.Equal(ScoreFormatting.Formatting(GameplaySettings.TotalScore), Label("PopupWin/Body/Score"));
 		Assert.Equal(GameplaySettings.Stars, Find("PopupWin/Body/Background").GetComponentsInChildren<UIToggle>().Count(star => star.value));

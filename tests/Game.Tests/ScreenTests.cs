@@ -145,6 +145,10 @@ public class ScreenTests : GameTest
 		Assert.Equal(GameMapMetaManager.Instance.ChaptersCount - 1, Object.FindObjectsOfType<Island>().Length);
 		Assert.Equal("30", Label("AmountMoney"));
 		Assert.Equal("10", Label("AmountStars"));
+		Click("Offer");
+		Assert.True(Shown<PopupOffer>());
+		Assert.Equal("Купить " + Store.Prices[AppModel.StartOffer.GetOfferPackage()], Label("BuyButton"));
+		Click("Close");
 		Click("Level1");
 		Assert.True(Shown<PopupTargets>());
 		Click("Close");
@@ -172,9 +176,6 @@ public class ScreenTests : GameTest
 		Click("Close");
 		Click("Money");
 		Assert.True(Shown<PopupMoney>());
-		Click("Close");
-		Click("Offer");
-		Assert.True(Shown<PopupOffer>());
 		Click("Close");
 		Click("Back");
 		Assert.True(Shown<WindowMain>());

@@ -1,33 +1,48 @@
 using System.Linq;
 using Xunit;
 
+/// <summary>
+/// Signing in and out by the main menu's network buttons, on the program as host/ starts it.
+/// </summary>
 public class SocialFaultsTests : SocialTest
 {
+	public SocialFaultsTests()
+	{
+		StartProgram();
+	}
+
+	/// <summary>Taps the network's button on the main menu and waits for the synchronisation.</summary>
+	private static void SignInFromTheMenu(string button)
+	{
+		Synced(() => Assert.True(Program.Click(button)));
+		Program.RunUntilIdle();
+	}
+
 	[Fact]
 	public void SigningInWithAnotherNetworkLeavesOnlyItsFriendsOnTheLeaderboard()
 	{
-		SignIn("vk");
-		Click("VK");
-		SignIn("ok");
+		SignInFromTheMenu("VK");
+		Assert.True(Program.Click("VK"));
+		SignInFromTheMenu("OK");
 		Assert.Equal(new[] { "Polina" }, GameDbController.Instance.GetFriendsLevelInfosWithProfiles(1).Select(r => r.Value.FirstName));
 	}
 
 	[Fact]
 	public void ASyncCutShortByTheExpiredVkTokenEndsSoTheNextSignInSynchronises()
 	{
-		SignIn("vk");
+		SignInFromTheMenu("VK");
 		SocialUsers.ExpireTokens("vk");
 		Synced(SyncGameService.Instance.Synchronize);
 		Assert.False(SocialNetwork.Get.IsLoggedIn);
 		GameDbController.Instance.UpdateLevelInfo(new LevelInfo(2, 800, 1));
-		SignIn("vk");
+		SignInFromTheMenu("VK");
 		Assert.Equal(new[] { 800, 1 }, Server.GetPlayer("vk", "1").Levels[2]);
 	}
 
 	[Fact]
 	public void VkAppRequestGetsItsIdAndAPhotoIsAttachedAsOwnerUnderscoreId()
 	{
-		SignIn("vk");
+		SignInFromTheMenu("VK");
 		string id = "none";
 		SocialNetwork.Get.SendAppRequest("2", "Hi", "life", AppRequestType.Request, s => id = s);
 		Pump(() => id != "none");

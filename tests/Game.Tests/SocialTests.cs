@@ -43,6 +43,7 @@ public class SocialTests : SocialTest
 
 		var player = Server.GetPlayer("vk", "1");
 		Assert.Equal(new[] { 700, 2 }, player.Levels[3]);
+		Assert.Empty(db.GetUnsyncedLevelsInfos());
 		Assert.Equal(35, player.Money);
 		Assert.Equal(2, player.Inventory["booster3"]);
 		Assert.Equal(new List<string> { "money_changed&delta=5" }, player.Events);
