@@ -209,7 +209,7 @@ public class LevelController : MonoBehaviour, ILevelProvider {
         var isTimeLimited = _levelModel.Metadata.IsTimeLimitedLevel;
         var applied = false;
         var lastChance = boosterEvent.Booster == Boosters.Time25 || boosterEvent.Booster == Boosters.Moves25;
-        // A tap on a square with no cell applies nothing, as one outside the board.
+        // A tap on a square with no cell applies nothing; WindowGame hands on no tap outside the board.
         var onCell = boosterEvent.TargetIndex.HasValue && _field.Cells.GetItem(boosterEvent.TargetIndex.Value) != null;
         if (!_isFinished || lastChance) {
             switch (boosterEvent.Booster) {
