@@ -11,8 +11,7 @@ public class DailyBonusTests : SocialTest
 	public void ASignInBringsTheDaysBonusOnceAndTheNextStartGivesIt()
 	{
 		StartProgram();
-		Synced(() => Assert.True(Program.Click("VK")));
-		Program.RunUntilIdle();
+		SignInFromTheMenu("VK");
 		Assert.True(SocialNetwork.Get.IsLoggedIn);
 		Assert.False(WindowManager.Instance.IsWidgedShowed<PopupPreloader>());
 		Assert.Equal(0, GameDbController.Instance.CountInInventory("booster7"));

@@ -11,13 +11,6 @@ public class SocialFaultsTests : SocialTest
 		StartProgram();
 	}
 
-	/// <summary>Taps the network's button on the main menu and waits for the synchronisation.</summary>
-	private static void SignInFromTheMenu(string button)
-	{
-		Synced(() => Assert.True(Program.Click(button)));
-		Program.RunUntilIdle();
-	}
-
 	[Fact]
 	public void SigningInWithAnotherNetworkLeavesOnlyItsFriendsOnTheLeaderboard()
 	{

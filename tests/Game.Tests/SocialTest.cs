@@ -70,6 +70,13 @@ public abstract class SocialTest : GameTest, IDisposable
 		SyncGameService.Instance.OnPlayerSynced -= onSynced;
 	}
 
+	/// <summary>Taps the network's button on the main menu and waits for the synchronisation.</summary>
+	protected static void SignInFromTheMenu(string button)
+	{
+		Synced(() => Assert.True(Program.Click(button)));
+		Program.RunUntilIdle();
+	}
+
 	/// <summary>Taps the network's button on a screen and waits for the synchronisation.</summary>
 	protected void SignIn(string networkId)
 	{
