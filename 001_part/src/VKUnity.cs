@@ -133,15 +133,26 @@ public class VKUnity
         {
             return;
         }
-        // Error code 5 (the code checked here) signals an expired token; the callback stays
-        // registered and is not called.
+        // Error code 5 (the code checked here) signals an expired token; the callback is dropped
+        // without being called, since the expired token signs the player out.
         if (json.Contains("\"error_code\":5"))
         {
+            _callbacks.Remove(id);
             VkManager.I.onTokenExpired(string.Empty);
             return;
         }
 
         _callbacks[id].Invoke(json);
+        _callbacks.Remove(id);
+    }
+    private static void OnRequestFailedEvent(string id, string error)
+    {
+        if (!_callbacks.ContainsKey(id))
+        {
+            return;
+        }
+        // A network or HTTP error reaches the callback as its text, which is not the JSON answer.
+        _callbacks[id].Invoke(error);
         _callbacks.Remove(id);
     }
     public static void Init(string appId, Func<string> getAccessTokenFunc)
@@ -151,6 +162,7 @@ public class VKUnity
 
         // Subscribes on every Init call, so calling Init twice would handle each response twice.
         VkManager.requestSucceededEvent += OnRequestSucceededEvent;
+        VkManager.requestFailedEvent += OnRequestFailedEvent;
 
     }
     private static string _apiID;

@@ -30,6 +30,12 @@ public class SocialFaultsTests : SocialTest
 		GameDbController.Instance.UpdateLevelInfo(new LevelInfo(2, 800, 1));
 		SignInFromTheMenu("VK");
 		Assert.Equal(new[] { 800, 1 }, Server.GetPlayer("vk", "1").Levels[2]);
+
+		// A VK request that fails on the network ends the synchronisation too.
+		var closed = new LocalServer();
+		closed.Dispose();
+		VkManager.I.ApiUrl = closed.Url;
+		Synced(SyncGameService.Instance.Synchronize);
 	}
 
 	[Fact]
