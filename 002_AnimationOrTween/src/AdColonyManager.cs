@@ -38,12 +38,12 @@ using UnityEngine;
 
         private string GetAppId
         {
-            get { return _androidAppId; }
+            get { return Application.platform == RuntimePlatform.IPhonePlayer ? _iOSAppId : _androidAppId; }
         }
 
         private string GetZoneId
         {
-            get { return _androidZoneId; }
+            get { return Application.platform == RuntimePlatform.IPhonePlayer ? _iOSZoneId : _androidZoneId; }
         }
 
         private void OnDestroy()
@@ -84,14 +84,14 @@ using UnityEngine;
                 Debug.LogWarning("V4VC FAILED!");
             }
 
-            // The pending callback runs at most once per result and is then cleared, so a result
-            // with no pending show invokes nothing.
-            if (_showVideoADCallback != null)
-            {
-                _showVideoADCallback(success);
-            }
-
+            // The pending callback runs at most once per result and is cleared before it runs, so a
+            // result with no pending show invokes nothing and the callback may show another ad.
+            var callback = _showVideoADCallback;
             _showVideoADCallback = null;
+            if (callback != null)
+            {
+                callback(success);
+            }
         }
 
         void OnAdAvailabilityChange(bool avail, string zoneId)

@@ -58,6 +58,9 @@ public abstract class AdvancedBehaviour : MonoBehaviour
             if (_loadActions[i].Condition())
             {
                 _loadActions[i].Action();
+                // The action may have cleared the queue.
+                if (_loadActions == null)
+                    return;
                 // Removal keeps i unchanged so the next entry shifts into slot i.
                 _loadActions.RemoveAt(i);
                 --count;

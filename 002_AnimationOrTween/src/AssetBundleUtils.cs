@@ -94,10 +94,10 @@ public class AssetBundlesManager : AdvancedBehaviour
 
         foreach (string loaderId in _bundleLoaders.Keys)
         {
-            // A download that errors, or times out before it has been restarted, is queued for a
-            // fresh non-cached request.
-            if (_bundleLoaders[loaderId].Loader.error != null ||
-                (Time.realtimeSinceStartup - _bundleLoaders[loaderId].StartTime >= loaderMultiplicator * LoadFromCashTimeoutForOneLoader && !_bundleLoaders[loaderId].IsRestarted))
+            // A download that errors or times out before it has been restarted is queued for a
+            // fresh non-cached request; a restarted one that errors finishes with no bundle.
+            if ((_bundleLoaders[loaderId].Loader.error != null ||
+                Time.realtimeSinceStartup - _bundleLoaders[loaderId].StartTime >= loaderMultiplicator * LoadFromCashTimeoutForOneLoader) && !_bundleLoaders[loaderId].IsRestarted)
             {
                 Debug.LogWarning("Error on loading bundle: " + loaderId + " error: " + _bundleLoaders[loaderId].Loader.error + " Try to restart downloading");
                 loadersIdsToRestart.Add(loaderId);
@@ -114,7 +114,7 @@ public class AssetBundlesManager : AdvancedBehaviour
                     {
                         _assetsBundles.Add(loaderId, _bundleLoaders[loaderId].Loader.assetBundle);
                     }
-                    else if (_bundleLoaders[loaderId].BackLoader.assetBundle != null)
+                    else if (_bundleLoaders[loaderId].BackLoader != null && _bundleLoaders[loaderId].BackLoader.assetBundle != null)
                     {
                         _assetsBundles.Add(loaderId, _bundleLoaders[loaderId].BackLoader.assetBundle);
                     }                    
@@ -203,6 +203,10 @@ public class AssetBundlesManager : AdvancedBehaviour
 
     public void RegisterAssetBundle(string bundleName, AssetBundle bundle, bool unloadOnSceneChange = true)
     {       
+        if (!unloadOnSceneChange && !_unloadableBundleIds.Exists(s => s == bundleName))
+        {
+            _unloadableBundleIds.Add(bundleName);
+        }
         if (AssetBundleIsLoaded(bundleName))
         {
             return;

@@ -25,12 +25,12 @@ public class BaseCandyTween : ICandyTween
     void Finish()
     {
         // Callback and target are copied out before the fields are cleared, so the callback runs
-        // with everything reset and may start a new tween.
+        // with everything reset and may start a new tween, on this object too.
         Action<ICandyView> tmpCallback = Callback;
         ICandyView tmpTarget = Target;
         Tween.onFinished.Remove(EventCallback);
         EventCallback.Clear();
-        EventCallback = null;
+        EventCallback = new EventDelegate(Finish);
         Callback = null;
         Tween = null;
         Target = null;

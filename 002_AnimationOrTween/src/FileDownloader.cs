@@ -110,6 +110,8 @@ public class FileDownloader
             return;
 
         _isDownloading = true;
+        IsAborted = false;
+        Error = null;
 
         _url = url;
         _fileName = fileName;
@@ -199,8 +201,9 @@ public class FileDownloader
                 HttpWebResponse httpRes = (HttpWebResponse)httpReq.GetResponse();
                 _networkStream = httpRes.GetResponseStream();
                 // A range response reports only the remaining bytes, so the total is start plus
-                // remaining: 3000 + 7000 = 10000.
-                _contentLength = _downloadLenght + Convert.ToInt32(httpRes.ContentLength);
+                // remaining: 3000 + 7000 = 10000. With no length given (-1), the file runs until the
+                // server ends it.
+                _contentLength = httpRes.ContentLength < 0 ? int.MaxValue : _downloadLenght + Convert.ToInt32(httpRes.ContentLength);
             }
 
             if (IsAborted)
@@ -234,6 +237,15 @@ public class FileDownloader
                 {
                     //Request 4K of data
                     _bytesRead = _networkStream.Read(buffer, 0, buffer.Length);
+                    // The end of the stream: the whole file when its length was not given, else a
+                    // download cut off.
+                    if (_bytesRead == 0)
+                    {
+                        if (_contentLength != int.MaxValue)
+                            throw new IOException("The connection closed after " + _downloadLenght + " of " + _contentLength + " bytes");
+                        _contentLength = _downloadLenght;
+                        continue;
+                    }
 
                     lock (_lock)
                     {

@@ -366,7 +366,7 @@ public class GameDbController
 			var info = results[user.Id];
 			if (result.ContainsKey (info.LevelId))
 			{
-				if (result[info.LevelId].Key.Score > info.Score)
+				if (result[info.LevelId].Key.Score < info.Score)
 				{
 					result[info.LevelId] = new KeyValuePair<LevelInfo, SocialUserInfo> (info, user);
 				}
@@ -744,9 +744,13 @@ public class GameDbController
 			var loosesCount = Mathf.Max (old.LooseCount, info.LooseCount).ToString ();
 			var startCount = Mathf.Max (old.StarsCount, info.StarsCount).ToString ();
 			var unlockShowed = old.UnlockShowed || info.UnlockShowed ? "1" : "0"; 
-			// A row is flagged for sync only when stars or score strictly improve, and never when
-			// forceNotSync is set.
-			var needSync = forceNotSync == false && (info.StarsCount > old.StarsCount || info.Score > old.Score) ? "1" : "0";
+			// A row is flagged for sync when stars or score strictly improve, unless forceNotSync is
+			// set; otherwise it keeps its flag, so an improvement not yet synced stays flagged.
+			var reader = _db.SelectWhere (GameDbController.LevelsTableName, string.Format ("{0}='{1}'", GameDbController.LevelTableFields.LevelId, info.LevelId),
+				new string[] { GameDbController.LevelTableFields.NeedSynchronisation });
+			reader.Read ();
+			var needSync = forceNotSync == false && (info.StarsCount > old.StarsCount || info.Score > old.Score) ? "1" : reader.GetInt32 (0).ToString ();
+			reader.Close ();
 			
 			_db.Update (GameDbController.LevelsTableName,
 			            new string[] {

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 public class GameNotificationsManager : MonoBehaviour
@@ -45,13 +46,13 @@ public class GameNotificationsManager : MonoBehaviour
             GameNotificationService.ClearLocalNotifications();
         }
         else if (!PlayerPrefs.HasKey(LastNotificationTimeKey) ||
-                 DateTime.Parse(PlayerPrefs.GetString(LastNotificationTimeKey)) < DateTime.Now)
+                 DateTime.Parse(PlayerPrefs.GetString(LastNotificationTimeKey), CultureInfo.InvariantCulture) < DateTime.Now)
         {
             var restoreTime = DateTime.Now.AddSeconds(PlayerLifes.TimeToFullLifesRestore);
             GameNotificationService.ScheduleLifesRestoredNotification(restoreTime);
-            // Written with ToString and read back with DateTime.Parse, both using the current
-            // culture.
-            PlayerPrefs.SetString(LastNotificationTimeKey, restoreTime.ToString());
+            // Written with ToString and read back with DateTime.Parse, both in the invariant
+            // culture, so a change of the device's language or region between them reads it alike.
+            PlayerPrefs.SetString(LastNotificationTimeKey, restoreTime.ToString(CultureInfo.InvariantCulture));
         }
     }
 }

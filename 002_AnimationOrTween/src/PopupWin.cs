@@ -54,6 +54,7 @@ public class PopupWin : PopupRecord
         _scoreStep = GameplaySettings.TotalScore / ScoreTime;
 
         Labels["Score"].text = "0";
+        _tempScore = 0;
 
         foreach (var toggle in _stars)
         {

@@ -17,7 +17,7 @@ public class Statistic : MonoBehaviour
 
     private static DateTime _startTutorialTime;
 
-    public string FlurryApiKey { get { return AndroidFlurryKey; } }
+    public string FlurryApiKey { get { return Application.platform == RuntimePlatform.IPhonePlayer ? IosFlurryKey : AndroidFlurryKey; } }
 
     private void Awake()
     {

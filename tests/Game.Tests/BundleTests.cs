@@ -24,11 +24,12 @@ public class BundleTests : GameTest, IDisposable
 		base.Dispose();
 	}
 
-	private void Download(bool saveProgress = false)
+	private void Download(bool saveProgress = false, int from = 0)
 	{
+		_reported = -1;
 		string md5 = BitConverter.ToString(MD5.HashData(_file)).Replace("-", "");
 		var task = new DownloadBundleTask(new BundleInfo("b1", _server.Url + "b1.unity3d", 1, null, _file.Length),
-			DataPath + "/Bundles", v => { _reported = v; _reportThread = Environment.CurrentManagedThreadId; }, v => { }, md5);
+			DataPath + "/Bundles", v => { _reported = v; _reportThread = Environment.CurrentManagedThreadId; }, v => { }, md5, from);
 		if (saveProgress)
 			task.SaveProgressOnAbort = v => task.CurrentBytesDownloaded = v;
 		DownloadBundlesService.Instance.DownloadAssetBundle(task);
@@ -44,6 +45,10 @@ public class BundleTests : GameTest, IDisposable
 		Assert.Equal(Environment.CurrentManagedThreadId, _reportThread);
 		Assert.False(DownloadBundlesService.Instance.HasWork);
 		Assert.Equal("/b1.unity3d bytes=0- ", _server.Requests.Single());
+
+		// With no length given, as in a chunked answer, the file is read to its end.
+		_server.Chunked = true;
+		Download();
 	}
 
 	[Fact]
@@ -68,6 +73,11 @@ public class BundleTests : GameTest, IDisposable
 		};
 		Download(true);
 		Assert.Equal("/b1.unity3d bytes=6000- ", _server.Requests[1]);
+
+		// A partial file longer than the byte to resume from is cut back to it.
+		File.WriteAllBytes(DataPath + "/Bundles/b1.unity3d", _file.Take(6000).Concat(new byte[3000]).ToArray());
+		Download(false, 6000);
+		Assert.Equal("/b1.unity3d bytes=6000- ", _server.Requests[2]);
 	}
 
 	private static byte[] Pack()
@@ -92,8 +102,10 @@ public class BundleTests : GameTest, IDisposable
 		_server.Files["/pack"] = Pack();
 		var manager = AssetBundlesManager.Instance;
 		Assert.True(LoadPack());
+		manager.RegisterAssetBundle("pinned", manager.GetAssetBundle("pack"), false);
 		manager.UnloadAllBundles();
 		Assert.False(manager.AssetBundleIsLoaded("pack"));
+		Assert.True(manager.AssetBundleIsLoaded("pinned"));
 		Assert.True(LoadPack(false));
 		Assert.Single(_server.Requests);
 		manager.UnloadAllBundles();
@@ -102,6 +114,13 @@ public class BundleTests : GameTest, IDisposable
 		Caching.CleanCache();
 		Assert.True(LoadPack());
 		Assert.Equal(2, _server.Requests.Count);
+
+		// A bundle that is not there is asked for twice, then its callback runs with no bundle.
+		bool done = false;
+		AssetBundlesManager.Instance.LoadBundle("gone", 1, _server.Url + "gone", true, () => done = true);
+		LocalServer.StepUntil(() => done);
+		Assert.Null(AssetBundlesManager.Instance.GetAssetBundle("gone"));
+		Assert.Equal(4, _server.Requests.Count);
 	}
 
 	[Fact]
@@ -115,5 +134,12 @@ public class BundleTests : GameTest, IDisposable
 		};
 		Assert.True(LoadPack());
 		Assert.Equal(2, _server.Requests.Count);
+
+		// A bundle that is not there is asked for twice, then its callback runs with no bundle.
+		bool done = false;
+		AssetBundlesManager.Instance.LoadBundle("gone", 1, _server.Url + "gone", true, () => done = true);
+		LocalServer.StepUntil(() => done);
+		Assert.Null(AssetBundlesManager.Instance.GetAssetBundle("gone"));
+		Assert.Equal(4, _server.Requests.Count);
 	}
 }

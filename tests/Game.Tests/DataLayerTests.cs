@@ -33,6 +33,10 @@ public class DataLayerTests : GameTest
 		Assert.Equal(2, db.GetLastUnlockedLevelIndex());
 		Assert.Equal("O'Brien", db.GetFriendInfo("f1").LastName);
 		Assert.Equal(900, db.GetFriendLevelInfo("f1", 2).Score);
+		// Of two friends furthest on the same level, the one with the higher score leads it.
+		db.UpdateFriendInfo(new SocialUserInfo("f2", "big", "small", "Ben", "Lee"));
+		db.UpdateFriendLevelInfos("f2", new List<LevelInfo> { new LevelInfo(2, 1200, 2) });
+		Assert.Equal("f2", db.GetBestFriendsProgress()[2].Value.Id);
 		Assert.Equal("booster7", AwardMeta.FromString(db.PopString()).Id);
 		Assert.Null(db.PopString());
 		int lastId = 0;
@@ -77,6 +81,10 @@ public class DataLayerTests : GameTest
 		db.SetLevelsToSynced();
 		db.UpdateLevelInfo(new LevelInfo(3, 100, 1));
 		Assert.Empty(db.GetUnsyncedLevelsInfos());
+		// A loss after an improvement not yet synced keeps the level to sync.
+		db.UpdateLevelInfo(new LevelInfo(3, 1300, 3));
+		db.IncrementLevelLooses(3);
+		Assert.Single(db.GetUnsyncedLevelsInfos());
 		Assert.Equal(3, db.StarsCount(1, 3));
 		Assert.Equal(0, db.StarsCount(20, 30));
 	}

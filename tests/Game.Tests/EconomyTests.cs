@@ -131,6 +131,14 @@ public class EconomyTests : GameTest
 		AdColonyManager.ShowVideoAD(r => rewarded = r);
 		Assert.True(rewarded);
 		Assert.False(AdColonyManager.IsAdAvailable());
+
+		// On an iOS device the iOS zone is asked.
+		typeof(AdColonyManager).GetField("_iOSZoneId", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(manager, "ios-zone");
+		AdColony.MakeAdAvailable("ios-zone", true);
+		Application.platform = RuntimePlatform.IPhonePlayer;
+		var available = AdColonyManager.IsAdAvailable();
+		Application.platform = RuntimePlatform.Android;
+		Assert.True(available);
 	}
 
 	[Fact]

@@ -12,7 +12,7 @@ using Xunit;
 /// <summary>
 /// An HTTP server on 127.0.0.1 for one test: it serves Files by path with Range requests, echoes a
 /// POST's body and logs each request as "path range body". Fault may change what is sent: null
-/// answers 500, fewer bytes cut the response off.
+/// answers 500, fewer bytes cut the response off; Chunked sends no length.
 /// </summary>
 public sealed class LocalServer : IDisposable
 {
@@ -20,6 +20,7 @@ public sealed class LocalServer : IDisposable
 	public readonly Dictionary<string, byte[]> Files = new Dictionary<string, byte[]>();
 	public readonly List<string> Requests = new List<string>();
 	public Func<byte[], byte[]> Fault;
+	public bool Chunked;
 	public readonly string Url;
 
 	public LocalServer()
@@ -56,7 +57,10 @@ public sealed class LocalServer : IDisposable
 		c.Response.StatusCode = sent == null ? (data == null ? 404 : 500) : range == null ? 200 : 206;
 		if (sent != null)
 		{
-			c.Response.ContentLength64 = length;
+			if (Chunked)
+				c.Response.SendChunked = true;
+			else
+				c.Response.ContentLength64 = length;
 			c.Response.OutputStream.Write(sent, 0, sent.Length);
 		}
 		if (sent != null && sent.Length < length)

@@ -34,6 +34,9 @@ public class RunningProgramTests : GameTest
 		Assert.Equal("Lives restored", Assert.Single(ELANManager.Scheduled).title);
 		Program.Run("resume");
 		Assert.Empty(ELANManager.Scheduled);
+		// Paused again before the lives are restored, the reminder comes back.
+		Program.Run("pause");
+		Assert.Single(ELANManager.Scheduled);
 	}
 
 	[Fact]
