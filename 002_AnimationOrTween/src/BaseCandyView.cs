@@ -99,7 +99,7 @@ public abstract class BaseCandyView : AdvancedBehaviour, ICandyView {
         AddLoadAction(() => {
 						onComplete(this);
 					}, 
-					() => animation[animation.clip.name].normalizedTime > 0.5f || !animation.isPlaying);
+					() => animation[animationName ?? animation.clip.name].normalizedTime > 0.5f || !animation.isPlaying);
     }
     #endregion
 

@@ -14,6 +14,7 @@ public class FBBridge : MonoBehaviour
         if (_instance != null)
         {
             Destroy(gameObject);
+            return;
         }
         DontDestroyOnLoad(gameObject);
         _instance = this;

@@ -46,7 +46,7 @@ public class FieldBackBuilder : AdvancedBehaviour {
 			}
 
 			if(y > -100) {
-				if(!spawnPointIndexes.Contains(new Index2D(cell.Key.x, y)))
+				if(spawnPointIndexes.Add(new Index2D(cell.Key.x, y)))
 					AddDepthMask(fieldView, cell.Key.x, y);
 			}
 		}

@@ -92,8 +92,9 @@ public class TaskManager : MonoBehaviour
     void Update()
     {
         // Iterates backwards so removing the current index skips nothing. Tasks added during the
-        // loop are appended past i and wait until the next frame.
-        for (int i = _tasks.Count - 1; i >= 0; i--)
+        // loop are appended past i and wait until the next frame; tasks aborted during it shorten
+        // the list, so i never passes its end.
+        for (int i = _tasks.Count - 1; i >= 0; i = Mathf.Min(i, _tasks.Count) - 1)
         {
             ProcessTask(i);
         }

@@ -49,6 +49,7 @@ public class WindowGame : BaseWindow
         EventsBus.AddEventListener(typeof(LevelFinishedEvent), OnLevelFinished);
         TouchControl.Instance.Subscribers.Add(OnUpdate);
         _timeProgress.fillAmount = 0f;
+        _timeLimit = 0f;
         
         TaskManager.Instance.AddTask(new RunActionTask(() =>
             {
@@ -245,9 +246,9 @@ public class WindowGame : BaseWindow
 
     private void UpdateTimeView()
     {
-        // _timeLimit only grows. It keeps the largest of the level limit, its previous value and
-        // the time left, so added time keeps the ratio at or below 1. E.g. limit 60, time raised
-        // to 75 → 75; at 30 s left fill is 1 - 30/75 = 0.6.
+        // _timeLimit only grows while the window is shown. It keeps the largest of the level
+        // limit, its previous value and the time left, so added time keeps the ratio at or below
+        // 1. E.g. limit 60, time raised to 75 → 75; at 30 s left fill is 1 - 30/75 = 0.6.
         _timeLimit = Mathf.Max(AppModel.LevelModel.ViewTimeLeft, Mathf.Max(_timeLimit, AppModel.LevelModel.Metadata.TimeLimit));
         // Rounded up, so 0.2 s left still reads 1.
         var timeLabel = Mathf.Ceil(AppModel.LevelModel.ViewTimeLeft);

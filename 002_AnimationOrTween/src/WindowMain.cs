@@ -151,6 +151,7 @@ public class WindowMain : BaseWindow
         SocialButtons.Start(Buttons);
         _vkGold.SetActive(false);
         _okGold.SetActive(false);
+        _fbGold.SetActive(false);
     }
 
     public override void OnBackAction()
