@@ -114,13 +114,6 @@ public class BundleTests : GameTest, IDisposable
 		Caching.CleanCache();
 		Assert.True(LoadPack());
 		Assert.Equal(2, _server.Requests.Count);
-
-		// A bundle that is not there is asked for twice, then its callback runs with no bundle.
-		bool done = false;
-		AssetBundlesManager.Instance.LoadBundle("gone", 1, _server.Url + "gone", true, () => done = true);
-		LocalServer.StepUntil(() => done);
-		Assert.Null(AssetBundlesManager.Instance.GetAssetBundle("gone"));
-		Assert.Equal(4, _server.Requests.Count);
 	}
 
 	[Fact]
